@@ -1,0 +1,93 @@
+using UnityEngine;
+using System;
+using System.Collections;
+
+public class ControlAchivements : ControlText
+{
+	public Type type;
+	
+	string str;
+	public bool percent = true;
+	
+	private bool isNull = true;
+
+	public enum Type 
+	{
+		TOTAL,
+		HUMAN,
+		MONSTERS
+	};
+
+
+	//	GET 
+	private string[] getRealList(string[] person_ids)
+	{
+		if (person_ids == null) return null;
+	
+		ArrayList arr = new ArrayList();
+		for (int i = 0; i < person_ids.Length; i++) if (PERSONS.HasPerson(person_ids[i])) arr.Add(person_ids[i]);
+		if (arr.Count < 1) return null;
+		
+		string[] ids = new string[arr.Count];
+		for (int i = 0; i < arr.Count; i++) ids[i] = (string)arr[i];
+		return ids;
+	}
+	
+	private string getRate()
+	{
+		switch (type)
+		{
+			case Type.HUMAN: 	return getRate(RecordPerson.Type.TARGET);
+			case Type.MONSTERS: return getRate(RecordPerson.Type.MONSTER);
+		}	
+		// TOTAL, and any other value, counts both kinds.
+		return getRateTotal();
+	}
+
+
+	private string getStr(int nTop, int nBott)
+	{
+		// The first nonzero count turns on caching in getStringValue.
+		if (nTop != 0) isNull = false;
+	
+		if (percent)
+		{
+			// The percentage is floored: 2 of 3 shows 66%.
+			return Mathf.FloorToInt((float)(100 * nTop) / (float)(nBott)) + "%";
+		}
+		return nTop.ToString() + "/" + nBott.ToString();	
+	}
+	
+	private string getRate(RecordPerson.Type type)
+	{
+		int c = 0;
+		RecordPerson[] persons = PERSONS.getPersons(type);
+		string[] 	   achivGets = getRealList(ACCOUNT.GetPersonIds(type));
+		if (achivGets != null) c = achivGets.Length;
+		
+		return getStr (c, persons.Length);
+	}
+	
+	private string getRateTotal()
+	{
+		int c = 0;
+		RecordPerson[] persons = PERSONS.getPersons();
+		string[] T = getRealList(ACCOUNT.GetPersonIds(RecordPerson.Type.TARGET));
+		string[] M = getRealList(ACCOUNT.GetPersonIds(RecordPerson.Type.MONSTER));
+		if (T != null) c += T.Length;
+		if (M != null) c += M.Length;
+		
+		return getStr (c, persons.Length);
+	}
+	
+	protected override string getStringValue ()
+	{
+		// While every count is zero, the rate is recomputed on each call so the first unlock
+		// shows. After that the text is cached.
+		if (isNull || str == null)
+		{
+			str = getRate();		
+		}
+		return str;
+	}
+}

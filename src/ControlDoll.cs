@@ -1,0 +1,52 @@
+using UnityEngine;
+
+public class ControlDoll : TouchObject
+{
+	string skin;
+		
+	void Awake ()
+	{
+		Redraw();
+	}
+
+	protected override void Update_This ()
+	{
+		string s = getSkin();
+		if (skin != s) Redraw(s);
+	}
+	
+	/// <summary>
+	/// Returns null while sex is unknown, which hides the doll.
+	/// </summary>
+	string getSkin()
+	{
+		RecordRating R = RATINGS.getRating();
+		if (ACCOUNT.GetSex() != Sex.UNKOWN) return R.GetSkin(); 
+		return null;
+	}
+
+	void Redraw(string skin)
+	{
+		this.skin = skin;
+		
+		// Child 0 is the doll slot. A skin prefab takes its position, rotation and scale and
+		// replaces it.
+		GameObject c = transform.GetChild(0).gameObject;
+		if (skin != null)
+		{
+			GameObject obj = Instantiate(Resources.Load(skin), c.transform.position, c.transform.rotation) as GameObject;
+			obj.transform.parent = transform;
+			obj.transform.localScale = c.transform.localScale;
+			
+			Delete(c);
+		}
+		else
+		{
+			c.SetActive(false);
+		}
+	}
+	void Redraw()
+	{
+		Redraw(getSkin());
+	}
+}

@@ -1,0 +1,43 @@
+using UnityEngine;
+
+[RequireComponent(typeof(Rigidbody))]
+public class ExplosionPiece : ObjBase
+#region Class member's
+
+{
+	public float lifeTime = 10000000;
+	
+	float dTime = 0;
+	
+	
+	void Start()
+	{
+		rigidbody.useGravity = true;
+		rigidbody.constraints = RigidbodyConstraints.FreezePositionZ | RigidbodyConstraints.FreezeRotationX | RigidbodyConstraints.FreezeRotationY;
+	}
+	
+	void Update()
+	{
+		Vector3 pos = transform.position;
+		if(pos.x > 400 || pos.x < -400)
+		{
+			delete();
+		}
+		if(pos.y > 600 || pos.y < -600)
+		{
+			delete();
+		}
+		dTime += Time.deltaTime;
+		if(dTime >= lifeTime)
+		{
+			dTime = 0;
+			delete();
+		}
+	}
+	
+	public void setLifeTime(float time)
+	{
+		lifeTime = time;
+	}
+}
+#endregion

@@ -1,0 +1,14 @@
+using UnityEngine;
+
+public class ObjectDestroyOnOS : ObjBase {
+
+	public bool oniOS = false;
+    public bool onAndroid = false;
+	// Use this for initialization
+	void Start ()
+    {
+        // Only onAndroid is checked; oniOS has no effect here.
+        if (onAndroid)
+            Delete();
+	}
+}

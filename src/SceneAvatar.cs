@@ -1,0 +1,49 @@
+using UnityEngine;
+
+public class SceneAvatar : SceneMain {
+	protected override int getCurrentN() {
+		return 0;
+	}
+
+	/// <summary>
+	/// Replaces the DOLL placeholder with the rating skin. The score and stars texts show what the
+	/// next rating needs, or "---" when nothing remains or there is no next rating.
+	/// </summary>
+	protected override void initPage()  {
+		RecordRating rating = RATINGS.getRating();
+		string skin = rating.visual;
+		if (ACCOUNT.GetSex() == RecordAccount.SEX.MALE) {
+			skin += "-MAN";
+		}
+		PUBLIC.OutDebug ("new DOLL skin=" + skin);
+		GameObject opole = this.findWithNameDeep("DOLL");
+		GameObject gg = Instantiate (Resources.Load(skin), opole.transform.position, opole.transform.rotation) as GameObject;
+		gg.transform.parent = opole.transform.parent;
+		gg.transform.position = opole.transform.position;
+		ObjBase.Delete(opole);
+		
+		MenuClass.SetText(this.gameObject, "txt-name", rating.name.getString());
+		
+		int i = RATINGS.getRatingN();
+		RecordRating r_next = RATINGS.getRating(i + 1);
+		string v_s = "---";
+		string v_stars = "---";
+		if (r_next != null) {
+			int v = r_next.score - ACCOUNT.GetScore();
+			if(v > 0) {
+				v_s = v.ToString();
+			}
+			int vs = r_next.stars - ACCOUNT.GetStars();
+			if(vs > 0) {
+				v_stars = vs.ToString();
+			}
+			else {
+				// The stars block is removed once the star requirement is met.
+				ObjBase.Delete(this.findWithNameDeep("STARS"));
+			}
+		}
+		
+		MenuClass.SetText(this.gameObject, "txt-score", RecordLocalization.getStringLoc("score").getString() + ": " + v_s);
+		MenuClass.SetText(this.gameObject, "txt-stars", v_stars);
+	}
+}
