@@ -21,7 +21,7 @@ public class ControlDoll : TouchObject
 	string getSkin()
 	{
 		RecordRating R = RATINGS.getRating();
-		if (ACCOUNT.GetSex() != Sex.UNKOWN) return R.GetSkin(); 
+		if (ACCOUNT.GetSex() != RecordAccount.SEX.UNKNOWN) return R.GetSkin(); 
 		return null;
 	}
 

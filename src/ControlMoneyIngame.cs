@@ -10,7 +10,7 @@ public class ControlMoneyIngame : ControlText
 	/// </summary>
 	protected override void onTapAction ()
 	{
-		RecordLocalization localRec = RecordLocalization.getStringLoc("buymoney");
+		StringLocalized localRec = RecordLocalization.getStringLoc("buymoney");
 		
 		PUBLIC.OpenMenu("MENU-IAP").GetComponent<MenuIAP>().Init(localRec.getString(), null);		
 	}

@@ -931,7 +931,7 @@ public class GAME:Scene
                     fontCells.solveWord();
                     ACCOUNT.AddWeaponCount(weapon_id,-1);
                 }
-                if(wpn.type==RecordWeapon.WeaponType.ANIHILATOR && gameState==GameState.LETTERS)
+                if(wpn.type==RecordWeapon.WeaponType.FINDER && gameState==GameState.LETTERS)
                 {
                     GameObject[] objs = GameObject.FindGameObjectsWithTag("CRASH");
                     if(objs!=null)

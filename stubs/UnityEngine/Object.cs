@@ -1,0 +1,392 @@
+// Stand-in for the Unity engine: Object, GameObject, Component, Behaviour, MonoBehaviour and Transform (scene graph, components, lifetime, messages).
+using System;
+using System.Collections;
+using System.Collections.Generic;
+
+namespace UnityEngine {
+
+public enum SendMessageOptions { RequireReceiver = 0, DontRequireReceiver = 1 }
+
+public enum PrimitiveType { Sphere = 0, Capsule = 1, Cylinder = 2, Cube = 3, Plane = 4, Quad = 5 }
+
+[AttributeUsage(AttributeTargets.Class, AllowMultiple = true, Inherited = true)]
+public sealed class RequireComponent : Attribute {
+	public Type m_Type0, m_Type1, m_Type2;
+	public RequireComponent(Type requiredComponent) { m_Type0 = requiredComponent; }
+	public RequireComponent(Type requiredComponent, Type requiredComponent2) { m_Type0 = requiredComponent; m_Type1 = requiredComponent2; }
+}
+
+public class Object {
+	static int nextId;
+	internal int id = ++nextId;
+	internal bool destroyed;
+	string objName = "";
+
+	public string name {
+		get { var c = this as Component; return (object)c != null && (object)c.go != null ? c.go.name : objName; }
+		set { var c = this as Component; if ((object)c != null && (object)c.go != null) c.go.name = value; else objName = value; }
+	}
+	public int GetInstanceID() { return id; }
+	public override string ToString() { return name + " (" + GetType().FullName + ")"; }
+
+	// A destroyed object equals null and is false, as in Unity.
+	public static bool operator ==(Object x, Object y) {
+		bool xn = (object)x == null || x.destroyed, yn = (object)y == null || y.destroyed;
+		if (xn || yn) return xn && yn;
+		return ReferenceEquals(x, y);
+	}
+	public static bool operator !=(Object x, Object y) { return !(x == y); }
+	public static implicit operator bool(Object exists) { return (object)exists != null && !exists.destroyed; }
+
+	internal Object CloneAsset() {
+		var o = (Object)MemberwiseClone();
+		o.id = ++nextId;
+		o.destroyed = false;
+		o.objName = objName + "(Clone)";
+		return o;
+	}
+
+	public static Object Instantiate(Object original) { return Engine.Clone(original, default(Vector3), default(Quaternion), false); }
+	public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) { return Engine.Clone(original, position, rotation, true); }
+	public static void Destroy(Object obj) { Destroy(obj, 0f); }
+	public static void Destroy(Object obj, float t) { if (obj != null) Engine.destroys.Add(new KeyValuePair<Object, float>(obj, Time.time + t)); }
+	public static void DestroyImmediate(Object obj) { Engine.DestroyNow(obj); }
+	public static void DontDestroyOnLoad(Object target) {
+		var go = target as GameObject ?? (target is Component ? ((Component)target).go : null);
+		if ((object)go != null) go.dontDestroy = true;
+	}
+	public static Object FindObjectOfType(Type type) { var all = FindObjectsOfType(type); return all.Length > 0 ? all[0] : null; }
+	public static Object[] FindObjectsOfType(Type type) {
+		var list = new List<Object>();
+		foreach (var go in Engine.scene) {
+			if (!Engine.Live(go)) continue;
+			if (type.IsInstanceOfType(go)) list.Add(go);
+			foreach (var c in go.components) if (type.IsInstanceOfType(c)) list.Add(c);
+		}
+		var arr = (Object[])Array.CreateInstance(type, list.Count);
+		list.CopyTo(arr);
+		return arr;
+	}
+}
+
+public sealed class GameObject : Object {
+	internal readonly List<Component> components = new List<Component>(4);
+	internal bool activeSelfF = true, isAsset, dontDestroy, deferredWake;
+	internal readonly Transform tr;
+
+	public GameObject() : this("New Game Object") { }
+	public GameObject(string name) {
+		this.name = name;
+		Engine.Register(this);
+		tr = new Transform();
+		tr.go = this;
+		components.Add(tr);
+	}
+
+	public string tag = "Untagged";
+	public int layer;
+	public Transform transform { get { return tr; } }
+	public GameObject gameObject { get { return this; } }
+	public bool activeSelf { get { return activeSelfF; } }
+	public bool activeInHierarchy {
+		get {
+			for (var t = tr; (object)t != null; t = t.parentT)
+				if (!t.go.activeSelfF) return false;
+			return true;
+		}
+	}
+	public bool active { get { return activeInHierarchy; } set { SetActive(value); } }
+	public void SetActive(bool value) {
+		if (activeSelfF == value) return;
+		bool was = activeInHierarchy;
+		activeSelfF = value;
+		Engine.ActiveChanged(this, was);
+	}
+	public bool CompareTag(string tag) { return this.tag == tag; }
+
+	public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
+	public Component AddComponent(string className) {
+		var t = Engine.FindType(className);
+		if (t == null) { Debug.LogError("AddComponent: no component class named " + className); return null; }
+		return AddComponent(t);
+	}
+	public Component AddComponent(Type componentType) {
+		foreach (RequireComponent rc in componentType.GetCustomAttributes(typeof(RequireComponent), true))
+			foreach (var req in new[] { rc.m_Type0, rc.m_Type1, rc.m_Type2 })
+				if (req != null && GetComponent(req) == null) AddComponent(req);
+		var c = (Component)Activator.CreateInstance(componentType, true);
+		c.go = this;
+		components.Add(c);
+		Engine.WakeAdded(c);
+		return c;
+	}
+
+	public Component GetComponent(Type type) {
+		foreach (var c in components) if (type.IsInstanceOfType(c)) return c;
+		return null;
+	}
+	public T GetComponent<T>() where T : Component { return (T)GetComponent(typeof(T)); }
+	public Component GetComponent(string type) {
+		foreach (var c in components) if (c.GetType().Name == type) return c;
+		return null;
+	}
+	public T[] GetComponents<T>() where T : Component {
+		var list = new List<T>();
+		foreach (var c in components) if (c is T) list.Add((T)c);
+		return list.ToArray();
+	}
+	public Component[] GetComponents(Type type) {
+		var list = new List<Component>();
+		foreach (var c in components) if (type.IsInstanceOfType(c)) list.Add(c);
+		return list.ToArray();
+	}
+	public T GetComponentInChildren<T>() where T : Component { var all = GetComponentsInChildren<T>(); return all.Length > 0 ? all[0] : null; }
+	public T[] GetComponentsInChildren<T>() where T : Component { return GetComponentsInChildren<T>(false); }
+	public T[] GetComponentsInChildren<T>(bool includeInactive) where T : Component {
+		var list = new List<T>();
+		CollectInChildren(this, includeInactive, list);
+		return list.ToArray();
+	}
+	static void CollectInChildren<T>(GameObject go, bool includeInactive, List<T> list) where T : Component {
+		if (!includeInactive && !go.activeInHierarchy) return;
+		foreach (var c in go.components) if (c is T) list.Add((T)c);
+		foreach (var ch in go.tr.children) CollectInChildren(ch.go, includeInactive, list);
+	}
+
+	public Renderer renderer { get { return GetComponent<Renderer>(); } }
+	public Collider collider { get { return GetComponent<Collider>(); } }
+	public AudioSource audio { get { return GetComponent<AudioSource>(); } }
+	public Rigidbody rigidbody { get { return GetComponent<Rigidbody>(); } }
+	public Camera camera { get { return GetComponent<Camera>(); } }
+	public Animation animation { get { return GetComponent<Animation>(); } }
+	public HingeJoint hingeJoint { get { return GetComponent<HingeJoint>(); } }
+
+	public void SendMessage(string methodName) { Engine.Message(this, methodName, null, false, SendMessageOptions.RequireReceiver, 0); }
+	public void SendMessage(string methodName, object value) { Engine.Message(this, methodName, value, true, SendMessageOptions.RequireReceiver, 0); }
+	public void SendMessage(string methodName, object value, SendMessageOptions options) { Engine.Message(this, methodName, value, true, options, 0); }
+	public void SendMessage(string methodName, SendMessageOptions options) { Engine.Message(this, methodName, null, false, options, 0); }
+	public void SendMessageUpwards(string methodName) { Engine.Message(this, methodName, null, false, SendMessageOptions.RequireReceiver, 1); }
+	public void SendMessageUpwards(string methodName, object value) { Engine.Message(this, methodName, value, true, SendMessageOptions.RequireReceiver, 1); }
+	public void SendMessageUpwards(string methodName, object value, SendMessageOptions options) { Engine.Message(this, methodName, value, true, options, 1); }
+	public void SendMessageUpwards(string methodName, SendMessageOptions options) { Engine.Message(this, methodName, null, false, options, 1); }
+	public void BroadcastMessage(string methodName) { Engine.Message(this, methodName, null, false, SendMessageOptions.RequireReceiver, 2); }
+	public void BroadcastMessage(string methodName, object parameter) { Engine.Message(this, methodName, parameter, true, SendMessageOptions.RequireReceiver, 2); }
+	public void BroadcastMessage(string methodName, object parameter, SendMessageOptions options) { Engine.Message(this, methodName, parameter, true, options, 2); }
+	public void BroadcastMessage(string methodName, SendMessageOptions options) { Engine.Message(this, methodName, null, false, options, 2); }
+
+	public static GameObject Find(string name) {
+		foreach (var go in Engine.scene)
+			if (Engine.Live(go) && PathMatches(go, name)) return go;
+		return null;
+	}
+	static bool PathMatches(GameObject go, string path) {
+		bool rooted = path.StartsWith("/");
+		var parts = path.Trim('/').Split('/');
+		var t = go.tr;
+		for (int i = parts.Length - 1; i >= 0; i--) {
+			if ((object)t == null || t.go.name != parts[i]) return false;
+			t = t.parentT;
+		}
+		return !rooted || (object)t == null;
+	}
+	public static GameObject FindWithTag(string tag) { return FindGameObjectWithTag(tag); }
+	public static GameObject FindGameObjectWithTag(string tag) {
+		foreach (var go in Engine.scene)
+			if (go.tag == tag && Engine.Live(go)) return go;
+		return null;
+	}
+	public static GameObject[] FindGameObjectsWithTag(string tag) {
+		var list = new List<GameObject>();
+		foreach (var go in Engine.scene)
+			if (go.tag == tag && Engine.Live(go)) list.Add(go);
+		return list.ToArray();
+	}
+	public static GameObject CreatePrimitive(PrimitiveType type) {
+		var go = new GameObject(type.ToString());
+		go.AddComponent<MeshFilter>();
+		go.AddComponent<MeshRenderer>();
+		if (type == PrimitiveType.Sphere) go.AddComponent<SphereCollider>();
+		else go.AddComponent<BoxCollider>();
+		return go;
+	}
+}
+
+public class Component : Object {
+	internal GameObject go;
+	internal bool awoken, started, enabledCalled;
+
+	public GameObject gameObject { get { return go; } }
+	public Transform transform { get { return go.tr; } }
+	public string tag { get { return go.tag; } set { go.tag = value; } }
+	public bool CompareTag(string tag) { return go.tag == tag; }
+
+	public Renderer renderer { get { return go.renderer; } }
+	public Collider collider { get { return go.collider; } }
+	public AudioSource audio { get { return go.audio; } }
+	public Rigidbody rigidbody { get { return go.rigidbody; } }
+	public Camera camera { get { return go.camera; } }
+	public Animation animation { get { return go.animation; } }
+	public HingeJoint hingeJoint { get { return go.hingeJoint; } }
+
+	public Component GetComponent(Type type) { return go.GetComponent(type); }
+	public T GetComponent<T>() where T : Component { return go.GetComponent<T>(); }
+	public Component GetComponent(string type) { return go.GetComponent(type); }
+	public T[] GetComponents<T>() where T : Component { return go.GetComponents<T>(); }
+	public Component[] GetComponents(Type type) { return go.GetComponents(type); }
+	public T GetComponentInChildren<T>() where T : Component { return go.GetComponentInChildren<T>(); }
+	public T[] GetComponentsInChildren<T>() where T : Component { return go.GetComponentsInChildren<T>(); }
+	public T[] GetComponentsInChildren<T>(bool includeInactive) where T : Component { return go.GetComponentsInChildren<T>(includeInactive); }
+
+	public void SendMessage(string methodName) { go.SendMessage(methodName); }
+	public void SendMessage(string methodName, object value) { go.SendMessage(methodName, value); }
+	public void SendMessage(string methodName, object value, SendMessageOptions options) { go.SendMessage(methodName, value, options); }
+	public void SendMessage(string methodName, SendMessageOptions options) { go.SendMessage(methodName, options); }
+	public void SendMessageUpwards(string methodName) { go.SendMessageUpwards(methodName); }
+	public void SendMessageUpwards(string methodName, object value) { go.SendMessageUpwards(methodName, value); }
+	public void SendMessageUpwards(string methodName, object value, SendMessageOptions options) { go.SendMessageUpwards(methodName, value, options); }
+	public void SendMessageUpwards(string methodName, SendMessageOptions options) { go.SendMessageUpwards(methodName, options); }
+	public void BroadcastMessage(string methodName) { go.BroadcastMessage(methodName); }
+	public void BroadcastMessage(string methodName, object parameter) { go.BroadcastMessage(methodName, parameter); }
+	public void BroadcastMessage(string methodName, object parameter, SendMessageOptions options) { go.BroadcastMessage(methodName, parameter, options); }
+	public void BroadcastMessage(string methodName, SendMessageOptions options) { go.BroadcastMessage(methodName, options); }
+}
+
+public class Behaviour : Component {
+	bool enabledF = true;
+	public bool enabled {
+		get { return enabledF; }
+		set {
+			if (enabledF == value) return;
+			enabledF = value;
+			if (value) Engine.WakeAdded(this); else Engine.Disable(this);
+		}
+	}
+}
+
+public class MonoBehaviour : Behaviour {
+	public static void print(object message) { Debug.Log(message); }
+}
+
+public class Transform : Component, IEnumerable {
+	internal Transform parentT;
+	internal readonly List<Transform> children = new List<Transform>();
+	internal Vector3 lp;
+	internal Quaternion lr = new Quaternion(0, 0, 0, 1);
+	internal Vector3 ls = new Vector3(1, 1, 1);
+
+	internal Transform() { }
+
+	public Transform parent { get { return parentT; } set { SetParent(value, true); } }
+	public void SetParent(Transform parent) { SetParent(parent, true); }
+	public void SetParent(Transform parent, bool worldPositionStays) {
+		if (ReferenceEquals(parent, parentT)) return;
+		Vector3 pos = position, scale = lossyScale;
+		Quaternion rot = rotation;
+		bool was = go.activeInHierarchy;
+		if ((object)parentT != null) parentT.children.Remove(this);
+		parentT = parent;
+		if ((object)parent != null) parent.children.Add(this);
+		if (worldPositionStays) {
+			position = pos;
+			rotation = rot;
+			Vector3 ps = (object)parent != null ? parent.lossyScale : new Vector3(1, 1, 1);
+			ls = new Vector3(Div(scale.x, ps.x), Div(scale.y, ps.y), Div(scale.z, ps.z));
+		}
+		Engine.ActiveChanged(go, was);
+	}
+	static float Div(float a, float b) { return b == 0 ? a : a / b; }
+
+	public int childCount { get { return children.Count; } }
+	public Transform GetChild(int index) { return children[index]; }
+	public Transform Find(string name) {
+		Transform t = this;
+		foreach (var part in name.Split('/')) {
+			Transform found = null;
+			foreach (var ch in t.children) if (ch.go.name == part) { found = ch; break; }
+			if ((object)found == null) return null;
+			t = found;
+		}
+		return t;
+	}
+	public Transform FindChild(string name) { return Find(name); }
+	public Transform root { get { var t = this; while ((object)t.parentT != null) t = t.parentT; return t; } }
+	public IEnumerator GetEnumerator() { return children.ToArray().GetEnumerator(); }
+
+	public Vector3 localPosition { get { return lp; } set { lp = value; } }
+	public Quaternion localRotation { get { return lr; } set { lr = value; } }
+	public Vector3 localScale { get { return ls; } set { ls = value; } }
+	public Vector3 position {
+		get { return (object)parentT == null ? lp : parentT.TransformPoint(lp); }
+		set { lp = (object)parentT == null ? value : parentT.InverseTransformPoint(value); }
+	}
+	public Quaternion rotation {
+		get { return (object)parentT == null ? lr : QMath.Mul(parentT.rotation, lr); }
+		set { lr = (object)parentT == null ? value : QMath.Mul(QMath.Inv(parentT.rotation), value); }
+	}
+	public Vector3 lossyScale {
+		get {
+			if ((object)parentT == null) return ls;
+			var p = parentT.lossyScale;
+			return new Vector3(p.x * ls.x, p.y * ls.y, p.z * ls.z);
+		}
+	}
+	public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = QMath.Euler(value); } }
+	public Vector3 localEulerAngles { get { return lr.eulerAngles; } set { lr = QMath.Euler(value); } }
+	public Vector3 forward { get { return QMath.Rot(rotation, new Vector3(0, 0, 1)); } }
+	public Vector3 up { get { return QMath.Rot(rotation, new Vector3(0, 1, 0)); } }
+	public Vector3 right { get { return QMath.Rot(rotation, new Vector3(1, 0, 0)); } }
+
+	public Vector3 TransformPoint(Vector3 p) {
+		var r = QMath.Rot(lr, new Vector3(p.x * ls.x, p.y * ls.y, p.z * ls.z));
+		r = new Vector3(r.x + lp.x, r.y + lp.y, r.z + lp.z);
+		return (object)parentT == null ? r : parentT.TransformPoint(r);
+	}
+	public Vector3 InverseTransformPoint(Vector3 p) {
+		if ((object)parentT != null) p = parentT.InverseTransformPoint(p);
+		var r = QMath.Rot(QMath.Inv(lr), new Vector3(p.x - lp.x, p.y - lp.y, p.z - lp.z));
+		return new Vector3(Div(r.x, ls.x), Div(r.y, ls.y), Div(r.z, ls.z));
+	}
+	public Vector3 TransformDirection(Vector3 d) { return QMath.Rot(rotation, d); }
+
+	public void Rotate(Vector3 axis, float angle) { lr = QMath.Mul(lr, QMath.AngleAxis(angle, axis)); }
+	public void Rotate(Vector3 eulerAngles) { lr = QMath.Mul(lr, QMath.Euler(eulerAngles)); }
+	public void Rotate(float xAngle, float yAngle, float zAngle) { Rotate(new Vector3(xAngle, yAngle, zAngle)); }
+	public void Translate(Vector3 translation) { var d = TransformDirection(translation); var p = position; position = new Vector3(p.x + d.x, p.y + d.y, p.z + d.z); }
+	public void Translate(float x, float y, float z) { Translate(new Vector3(x, y, z)); }
+}
+
+// Quaternion arithmetic the scene graph needs (Unity's formulas).
+internal static class QMath {
+	internal static Quaternion Mul(Quaternion a, Quaternion b) {
+		return new Quaternion(
+			a.w * b.x + a.x * b.w + a.y * b.z - a.z * b.y,
+			a.w * b.y + a.y * b.w + a.z * b.x - a.x * b.z,
+			a.w * b.z + a.z * b.w + a.x * b.y - a.y * b.x,
+			a.w * b.w - a.x * b.x - a.y * b.y - a.z * b.z);
+	}
+	internal static Quaternion Inv(Quaternion q) {
+		float n = q.x * q.x + q.y * q.y + q.z * q.z + q.w * q.w;
+		if (n == 0) return new Quaternion(0, 0, 0, 1);
+		return new Quaternion(-q.x / n, -q.y / n, -q.z / n, q.w / n);
+	}
+	internal static Vector3 Rot(Quaternion q, Vector3 v) {
+		float x = q.x * 2f, y = q.y * 2f, z = q.z * 2f;
+		float xx = q.x * x, yy = q.y * y, zz = q.z * z, xy = q.x * y, xz = q.x * z, yz = q.y * z;
+		float wx = q.w * x, wy = q.w * y, wz = q.w * z;
+		return new Vector3(
+			(1f - (yy + zz)) * v.x + (xy - wz) * v.y + (xz + wy) * v.z,
+			(xy + wz) * v.x + (1f - (xx + zz)) * v.y + (yz - wx) * v.z,
+			(xz - wy) * v.x + (yz + wx) * v.y + (1f - (xx + yy)) * v.z);
+	}
+	internal static Quaternion AngleAxis(float angle, Vector3 axis) {
+		float len = (float)Math.Sqrt(axis.x * axis.x + axis.y * axis.y + axis.z * axis.z);
+		if (len == 0) return new Quaternion(0, 0, 0, 1);
+		float half = angle * (float)Math.PI / 360f, s = (float)Math.Sin(half) / len;
+		return new Quaternion(axis.x * s, axis.y * s, axis.z * s, (float)Math.Cos(half));
+	}
+	// Unity's order: z, then x, then y.
+	internal static Quaternion Euler(Vector3 e) {
+		return Mul(AngleAxis(e.y, new Vector3(0, 1, 0)), Mul(AngleAxis(e.x, new Vector3(1, 0, 0)), AngleAxis(e.z, new Vector3(0, 0, 1))));
+	}
+}
+}
