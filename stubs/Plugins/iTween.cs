@@ -155,13 +155,14 @@ public class iTween : MonoBehaviour {
 			started = true;
 			from = GetValue();
 			if (kind == Kind.Fade) {
-				Renderer[] rs = GetComponentsInChildren<Renderer>();
-				fadeMats = new Material[rs.Length];
-				fadeFrom = new float[rs.Length];
-				for (int i = 0; i < rs.Length; i++) {
-					fadeMats[i] = rs[i].material;
-					fadeFrom[i] = fadeMats[i].color.a;
+				// Renderers with no material are left out.
+				ArrayList mats = new ArrayList();
+				foreach (Renderer r in GetComponentsInChildren<Renderer>()) {
+					if (r.material != null) mats.Add(r.material);
 				}
+				fadeMats = (Material[]) mats.ToArray(typeof(Material));
+				fadeFrom = new float[fadeMats.Length];
+				for (int i = 0; i < fadeMats.Length; i++) fadeFrom[i] = fadeMats[i].color.a;
 			}
 		}
 		float t = time > 0 ? elapsed / time : 1;

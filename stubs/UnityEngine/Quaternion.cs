@@ -28,14 +28,6 @@ namespace UnityEngine
 		}
 		public static Quaternion Euler(Vector3 euler) { return Euler(euler.x, euler.y, euler.z); }
 
-		public static Quaternion AngleAxis(float angle, Vector3 axis)
-		{
-			Vector3 n = axis.normalized;
-			double h = angle * Math.PI / 360.0;
-			float s = (float)Math.Sin(h);
-			return new Quaternion(n.x * s, n.y * s, n.z * s, (float)Math.Cos(h));
-		}
-
 		public Vector3 eulerAngles
 		{
 			get
@@ -45,9 +37,10 @@ namespace UnityEngine
 				double m00 = 1 - s * (y * y + z * z), m02 = s * (x * z + w * y);
 				double m10 = s * (x * y + w * z), m11 = 1 - s * (x * x + z * z), m12 = s * (y * z - w * x);
 				double m20 = s * (x * z - w * y), m22 = 1 - s * (x * x + y * y);
-				double sx = Math.Max(-1.0, Math.Min(1.0, -m12));
-				double ex = Math.Asin(sx), ey, ez;
-				if (Math.Abs(sx) < 0.999999)
+				// m12 = -sin(x), m10 = cos(x) sin(z), m11 = cos(x) cos(z): atan2 keeps x exact near +-90.
+				double cx = Math.Sqrt(m10 * m10 + m11 * m11);
+				double ex = Math.Atan2(-m12, cx), ey, ez;
+				if (cx > 1e-5)
 				{
 					ey = Math.Atan2(m02, m22);
 					ez = Math.Atan2(m10, m11);
@@ -70,14 +63,7 @@ namespace UnityEngine
 			return f >= 360f ? 0f : f;
 		}
 
-		public static Quaternion Inverse(Quaternion q)
-		{
-			float n = q.x * q.x + q.y * q.y + q.z * q.z + q.w * q.w;
-			if (n <= 0f) return q;
-			return new Quaternion(-q.x / n, -q.y / n, -q.z / n, q.w / n);
-		}
-
-		public static float Dot(Quaternion a, Quaternion b) { return a.x * b.x + a.y * b.y + a.z * b.z + a.w * b.w; }
+		static float Dot(Quaternion a, Quaternion b) { return a.x * b.x + a.y * b.y + a.z * b.z + a.w * b.w; }
 
 		public static Quaternion operator *(Quaternion a, Quaternion b)
 		{

@@ -63,20 +63,6 @@ namespace UnityEngine
 		public static Vector3 forward { get { return new Vector3(0f, 0f, 1f); } }
 		public static Vector3 back { get { return new Vector3(0f, 0f, -1f); } }
 
-		public float this[int index]
-		{
-			get
-			{
-				switch (index) { case 0: return x; case 1: return y; case 2: return z; }
-				throw new IndexOutOfRangeException("Invalid Vector3 index!");
-			}
-			set
-			{
-				switch (index) { case 0: x = value; break; case 1: y = value; break; case 2: z = value; break;
-					default: throw new IndexOutOfRangeException("Invalid Vector3 index!"); }
-			}
-		}
-
 		public float sqrMagnitude { get { return x * x + y * y + z * z; } }
 		public float magnitude { get { return (float)Math.Sqrt(x * x + y * y + z * z); } }
 		public Vector3 normalized
@@ -87,12 +73,8 @@ namespace UnityEngine
 				return m > 1E-05f ? this / m : zero;
 			}
 		}
-		public void Normalize() { this = normalized; }
 
 		public static float Distance(Vector3 a, Vector3 b) { return (a - b).magnitude; }
-		public static float Dot(Vector3 a, Vector3 b) { return a.x * b.x + a.y * b.y + a.z * b.z; }
-		public static Vector3 Cross(Vector3 a, Vector3 b) { return new Vector3(a.y * b.z - a.z * b.y, a.z * b.x - a.x * b.z, a.x * b.y - a.y * b.x); }
-		public static Vector3 Scale(Vector3 a, Vector3 b) { return new Vector3(a.x * b.x, a.y * b.y, a.z * b.z); }
 		public static Vector3 Lerp(Vector3 a, Vector3 b, float t)
 		{
 			t = Mathf.Clamp01(t);

@@ -1,0 +1,121 @@
+using System;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+// Shared builders: a fresh engine and save folder, frames, taps, and the objects a scene or prefab would hold.
+public static class Host
+{
+	// A new engine state and an empty save folder; the game's statics that outlive a scene are put back.
+	public static string Fresh()
+	{
+		EngineHost.Reset();
+		string dir = Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N"));
+		Directory.CreateDirectory(dir);
+		Application.persistentDataPath = dir;
+		ACCOUNT.Reset();
+		ObjBase.mute = false;
+		PUBLIC.language = Language.English;
+		GAME.gameState = GAME.GameState.STOP;
+		GAME.pauseCount = 0;
+		GAME.currentScene = null;
+		return dir;
+	}
+
+	public static void Frames(int n = 1, float dt = 1f / 30f)
+	{
+		for (int i = 0; i < n; i++) EngineHost.Frame(dt);
+	}
+
+	// Runs frames until the condition holds; fails after max frames.
+	public static void Until(Func<bool> done, int max = 600, float dt = 1f / 30f)
+	{
+		for (int i = 0; i < max && !done(); i++) EngineHost.Frame(dt);
+		Assert.True(done(), "condition not reached in " + max + " frames");
+	}
+
+	// The main camera of a 1024x768 scene, as the game's scenes hold it.
+	public static GameObject Camera()
+	{
+		GameObject cam = new GameObject("Main Camera");
+		cam.tag = "MainCamera";
+		cam.AddComponent<Camera>();
+		cam.AddComponent("Camera2D");
+		cam.transform.position = new Vector3(0, 0, -100);
+		return cam;
+	}
+
+	// An object named name under parent, with the given components added in order.
+	public static GameObject Obj(string name, GameObject parent, params Type[] components)
+	{
+		GameObject go = new GameObject(name);
+		if (parent != null) {
+			go.transform.parent = parent.transform;
+			go.transform.localPosition = Vector3.zero;
+		}
+		foreach (Type t in components) go.AddComponent(t);
+		return go;
+	}
+
+	// A tappable button: a TouchObject (or subclass) with a box collider of the given size.
+	public static GameObject Button(string name, GameObject parent, Vector3 localPosition, Type touch = null)
+	{
+		GameObject go = Obj(name, parent, typeof(BoxCollider), touch ?? typeof(TouchObject));
+		go.transform.localPosition = localPosition;
+		((BoxCollider)go.collider).size = new Vector3(40, 40, 10);
+		return go;
+	}
+
+	public static Vector3 ScreenPoint(GameObject go)
+	{
+		return UnityEngine.Camera.main.WorldToScreenPoint(go.transform.position);
+	}
+
+	// A press and release over the object, as a player's tap; the frames around let the touch controller see it.
+	public static void Tap(GameObject go)
+	{
+		Frames();
+		Vector3 p = ScreenPoint(go);
+		Input.SetMouse(p, true);
+		Frames();
+		Input.SetMouse(p, false);
+		Frames(2);
+	}
+
+	// A press at from, moved to to over a few frames, then released.
+	public static void Drag(Vector3 from, Vector3 to, int steps = 5)
+	{
+		Frames();
+		Input.SetMouse(from, true);
+		Frames();
+		for (int i = 1; i <= steps; i++) {
+			Input.SetMouse(Vector3.Lerp(from, to, (float)i / steps), true);
+			Frames();
+		}
+		Input.SetMouse(to, false);
+		Frames(2);
+	}
+
+	// A menu prefab: the Menu subclass on the root, CONTENT with the named children, and bg with Sprite2D.
+	public static void MenuPrefab(string name, Type menu, params string[] children)
+	{
+		EngineHost.RegisterPrefab(name, () => {
+			GameObject root = new GameObject(name);
+			GameObject content = Obj("CONTENT", root);
+			Obj("bg", root, typeof(Sprite2D));
+			int i = 0;
+			foreach (string child in children) {
+				if (child.StartsWith("button-"))
+					Button(child, content, new Vector3(-300 + 60 * (i++ % 10), 200 - 60 * (i / 10), 0));
+				else if (child.StartsWith("txt"))
+					Obj(child, content, typeof(ObjectText));
+				else
+					Obj(child, content);
+			}
+			root.AddComponent(menu);
+			return root;
+		});
+	}
+}
