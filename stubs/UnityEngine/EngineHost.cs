@@ -316,9 +316,9 @@ internal static class Engine {
 			foreach (var c in go.components.ToArray())
 				if (c.started && c.enabledCalled && !c.destroyed && Live(go)) Call(c, "Update");
 		}
-		while (loads.Count > 0) {
-			var op = loads[0];
-			loads.RemoveAt(0);
+		var pending = loads.ToArray();
+		loads.Clear();
+		foreach (var op in pending) {
 			if (!op.additive)
 				foreach (var go in scene.ToArray())
 					if ((object)go.tr.parentT == null && !go.dontDestroy) DestroyNow(go);

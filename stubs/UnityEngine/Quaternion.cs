@@ -32,7 +32,8 @@ namespace UnityEngine
 		{
 			get
 			{
-				double n = (double)x * x + (double)y * y + (double)z * z + (double)w * w;
+				double x = this.x, y = this.y, z = this.z, w = this.w;
+				double n = x * x + y * y + z * z + w * w;
 				double s = n > 0 ? 2.0 / n : 0;
 				double m00 = 1 - s * (y * y + z * z), m02 = s * (x * z + w * y);
 				double m10 = s * (x * y + w * z), m11 = 1 - s * (x * x + z * z), m12 = s * (y * z - w * x);

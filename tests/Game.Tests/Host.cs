@@ -98,6 +98,20 @@ public static class Host
 		Frames(2);
 	}
 
+	// The prefabs ROOT.Awake opens: DARKNESS and the five shared menus with the child names their code looks up.
+	public static void RootPrefabs()
+	{
+		EngineHost.RegisterPrefab("DARKNESS", () => Obj("DARKNESS", null, typeof(Sprite2D), typeof(Darkness)));
+		MenuPrefab("MENU-TASK", typeof(MenuTask), "txt-title", "txt-task", "txt-task-title", "button-start", "button-more", "button-close");
+		MenuPrefab("MENU-RESULT", typeof(MenuResult), "star-1", "star-2", "star-3", "best-star-1", "best-star-2", "best-star-3",
+			"txt-res", "txt-best", "txt-award", "txt-score", "txt-title", "button-replay", "button-next", "button-exit");
+		MenuPrefab("MENU-BUY-COMBO", typeof(MenuBuyCombo), "COST", "VALUE", "VALUE-ENERGY", "VALUE-LEVEL", "WAIT", "txt-nomoney",
+			"txt-value", "txt-name", "txt-title", "txt-info", "txt-time", "txt-wait", "button-buy", "button-iap", "button-close");
+		MenuPrefab("MENU-BUY-WEAPON", typeof(MenuBuyWeapon), "txt-title", "txt-about", "pic", "txt-cost", "txt-count", "txt-nomoney",
+			"button-add", "button-dec", "button-buy", "button-iap", "button-close");
+		MenuPrefab("MENU-RATING-UP", typeof(MenuRatingUp), "doll", "txt-name", "button-close");
+	}
+
 	// A menu prefab: the Menu subclass on the root, CONTENT with the named children, and bg with Sprite2D.
 	public static void MenuPrefab(string name, Type menu, params string[] children)
 	{
