@@ -127,11 +127,9 @@ public class ACCOUNT : XMLStoreClass {
 				}
 			}
 			
-			if (idsCorrect.Count > 1) {
-				person_ids = new string[idsCorrect.Count];
-				for (int i = 0; i < idsCorrect.Count; i++) {
-					person_ids[i] = (string)idsCorrect[i];
-				}
+			person_ids = new string[idsCorrect.Count];
+			for (int i = 0; i < idsCorrect.Count; i++) {
+				person_ids[i] = (string)idsCorrect[i];
 			}
 			
 			record.person_ids = person_ids;
@@ -736,6 +734,13 @@ public class ACCOUNT : XMLStoreClass {
 			account = new ACCOUNT();
 		}
 		account.record.language = language;
+	}
+
+	public static Language GetLanguage() {
+		if (account == null) {
+			account = new ACCOUNT();
+		}
+		return account.record.language;
 	}
 
 	// ENERGY

@@ -59,6 +59,8 @@ public class ControlEnergy : TouchObject
 		int energy = ACCOUNT.GetEnergy();
 		if (energy < 5)
 		{
+			// The timer texts hidden at full energy are shown again.
+			if (txtTimes != null) foreach (GameObject txt in txtTimes) txt.SetActive(true);
 			float dTime = ACCOUNT.GetEnergyTime();
 			// 125 seconds gives dMin 2 and dSec 5, shown as "+1 <at> 2:05". Text is rewritten only
 			// when these change.

@@ -76,7 +76,7 @@ public class DesHelper
 		var mac = CalculateMac(msg, masterKey, terminalId);
 		
 		var res = HexHelper.ToHexString(mac);
-		if (res != "BB 2F 9D 99")
+		if (res != "BB2F9D99")
 		{
 			throw new ApplicationException("MAC test failed");
 		}

@@ -157,7 +157,8 @@ public class FONT : MonoBehaviour {
 				if(mapItem==null)
 				{
 					Debug.LogWarning("FONT.getText error! picName="+picName+" don't exist!");
-					mapItem = baseMapList.getItem(getPicName('?'));
+					picName = getPicName('?');
+					mapItem = baseMapList.getItem(picName);
 				}
 
 				// Each glyph advances by its width plus a fixed gap of 72/15 = 4.8, rounded down

@@ -66,7 +66,7 @@ public class FontContainerExplosionClass : FontContainer {
 		// Negative or out-of-range ids pick a random piece frame between pieceNFrom and pieceNTo;
 		// a negative pieceNFrom or pieceNTo drops the number from the name entirely.
 		if (t < 0 || t > pieceNTo) {
-			t = (int)Mathf.Round(Random.Range(pieceNFrom,pieceNTo));
+			t = (int)Mathf.Round(Random.Range(pieceNFrom,pieceNTo+1));
 		}
 		string pieceNameTmp = string.Empty;
 		if (pieceNFrom >= 0 && pieceNTo >= 0) {

@@ -22,7 +22,7 @@ public class FontContainerFlicker : FontContainer {
 	private bool	stop = false;
 	private bool	started = false;
 
-	private void Start(){
+	protected override void onStart(){
 		// The starting alpha becomes the peak of every pulse.
 		fadeFrom = getAlpha ();
 		if (startOnAwake == true) {

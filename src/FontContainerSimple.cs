@@ -38,6 +38,7 @@ public class FontContainerSimple : FontContainer {
 	}
 	protected override void CatchMessage(string message){
 		if (message.Length > 0 && message == messageToStart && toKill == false) {
+			toKill = true;
 			SendMessage(onTapMessage);
 			releaseChar();
 		}

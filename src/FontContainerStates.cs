@@ -58,7 +58,7 @@ public class FontContainerStates : FontContainer {
 		result.AddComponent <SpriteTextureMap2D>();
 		int t = id;
 		if (t < 0 || t > pieceNTo) {
-			t = (int)Mathf.Round(Random.Range(pieceNFrom,pieceNTo));
+			t = (int)Mathf.Round(Random.Range(pieceNFrom,pieceNTo+1));
 		}
 		string pieceNameTmp = string.Empty;
 		if (pieceNFrom >= 0 && pieceNTo >= 0) {

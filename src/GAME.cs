@@ -667,13 +667,13 @@ public class GAME:Scene
         // only.
         if(gameResult.stars>0)
         {
-            saveResult(gameResult);
-
-            // First completion of the scene is reported separately, before later replays.
+            // First completion of the scene is reported separately, before saveResult stores the
+            // stars.
             if(ACCOUNT.GetStars(currentScene.id)<=0)
             {
                 FLURRY.levelComplete(gameResult,ACCOUNT.GetAward(currentScene.id,gameResult.stars).score);
             }
+            saveResult(gameResult);
             FLURRY.levelTime(currentScene.id,dt,gameSteps,gameResult.stars);
 
             TapJoy.CheckEngagements();
@@ -954,6 +954,9 @@ public class GAME:Scene
             }
         }
     }
+
+    // The engine's pause message; ObjBase names it OnPause.
+    void OnApplicationPause(bool pause) { OnPause(pause); }
 
     protected override void OnPause(bool pause)
     {

@@ -18,9 +18,9 @@ public class ObjectExplosionSprite : ObjectExplosion
 		pieceObj.renderer.sharedMaterial = renderer.sharedMaterial;
 		pieceObj.AddComponent<SpriteTextureMap2D>();
 		int j = id;
-		// An id below zero or above pieceNTo picks a random piece number; the float Random.Range
-		// overload can return pieceNTo itself, so both ends are reachable.
-		if(j < 0 || j > pieceNTo) j = (int)Mathf.Round(Random.Range(pieceNFrom, pieceNTo));
+		// An id below zero or above pieceNTo picks a random piece number from pieceNFrom to pieceNTo;
+		// the int Random.Range excludes its maximum, hence pieceNTo + 1.
+		if(j < 0 || j > pieceNTo) j = (int)Mathf.Round(Random.Range(pieceNFrom, pieceNTo + 1));
 		string num = string.Empty;
 		// A negative bound in either field drops the number, so every piece uses the bare
 		// pieceName picture.

@@ -17,7 +17,9 @@ public class ROOT : MonoBehaviour
 	void Awake() 
 	{
 		PUBLIC.OutDebug("------ ROOT.Awake");
-		PUBLIC.language 			= PUBLIC.getSystemLanguage();
+		// A saved language wins over the system language, which is the default until one is chosen.
+		PUBLIC.language 			= ACCOUNT.GetLanguage() != Language.NONE ? ACCOUNT.GetLanguage() : PUBLIC.getSystemLanguage();
+		ObjBase.mute 				= !ACCOUNT.GetSoundState();
 		Screen.sleepTimeout 		= SleepTimeout.NeverSleep;
 		
 		bool isFull					= ACCOUNT.IsFull();
@@ -79,13 +81,6 @@ public class ROOT : MonoBehaviour
 			message 		= strs[0];
 			
 			PUBLIC.tourID 	= -1;
-		}
-		
-		// URLs are opened here and again in the default case, so a URL message opens the link
-		// twice.
-		if(message.Contains("http://"))
-		{
-			goToURL(message);
 		}
 		
 		switch (message) 

@@ -94,10 +94,7 @@ public class RecordLocalization : XMLStoreClass {
 		if (n < 10) {
 			return n;
 		}
-		// Float fraction of n/10 times 10; rounding error can make this one less than the true
-		// digit for some n.
-		float z = (float)n / 10 - Mathf.Floor((float)n / 10);
-		return Mathf.FloorToInt(z * 10);
+		return n % 10;
 	}
 	
 	/// <summary>

@@ -56,10 +56,10 @@ public class STARTBanner : ObjBase
 				bannerReady = true;
 			}
 			
-			// This path sets ready without calling onReadyAction. Only onReady invokes it.
+			// With no interstitial after 10 s it becomes ready the same way, onReadyAction included.
 			if (!bannerReady && !BANNER.HasInterstitial() && Time.time - startTime > 10)
 			{
-				ready = true;
+				onReady();
 			}
 		}
 		else if (killOnReady)

@@ -50,11 +50,13 @@ namespace UnityEngine
 		static readonly LocalUser user = new LocalUser();
 
 		public static LocalUser localUser { get { return user; } }
+		/// <summary>Each report and UI call made, e.g. "ReportScore 120 BOARD", "ShowAchievementsUI".</summary>
+		public static readonly System.Collections.Generic.List<string> calls = new System.Collections.Generic.List<string>();
 
-		public static void ReportScore(long score, string board, Action<bool> callback) { if (callback != null) callback(false); }
-		public static void ReportProgress(string achievementID, double progress, Action<bool> callback) { if (callback != null) callback(false); }
-		public static void ShowAchievementsUI() { }
-		public static void ShowLeaderboardUI() { }
+		public static void ReportScore(long score, string board, Action<bool> callback) { calls.Add("ReportScore " + score + " " + board); if (callback != null) callback(false); }
+		public static void ReportProgress(string achievementID, double progress, Action<bool> callback) { calls.Add("ReportProgress " + achievementID + " " + progress); if (callback != null) callback(false); }
+		public static void ShowAchievementsUI() { calls.Add("ShowAchievementsUI"); }
+		public static void ShowLeaderboardUI() { calls.Add("ShowLeaderboardUI"); }
 	}
 }
 

@@ -98,10 +98,23 @@ public static class Host
 		Frames(2);
 	}
 
+	// A sprite's renderer gets a blank material, as a prefab's sprite has one (Sprite2D alpha lives there).
+	public static GameObject Sprite(GameObject go)
+	{
+		go.renderer.material = new Material();
+		return go;
+	}
+
+	// The DARKNESS prefab that PUBLIC.createDarkness loads: a Sprite2D faded by Darkness.
+	public static void Darkness()
+	{
+		EngineHost.RegisterPrefab("DARKNESS", () => Sprite(Obj("DARKNESS", null, typeof(Sprite2D), typeof(global::Darkness))));
+	}
+
 	// The prefabs ROOT.Awake opens: DARKNESS and the five shared menus with the child names their code looks up.
 	public static void RootPrefabs()
 	{
-		EngineHost.RegisterPrefab("DARKNESS", () => Obj("DARKNESS", null, typeof(Sprite2D), typeof(Darkness)));
+		Darkness();
 		MenuPrefab("MENU-TASK", typeof(MenuTask), "txt-title", "txt-task", "txt-task-title", "button-start", "button-more", "button-close");
 		MenuPrefab("MENU-RESULT", typeof(MenuResult), "star-1", "star-2", "star-3", "best-star-1", "best-star-2", "best-star-3",
 			"txt-res", "txt-best", "txt-award", "txt-score", "txt-title", "button-replay", "button-next", "button-exit");
@@ -118,7 +131,7 @@ public static class Host
 		EngineHost.RegisterPrefab(name, () => {
 			GameObject root = new GameObject(name);
 			GameObject content = Obj("CONTENT", root);
-			Obj("bg", root, typeof(Sprite2D));
+			Sprite(Obj("bg", root, typeof(Sprite2D)));
 			int i = 0;
 			foreach (string child in children) {
 				if (child.StartsWith("button-"))

@@ -1,0 +1,337 @@
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+using Xunit;
+
+// Catches every message ROOT broadcasts down, as a scene's objects would.
+public class MessageProbe : ObjBase
+{
+	public List<string> got = new List<string>();
+	protected override void CatchMessage(string message) { got.Add(message); }
+}
+
+public class MenuTests
+{
+	// ROOT (with the shared menus, DARKNESS and the offer-wall listener), the camera under it and a message probe.
+	internal static MessageProbe Stage()
+	{
+		Host.Fresh();
+		GoogleBilling.products.Clear();
+		GoogleBilling.approvePurchases = false;
+		TapjoyAndroid.points = 0;
+		TapJoy.tapJoyPoints = 0;
+		Host.RootPrefabs();
+		Prefab("MENU-TASK", typeof(MenuTask), true, "txt-title", "txt-task", "txt-task-title", "button-start", "button-more", "button-close");
+		Prefab("MENU-BUY-COMBO", typeof(MenuBuyCombo), true, "COST/txt", "VALUE/txt-value", "VALUE-ENERGY", "VALUE-LEVEL", "WAIT/txt-time",
+			"txt-nomoney", "txt-title", "txt-info", "txt-name", "button-buy", "button-iap", "button-close");
+		Prefab("MENU-BUY-WEAPON", typeof(MenuBuyWeapon), true, "txt-title", "txt-about", "pic", "txt-cost", "txt-count", "txt-nomoney",
+			"button-add", "button-dec", "button-buy", "button-iap", "button-close");
+		Prefab("MENU-IAP", typeof(MenuIAP), false, "IAP-1!/txt", "IAP-1!/txt-usd", "IAP-3!/txt", "IAP-3!/txt-usd", "IAP-5!/txt", "IAP-5!/txt-usd",
+			"TAPJOY!", "txt-title", "button-close");
+		Prefab("MENU-IAP-SUCCESS", typeof(Menu), false, "MONEY/txt", "txt-title", "button-close");
+		Prefab("MENU-IAP-FAIL", typeof(Menu), false, "button-close");
+		Prefab("MENU-RESULT", typeof(MenuResult), false, "star-1", "star-2", "star-3", "best-star-1", "best-star-2", "best-star-3",
+			"txt-res", "txt-best", "txt-award", "txt-score", "txt-title", "button-replay", "button-next", "button-exit");
+		GameObject cam = Host.Camera();
+		ObjBase.initROOT();
+		cam.transform.parent = ObjBase.ROOT.transform;
+		return Host.Obj("PROBE", ObjBase.ROOT, typeof(MessageProbe)).GetComponent<MessageProbe>();
+	}
+
+	// A menu prefab: root with the Menu subclass (hideble as given), bg (Sprite2D) and CONTENT; each path
+	// "A/b" makes its chain under CONTENT. Leaves: "button-*" or "X!" a button, "txt*" an ObjectText,
+	// "pic", "star-*", "coin" a SpriteTextureMap2D.
+	internal static void Prefab(string name, Type menu, bool hideble, params string[] paths)
+	{
+		EngineHost.RegisterPrefab(name, () => {
+			GameObject root = new GameObject(name);
+			GameObject content = Host.Obj("CONTENT", root);
+			Host.Sprite(Host.Obj("bg", root, typeof(Sprite2D)));
+			int i = 0;
+			foreach (string path in paths) {
+				GameObject parent = content;
+				foreach (string part in path.Split('/')) {
+					string n = part.TrimEnd('!');
+					Transform old = parent.transform.FindChild(n);
+					if (old != null) { parent = old.gameObject; continue; }
+					if (part.EndsWith("!") || n.StartsWith("button-")) {
+						parent = Host.Button(n, parent, new Vector3(-450 + 90 * (i % 10), 300 - 90 * (i / 10), 0));
+						i++;
+					} else if (n.StartsWith("txt")) parent = Host.Obj(n, parent, typeof(ObjectText));
+					else if (n == "pic" || n == "coin" || n.Contains("star-")) { parent = Host.Obj(n, parent, typeof(SpriteTextureMap2D)); Host.Sprite(parent); }
+					else parent = Host.Obj(n, parent);
+				}
+			}
+			((Menu)root.AddComponent(menu)).hideble = hideble;
+			return root;
+		});
+	}
+
+	// Opens a menu as the game does and lets its slide-in finish.
+	internal static T Open<T>(string name, Action<T> init = null) where T : Menu
+	{
+		T menu = PUBLIC.OpenMenu(name).GetComponent<T>();
+		if (init != null) init(menu);
+		Host.Frames(25);
+		return menu;
+	}
+
+	// n scenes solved with one star: the energy refill delay grows with it (0 solved refills at once).
+	internal static void Solve(int n)
+	{
+		for (int i = 0; i < n; i++) ACCOUNT.AddResults(LEVELS.getSCENE(i).id, 1, 30f, 5);
+	}
+
+	internal static void Tap(Component menu, string button)
+	{
+		Host.Tap(ObjBase.findWithNameDeep(menu.gameObject, button));
+		Host.Frames(25);
+	}
+
+	internal static string Text(Component menu, string name)
+	{
+		return ObjBase.findWithNameDeep(menu.gameObject, name).GetComponent<ObjectText>().text.en;
+	}
+
+	internal static GameObject Child(Component menu, string name)
+	{
+		return ObjBase.findWithNameDeep(menu.gameObject, name);
+	}
+
+	internal static string Pic(Component menu, string name)
+	{
+		return Child(menu, name).GetComponent<SpriteTextureMap2D>().getPictureName();
+	}
+
+	internal static bool Shown(string name)
+	{
+		GameObject[] list = PUBLIC.GetActiveMenuList();
+		return list != null && Array.Exists(list, m => m.name == name);
+	}
+
+	[Fact]
+	public void OpenMenuSlidesInAndACloseButtonDeletesTheMenuAndReshowsTheQueuedOne()
+	{
+		Stage();
+		Prefab("MENU-A", typeof(Menu), false, "button-close");
+		Prefab("MENU-Q", typeof(Menu), true);
+		Menu first = Open<Menu>("MENU-Q");
+		first.gameObject.SetActive(false);
+		Menu a = PUBLIC.OpenMenu("MENU-A").GetComponent<Menu>();
+		GameObject content = ObjBase.findWithNameDeep(a.gameObject, "CONTENT");
+		Assert.Equal(-1000f, content.transform.localPosition.y);
+		Assert.Equal(0f, Child(a, "bg").GetComponent<Sprite2D>().getAlfa());
+		Assert.Same(a.gameObject, PUBLIC.OpenMenu("MENU-A"));
+		Host.Frames(25);
+		Assert.Equal(Vector3.zero, content.transform.localPosition);
+		Assert.Equal(1f, Child(a, "bg").GetComponent<Sprite2D>().getAlfa());
+		a.AddOnKillUnhide(first.gameObject);
+		Tap(a, "button-close");
+		Assert.True(a == null);
+		Assert.True(first.gameObject.activeSelf);
+	}
+
+	[Fact]
+	public void AHidebleMenuHidesOnBackAndIsReusedWhenOpenedAgain()
+	{
+		Stage();
+		Prefab("MENU-B", typeof(Menu), true, "button-back");
+		Menu b = Open<Menu>("MENU-B");
+		Tap(b, "button-back");
+		Assert.False(b.gameObject.activeSelf);
+		Assert.False(Shown("MENU-B"));
+		Assert.Same(b, Open<Menu>("MENU-B"));
+		Assert.True(Shown("MENU-B"));
+	}
+
+	[Theory]
+	[InlineData("button-replay", 0, "MENU_MESSAGE_REPLAY")]
+	[InlineData("button-next", 0, "MENU_MESSAGE_NEXT")]
+	[InlineData("button-next", -1, "GAME_MESSAGE_EXIT")]
+	[InlineData("button-exit", 0, "GAME_MESSAGE_EXIT")]
+	public void ResultButtonsCloseTheMenuWithTheirMessage(string button, int scene, string message)
+	{
+		MessageProbe probe = Stage();
+		Prefab("MENU-C", typeof(Menu), false, "button-replay", "button-next", "button-exit");
+		GAME.currentScene = LEVELS.getSCENE(scene < 0 ? LEVELS.getSCENESLen() - 1 : scene);
+		Menu c = Open<Menu>("MENU-C");
+		Tap(c, button);
+		Assert.True(c == null);
+		Assert.Contains(message, probe.got);
+	}
+
+	[Fact]
+	public void RiseAndDownDarknessRunTheirActionAfterTheFade()
+	{
+		Stage();
+		bool up = false, down = false;
+		PUBLIC.riseDarkness(() => up = true);
+		Host.Frames(20);
+		Assert.False(up);
+		Host.Until(() => up, 30);
+		Assert.Equal(1f, PUBLIC.DARKNESS.renderer.material.color.a);
+		PUBLIC.downDarkness(() => down = true);
+		Host.Until(() => down, 40);
+		Assert.Equal(0f, PUBLIC.DARKNESS.renderer.material.color.a);
+		Host.Frames();
+		Assert.False(PUBLIC.DARKNESS.gameObject.activeSelf);
+	}
+
+	[Fact]
+	public void ResultMenuShowsStarsTimesAndAward()
+	{
+		Stage();
+		MenuResult m = Open<MenuResult>("MENU-RESULT", r => r.Init(new RecordResult { scene_id = "scene-02", stars = 2, time = 12.34f },
+			new RecordResult { scene_id = "scene-02", stars = 3, time = 9f }, new RecordAward { money = new Money { ingame = 7 }, score = 9 }));
+		Assert.Equal("star-full.png", Pic(m, "star-2"));
+		Assert.Equal("star-empty.png", Pic(m, "star-3"));
+		Assert.Equal("star-full.png", Pic(m, "best-star-3"));
+		Assert.Equal("12 seconds", Text(m, "txt-res"));
+		Assert.Equal("9 seconds", Text(m, "txt-best"));
+		Assert.Equal("7", Text(m, "txt-award"));
+		Assert.Equal("score: +9", Text(m, "txt-score"));
+		Assert.Equal("The way is open!", Text(m, "txt-title"));
+	}
+
+	[Fact]
+	public void FailAndAchievementMenusShowWhatTheyAreGiven()
+	{
+		Stage();
+		Prefab("MENU-RESULT-FAIL", typeof(MenuResultFail), false, "txt-word", "txt-title");
+		Prefab("MENU-ACHIVEMENT", typeof(MenuAchivement), false, "pic", "txt-name", "txt-task", "txt-next-name", "txt-next-task", "button-close");
+		MenuResultFail f = Open<MenuResultFail>("MENU-RESULT-FAIL", r => r.Init("You lose!", "GHOST"));
+		Assert.Equal("GHOST", Text(f, "txt-word"));
+		Assert.Equal("You lose!", Text(f, "txt-title"));
+		bool closed = false;
+		string[] ids = LEVELS.GetPersonIds();
+		MenuAchivement a = Open<MenuAchivement>("MENU-ACHIVEMENT", r => r.Init(ids[0], () => closed = true));
+		Assert.Equal(PERSONS.getPerson(ids[0]).name.en, Text(a, "txt-name"));
+		Assert.Equal(PERSONS.getPerson(ids[1]).name.en, Text(a, "txt-next-name"));
+		Assert.Equal("pic-" + PERSONS.getPerson(ids[0]).visual + ".png", Pic(a, "pic"));
+		Tap(a, "button-close");
+		Assert.True(closed);
+	}
+
+	[Theory]
+	[InlineData(RecordAccount.SEX.MALE, "-MAN")]
+	[InlineData(RecordAccount.SEX.FEMALE, "")]
+	public void RatingUpShowsTheRankAndTheDollOfThePlayersSex(RecordAccount.SEX sex, string suffix)
+	{
+		Stage();
+		ACCOUNT.SetSex(sex);
+		RecordRating rating = RATINGS.getRating();
+		foreach (string doll in new[] { rating.visual, rating.visual + "-MAN" }) {
+			string n = doll;
+			EngineHost.RegisterPrefab(n, () => { GameObject d = Host.Obj(n, null); d.tag = n; return d; });
+		}
+		MenuRatingUp m = Open<MenuRatingUp>("MENU-RATING-UP", r => r.Init(rating, null));
+		Assert.Equal(rating.visual + suffix, Child(m, "doll").tag);
+		Assert.Equal(rating.name.en, Text(m, "txt-name"));
+	}
+
+	[Fact]
+	public void MessageMenuShowsItsValueAndRunsOkOrCancel()
+	{
+		Stage();
+		Prefab("MENU-MESSAGE", typeof(MenuMessage), false, "txt-stars", "button-ok", "button-close");
+		bool ok = false, cancel = false;
+		MenuMessage m = Open<MenuMessage>("MENU-MESSAGE", x => x.Init("txt-stars", "3", () => ok = true, () => cancel = true));
+		Assert.Equal("3", Text(m, "txt-stars"));
+		Tap(m, "button-ok");
+		Assert.True(ok);
+		Assert.False(cancel);
+		m = Open<MenuMessage>("MENU-MESSAGE", x => x.Init("txt-stars", "3", () => ok = false, () => cancel = true));
+		Tap(m, "button-close");
+		Assert.True(ok && cancel);
+	}
+
+	[Fact]
+	public void ExitMenuQuitsTheApplication()
+	{
+		Stage();
+		Prefab("MENU-EXIT", typeof(MenuExit), false, "button-exit", "button-close");
+		MenuExit m = Open<MenuExit>("MENU-EXIT");
+		Tap(m, "button-close");
+		Assert.False(Application.quitRequested);
+		Tap(Open<MenuExit>("MENU-EXIT"), "button-exit");
+		Assert.True(Application.quitRequested);
+	}
+
+	[Theory]
+	[InlineData(Language.English)]
+	[InlineData(Language.Russian)]
+	public void CrossPromoItemsOpenTheirStoreLinkInTheLanguage(Language language)
+	{
+		Stage();
+		PUBLIC.language = language;
+		EngineHost.RegisterPrefab("MENU-OTHERS", () => {
+			GameObject root = new GameObject("MENU-OTHERS");
+			GameObject promo = Host.Obj("PROMO", Host.Obj("CONTENT", root));
+			Host.Sprite(Host.Obj("bg", root, typeof(Sprite2D)));
+			for (int i = 1; i <= 3; i++) {
+				GameObject item = Host.Button("item-" + i, promo, new Vector3(-200 + 100 * i, 0, 0), typeof(ObjectURL));
+				Host.Sprite(Host.Obj("icon", item, typeof(SpriteTextureMap2D)));
+				Host.Obj("txt-title", item, typeof(ObjectText));
+				Host.Obj("txt-about", item, typeof(ObjectText));
+			}
+			root.AddComponent<MenuOthers>();
+			return root;
+		});
+		MenuOthers m = Open<MenuOthers>("MENU-OTHERS");
+		GameObject item2 = Child(m, "item-2");
+		CrossPromoData data = Array.Find(CrossPromo.list, d => d.txtTitle.getString() == Text(item2.transform, "txt-title"));
+		Assert.Equal(data.icon_name + ".png", Pic(item2.transform, "icon"));
+		Host.Tap(item2);
+		Assert.Equal(new[] { data.urlAndroid.getString() }, Application.openedURLs);
+	}
+
+	[Fact]
+	public void OutGlobalShowsTheMessageUntilBUTTONCLOSE()
+	{
+		Stage();
+		EngineHost.RegisterPrefab("MESSAGE-FORM", () => {
+			GameObject form = new GameObject("MESSAGE-FORM");
+			Host.Sprite(Host.Obj("bg-black", form, typeof(Sprite2D)));
+			Host.Obj("text", form, typeof(ObjectText));
+			return form;
+		});
+		MESSAGE.OutGlobal("No stars yet");
+		GameObject shown = GameObject.Find("MESSAGE-FORM(Clone)");
+		Assert.Equal("No stars yet", shown.transform.FindChild("text").GetComponent<ObjectText>().text.en);
+		Assert.Equal(0.5f, shown.transform.FindChild("bg-black").renderer.material.color.a);
+		PUBLIC.SendMessageDown("BUTTON-CLOSE");
+		Host.Frames();
+		Assert.True(shown == null);
+	}
+
+	[Fact]
+	public void StartBannerRunsItsActionWhenNoInterstitialComesIn10Seconds()
+	{
+		Stage();
+		bool ready = false;
+		STARTBanner.Create(() => ready = true);
+		Host.Frames(290);
+		Assert.False(ready);
+		Host.Until(() => ready, 30);
+		Host.Frames();
+		Assert.Null(GameObject.Find("START-BANNER"));
+	}
+
+	[Fact]
+	public void EnergyCountdownIsShownAgainWhenEnergyDropsBelowFull()
+	{
+		Stage();
+		Solve(10);
+		GameObject panel = new GameObject("ENERGY");
+		for (int i = 1; i <= 5; i++) Host.Sprite(Host.Obj("icon-" + i, panel, typeof(SpriteTextureMap2D)));
+		GameObject time = Host.Obj("txt-time", panel, typeof(ObjectText));
+		panel.AddComponent<ControlEnergy>();
+		Host.Frames(2);
+		Assert.False(time.activeSelf);
+		ACCOUNT.SetEnergy(3);
+		Host.Frames(2);
+		Assert.True(time.activeSelf);
+		Assert.StartsWith("+1 at 1:00", time.GetComponent<ObjectText>().text.en);
+		Assert.Equal("icon-energy-empty.png", panel.transform.FindChild("icon-4").GetComponent<SpriteTextureMap2D>().getPictureName());
+	}
+}
