@@ -26,14 +26,14 @@ public class Camera : Behaviour {
 	public Vector3 ScreenToWorldPoint(Vector3 position) {
 		float h2 = Screen.height / 2f;
 		var local = new Vector3((position.x - Screen.width / 2f) / h2 * orthographicSize, (position.y - h2) / h2 * orthographicSize, position.z);
-		var d = QMath.Rot(transform.rotation, local);
+		var d = transform.rotation * local;
 		var p = transform.position;
 		return new Vector3(p.x + d.x, p.y + d.y, p.z + d.z);
 	}
 	public Vector3 WorldToScreenPoint(Vector3 position) {
 		float h2 = Screen.height / 2f;
 		var p = transform.position;
-		var local = QMath.Rot(QMath.Inv(transform.rotation), new Vector3(position.x - p.x, position.y - p.y, position.z - p.z));
+		var local = QMath.Inv(transform.rotation) * new Vector3(position.x - p.x, position.y - p.y, position.z - p.z);
 		return new Vector3(local.x / orthographicSize * h2 + Screen.width / 2f, local.y / orthographicSize * h2 + h2, local.z);
 	}
 	public Ray ScreenPointToRay(Vector3 position) {

@@ -320,8 +320,8 @@ public class Transform : Component, IEnumerable {
 		set { lp = (object)parentT == null ? value : parentT.InverseTransformPoint(value); }
 	}
 	public Quaternion rotation {
-		get { return (object)parentT == null ? lr : QMath.Mul(parentT.rotation, lr); }
-		set { lr = (object)parentT == null ? value : QMath.Mul(QMath.Inv(parentT.rotation), value); }
+		get { return (object)parentT == null ? lr : parentT.rotation * lr; }
+		set { lr = (object)parentT == null ? value : QMath.Inv(parentT.rotation) * value; }
 	}
 	public Vector3 lossyScale {
 		get {
@@ -330,63 +330,43 @@ public class Transform : Component, IEnumerable {
 			return new Vector3(p.x * ls.x, p.y * ls.y, p.z * ls.z);
 		}
 	}
-	public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = QMath.Euler(value); } }
-	public Vector3 localEulerAngles { get { return lr.eulerAngles; } set { lr = QMath.Euler(value); } }
-	public Vector3 forward { get { return QMath.Rot(rotation, new Vector3(0, 0, 1)); } }
-	public Vector3 up { get { return QMath.Rot(rotation, new Vector3(0, 1, 0)); } }
-	public Vector3 right { get { return QMath.Rot(rotation, new Vector3(1, 0, 0)); } }
+	public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
+	public Vector3 localEulerAngles { get { return lr.eulerAngles; } set { lr = Quaternion.Euler(value); } }
+	public Vector3 forward { get { return rotation * new Vector3(0, 0, 1); } }
+	public Vector3 up { get { return rotation * new Vector3(0, 1, 0); } }
+	public Vector3 right { get { return rotation * new Vector3(1, 0, 0); } }
 
 	public Vector3 TransformPoint(Vector3 p) {
-		var r = QMath.Rot(lr, new Vector3(p.x * ls.x, p.y * ls.y, p.z * ls.z));
+		var r = lr * new Vector3(p.x * ls.x, p.y * ls.y, p.z * ls.z);
 		r = new Vector3(r.x + lp.x, r.y + lp.y, r.z + lp.z);
 		return (object)parentT == null ? r : parentT.TransformPoint(r);
 	}
 	public Vector3 InverseTransformPoint(Vector3 p) {
 		if ((object)parentT != null) p = parentT.InverseTransformPoint(p);
-		var r = QMath.Rot(QMath.Inv(lr), new Vector3(p.x - lp.x, p.y - lp.y, p.z - lp.z));
+		var r = QMath.Inv(lr) * new Vector3(p.x - lp.x, p.y - lp.y, p.z - lp.z);
 		return new Vector3(Div(r.x, ls.x), Div(r.y, ls.y), Div(r.z, ls.z));
 	}
-	public Vector3 TransformDirection(Vector3 d) { return QMath.Rot(rotation, d); }
+	public Vector3 TransformDirection(Vector3 d) { return rotation * d; }
 
-	public void Rotate(Vector3 axis, float angle) { lr = QMath.Mul(lr, QMath.AngleAxis(angle, axis)); }
-	public void Rotate(Vector3 eulerAngles) { lr = QMath.Mul(lr, QMath.Euler(eulerAngles)); }
+	public void Rotate(Vector3 axis, float angle) { lr = lr * QMath.AngleAxis(angle, axis); }
+	public void Rotate(Vector3 eulerAngles) { lr = lr * Quaternion.Euler(eulerAngles); }
 	public void Rotate(float xAngle, float yAngle, float zAngle) { Rotate(new Vector3(xAngle, yAngle, zAngle)); }
 	public void Translate(Vector3 translation) { var d = TransformDirection(translation); var p = position; position = new Vector3(p.x + d.x, p.y + d.y, p.z + d.z); }
 	public void Translate(float x, float y, float z) { Translate(new Vector3(x, y, z)); }
 }
 
-// Quaternion arithmetic the scene graph needs (Unity's formulas).
+// Quaternion inverse and axis rotation, which the scene graph needs (Unity's formulas).
 internal static class QMath {
-	internal static Quaternion Mul(Quaternion a, Quaternion b) {
-		return new Quaternion(
-			a.w * b.x + a.x * b.w + a.y * b.z - a.z * b.y,
-			a.w * b.y + a.y * b.w + a.z * b.x - a.x * b.z,
-			a.w * b.z + a.z * b.w + a.x * b.y - a.y * b.x,
-			a.w * b.w - a.x * b.x - a.y * b.y - a.z * b.z);
-	}
 	internal static Quaternion Inv(Quaternion q) {
 		float n = q.x * q.x + q.y * q.y + q.z * q.z + q.w * q.w;
 		if (n == 0) return new Quaternion(0, 0, 0, 1);
 		return new Quaternion(-q.x / n, -q.y / n, -q.z / n, q.w / n);
-	}
-	internal static Vector3 Rot(Quaternion q, Vector3 v) {
-		float x = q.x * 2f, y = q.y * 2f, z = q.z * 2f;
-		float xx = q.x * x, yy = q.y * y, zz = q.z * z, xy = q.x * y, xz = q.x * z, yz = q.y * z;
-		float wx = q.w * x, wy = q.w * y, wz = q.w * z;
-		return new Vector3(
-			(1f - (yy + zz)) * v.x + (xy - wz) * v.y + (xz + wy) * v.z,
-			(xy + wz) * v.x + (1f - (xx + zz)) * v.y + (yz - wx) * v.z,
-			(xz - wy) * v.x + (yz + wx) * v.y + (1f - (xx + yy)) * v.z);
 	}
 	internal static Quaternion AngleAxis(float angle, Vector3 axis) {
 		float len = (float)Math.Sqrt(axis.x * axis.x + axis.y * axis.y + axis.z * axis.z);
 		if (len == 0) return new Quaternion(0, 0, 0, 1);
 		float half = angle * (float)Math.PI / 360f, s = (float)Math.Sin(half) / len;
 		return new Quaternion(axis.x * s, axis.y * s, axis.z * s, (float)Math.Cos(half));
-	}
-	// Unity's order: z, then x, then y.
-	internal static Quaternion Euler(Vector3 e) {
-		return Mul(AngleAxis(e.y, new Vector3(0, 1, 0)), Mul(AngleAxis(e.x, new Vector3(1, 0, 0)), AngleAxis(e.z, new Vector3(0, 0, 1))));
 	}
 }
 }
