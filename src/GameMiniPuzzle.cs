@@ -68,7 +68,7 @@ public class GameMiniPuzzle : ObjBase {
 		}
 		// фейдим обратно
 		if(finish) {
-			iTween.FadeTo(findWithNameDeep(itemsContainer), 1, fadeTime);
+			iTween.FadeTo(itemsContainerObj, 1, fadeTime);
 			if(pic != null) {
 				iTween.FadeTo(pic, 0, fadeTime);
 			}  
