@@ -17,7 +17,7 @@ public class RoundTests
 	}
 
 	// Frees the letters, solves the word and taps BUTTON-ACTIVATE; the scene's fade answers with MESSAGE_ENDSAVE.
-	static int Win(GAME game)
+	internal static int Win(GAME game)
 	{
 		RoundScene.FreeLetters(game);
 		int drops = RoundScene.Solve(game);
