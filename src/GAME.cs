@@ -429,9 +429,8 @@ public class GAME:Scene
         string w=WordMixer.Mix(hiddenWord);
         for(int a=0;a<w.Length;a++)
         {
-            // Range with int bounds excludes the maximum, so the last remaining object is never
-            // picked while others remain.
-            int baseRnd=UnityEngine.Random.Range(0,baseArr.Count-1);
+            // Range with int bounds excludes the maximum, so any remaining object may be picked.
+            int baseRnd=UnityEngine.Random.Range(0,baseArr.Count);
             GameObject obj  =(GameObject)baseArr[baseRnd];
             FontContainer fc=obj.GetComponent<FontContainer>();
             if(fc!=null)

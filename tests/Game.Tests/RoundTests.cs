@@ -29,6 +29,20 @@ public class RoundTests
 	}
 
 	[Fact]
+	public void AnyCrashObjectMayHoldALetter()
+	{
+		bool lastHolds = false;
+		for (int seed = 1; seed <= 6 && !lastHolds; seed++) {
+			Host.Fresh();
+			RoundScene.Load("scene-02", null, c => UnityEngine.Random.seed = seed);
+			Host.Frames(2);
+			GameObject[] crash = GameObject.FindGameObjectsWithTag("CRASH");
+			lastHolds = crash[crash.Length - 1].GetComponent<FontContainer>().hasChar();
+		}
+		Assert.True(lastHolds);
+	}
+
+	[Fact]
 	public void RoundWonByTimeSavesStarsAwardAndScoreAndShowsTheResult()
 	{
 		Host.Fresh();
