@@ -116,12 +116,6 @@ public class AccountTests
 		Assert.Equal(3, ACCOUNT.GetSolvedNumber());
 	}
 
-	public class MessageProbe : MonoBehaviour
-	{
-		public List<string> got = new List<string>();
-		void CatchMessage(string message) { got.Add(message); }
-	}
-
 	[Fact]
 	public void MoneyChangesAreSavedAndAnnouncedThroughRoot()
 	{

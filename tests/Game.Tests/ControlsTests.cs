@@ -62,7 +62,7 @@ public class ControlsTests
 	public void TappingTheCoinsOpensTheCoinShop()
 	{
 		Setup();
-		Host.MenuPrefab("MENU-IAP", typeof(MenuIAP), "IAP-1", "IAP-3", "IAP-5", "TAPJOY", "txt-title");
+		Host.MenuPrefab("MENU-IAP", typeof(MenuIAP), false, "IAP-1", "IAP-3", "IAP-5", "TAPJOY", "txt-title");
 		GameObject coins = Control(typeof(ControlMoneyIngame), 0);
 		Assert.Null(PUBLIC.GetActiveMenuList());
 		Host.Tap(coins);

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using UnityEngine;
 using Xunit;
@@ -115,34 +116,49 @@ public static class Host
 	public static void RootPrefabs()
 	{
 		Darkness();
-		MenuPrefab("MENU-TASK", typeof(MenuTask), "txt-title", "txt-task", "txt-task-title", "button-start", "button-more", "button-close");
-		MenuPrefab("MENU-RESULT", typeof(MenuResult), "star-1", "star-2", "star-3", "best-star-1", "best-star-2", "best-star-3",
+		MenuPrefab("MENU-TASK", typeof(MenuTask), true, "txt-title", "txt-task", "txt-task-title", "button-start", "button-more", "button-close");
+		MenuPrefab("MENU-RESULT", typeof(MenuResult), false, "star-1", "star-2", "star-3", "best-star-1", "best-star-2", "best-star-3",
 			"txt-res", "txt-best", "txt-award", "txt-score", "txt-title", "button-replay", "button-next", "button-exit");
-		MenuPrefab("MENU-BUY-COMBO", typeof(MenuBuyCombo), "COST", "VALUE", "VALUE-ENERGY", "VALUE-LEVEL", "WAIT", "txt-nomoney",
-			"txt-value", "txt-name", "txt-title", "txt-info", "txt-time", "txt-wait", "button-buy", "button-iap", "button-close");
-		MenuPrefab("MENU-BUY-WEAPON", typeof(MenuBuyWeapon), "txt-title", "txt-about", "pic", "txt-cost", "txt-count", "txt-nomoney",
+		MenuPrefab("MENU-BUY-COMBO", typeof(MenuBuyCombo), true, "COST/txt", "VALUE/txt-value", "VALUE-ENERGY", "VALUE-LEVEL", "WAIT/txt-time",
+			"txt-nomoney", "txt-title", "txt-info", "txt-name", "button-buy", "button-iap", "button-close");
+		MenuPrefab("MENU-BUY-WEAPON", typeof(MenuBuyWeapon), true, "txt-title", "txt-about", "pic", "txt-cost", "txt-count", "txt-nomoney",
 			"button-add", "button-dec", "button-buy", "button-iap", "button-close");
-		MenuPrefab("MENU-RATING-UP", typeof(MenuRatingUp), "doll", "txt-name", "button-close");
+		MenuPrefab("MENU-RATING-UP", typeof(MenuRatingUp), false, "doll", "txt-name", "button-close");
 	}
 
-	// A menu prefab: the Menu subclass on the root, CONTENT with the named children, and bg with Sprite2D.
-	public static void MenuPrefab(string name, Type menu, params string[] children)
+	// A menu prefab: root with the Menu subclass (hideble as given), bg (Sprite2D) and CONTENT; each path
+	// "A/b" makes its chain under CONTENT. Leaves: "button-*" or "X!" a button, "txt*" an ObjectText,
+	// "pic", "star-*", "coin" a SpriteTextureMap2D.
+	public static void MenuPrefab(string name, Type menu, bool hideble, params string[] paths)
 	{
 		EngineHost.RegisterPrefab(name, () => {
 			GameObject root = new GameObject(name);
 			GameObject content = Obj("CONTENT", root);
 			Sprite(Obj("bg", root, typeof(Sprite2D)));
 			int i = 0;
-			foreach (string child in children) {
-				if (child.StartsWith("button-"))
-					Button(child, content, new Vector3(-300 + 60 * (i++ % 10), 200 - 60 * (i / 10), 0));
-				else if (child.StartsWith("txt"))
-					Obj(child, content, typeof(ObjectText));
-				else
-					Obj(child, content);
+			foreach (string path in paths) {
+				GameObject parent = content;
+				foreach (string part in path.Split('/')) {
+					string n = part.TrimEnd('!');
+					Transform old = parent.transform.FindChild(n);
+					if (old != null) { parent = old.gameObject; continue; }
+					if (part.EndsWith("!") || n.StartsWith("button-")) {
+						parent = Button(n, parent, new Vector3(-450 + 90 * (i % 10), 300 - 90 * (i / 10), 0));
+						i++;
+					} else if (n.StartsWith("txt")) parent = Obj(n, parent, typeof(ObjectText));
+					else if (n == "pic" || n == "coin" || n.Contains("star-")) { parent = Obj(n, parent, typeof(SpriteTextureMap2D)); Sprite(parent); }
+					else parent = Obj(n, parent);
+				}
 			}
-			root.AddComponent(menu);
+			((Menu)root.AddComponent(menu)).hideble = hideble;
 			return root;
 		});
 	}
+}
+
+// Catches every message ROOT broadcasts down, as a scene's objects would.
+public class MessageProbe : ObjBase
+{
+	public List<string> got = new List<string>();
+	protected override void CatchMessage(string message) { got.Add(message); }
 }

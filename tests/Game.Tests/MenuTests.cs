@@ -3,13 +3,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
-// Catches every message ROOT broadcasts down, as a scene's objects would.
-public class MessageProbe : ObjBase
-{
-	public List<string> got = new List<string>();
-	protected override void CatchMessage(string message) { got.Add(message); }
-}
-
 public class MenuTests
 {
 	// ROOT (with the shared menus, DARKNESS and the offer-wall listener), the camera under it and a message probe.
@@ -21,50 +14,14 @@ public class MenuTests
 		TapjoyAndroid.points = 0;
 		TapJoy.tapJoyPoints = 0;
 		Host.RootPrefabs();
-		Prefab("MENU-TASK", typeof(MenuTask), true, "txt-title", "txt-task", "txt-task-title", "button-start", "button-more", "button-close");
-		Prefab("MENU-BUY-COMBO", typeof(MenuBuyCombo), true, "COST/txt", "VALUE/txt-value", "VALUE-ENERGY", "VALUE-LEVEL", "WAIT/txt-time",
-			"txt-nomoney", "txt-title", "txt-info", "txt-name", "button-buy", "button-iap", "button-close");
-		Prefab("MENU-BUY-WEAPON", typeof(MenuBuyWeapon), true, "txt-title", "txt-about", "pic", "txt-cost", "txt-count", "txt-nomoney",
-			"button-add", "button-dec", "button-buy", "button-iap", "button-close");
-		Prefab("MENU-IAP", typeof(MenuIAP), false, "IAP-1!/txt", "IAP-1!/txt-usd", "IAP-3!/txt", "IAP-3!/txt-usd", "IAP-5!/txt", "IAP-5!/txt-usd",
+		Host.MenuPrefab("MENU-IAP", typeof(MenuIAP), false, "IAP-1!/txt", "IAP-1!/txt-usd", "IAP-3!/txt", "IAP-3!/txt-usd", "IAP-5!/txt", "IAP-5!/txt-usd",
 			"TAPJOY!", "txt-title", "button-close");
-		Prefab("MENU-IAP-SUCCESS", typeof(Menu), false, "MONEY/txt", "txt-title", "button-close");
-		Prefab("MENU-IAP-FAIL", typeof(Menu), false, "button-close");
-		Prefab("MENU-RESULT", typeof(MenuResult), false, "star-1", "star-2", "star-3", "best-star-1", "best-star-2", "best-star-3",
-			"txt-res", "txt-best", "txt-award", "txt-score", "txt-title", "button-replay", "button-next", "button-exit");
+		Host.MenuPrefab("MENU-IAP-SUCCESS", typeof(Menu), false, "MONEY/txt", "txt-title", "button-close");
+		Host.MenuPrefab("MENU-IAP-FAIL", typeof(Menu), false, "button-close");
 		GameObject cam = Host.Camera();
 		ObjBase.initROOT();
 		cam.transform.parent = ObjBase.ROOT.transform;
 		return Host.Obj("PROBE", ObjBase.ROOT, typeof(MessageProbe)).GetComponent<MessageProbe>();
-	}
-
-	// A menu prefab: root with the Menu subclass (hideble as given), bg (Sprite2D) and CONTENT; each path
-	// "A/b" makes its chain under CONTENT. Leaves: "button-*" or "X!" a button, "txt*" an ObjectText,
-	// "pic", "star-*", "coin" a SpriteTextureMap2D.
-	internal static void Prefab(string name, Type menu, bool hideble, params string[] paths)
-	{
-		EngineHost.RegisterPrefab(name, () => {
-			GameObject root = new GameObject(name);
-			GameObject content = Host.Obj("CONTENT", root);
-			Host.Sprite(Host.Obj("bg", root, typeof(Sprite2D)));
-			int i = 0;
-			foreach (string path in paths) {
-				GameObject parent = content;
-				foreach (string part in path.Split('/')) {
-					string n = part.TrimEnd('!');
-					Transform old = parent.transform.FindChild(n);
-					if (old != null) { parent = old.gameObject; continue; }
-					if (part.EndsWith("!") || n.StartsWith("button-")) {
-						parent = Host.Button(n, parent, new Vector3(-450 + 90 * (i % 10), 300 - 90 * (i / 10), 0));
-						i++;
-					} else if (n.StartsWith("txt")) parent = Host.Obj(n, parent, typeof(ObjectText));
-					else if (n == "pic" || n == "coin" || n.Contains("star-")) { parent = Host.Obj(n, parent, typeof(SpriteTextureMap2D)); Host.Sprite(parent); }
-					else parent = Host.Obj(n, parent);
-				}
-			}
-			((Menu)root.AddComponent(menu)).hideble = hideble;
-			return root;
-		});
 	}
 
 	// Opens a menu as the game does and lets its slide-in finish.
@@ -113,8 +70,8 @@ public class MenuTests
 	public void OpenMenuSlidesInAndACloseButtonDeletesTheMenuAndReshowsTheQueuedOne()
 	{
 		Stage();
-		Prefab("MENU-A", typeof(Menu), false, "button-close");
-		Prefab("MENU-Q", typeof(Menu), true);
+		Host.MenuPrefab("MENU-A", typeof(Menu), false, "button-close");
+		Host.MenuPrefab("MENU-Q", typeof(Menu), true);
 		Menu first = Open<Menu>("MENU-Q");
 		first.gameObject.SetActive(false);
 		Menu a = PUBLIC.OpenMenu("MENU-A").GetComponent<Menu>();
@@ -135,7 +92,7 @@ public class MenuTests
 	public void AHidebleMenuHidesOnBackAndIsReusedWhenOpenedAgain()
 	{
 		Stage();
-		Prefab("MENU-B", typeof(Menu), true, "button-back");
+		Host.MenuPrefab("MENU-B", typeof(Menu), true, "button-back");
 		Menu b = Open<Menu>("MENU-B");
 		Tap(b, "button-back");
 		Assert.False(b.gameObject.activeSelf);
@@ -152,7 +109,7 @@ public class MenuTests
 	public void ResultButtonsCloseTheMenuWithTheirMessage(string button, int scene, string message)
 	{
 		MessageProbe probe = Stage();
-		Prefab("MENU-C", typeof(Menu), false, "button-replay", "button-next", "button-exit");
+		Host.MenuPrefab("MENU-C", typeof(Menu), false, "button-replay", "button-next", "button-exit");
 		GAME.currentScene = LEVELS.getSCENE(scene < 0 ? LEVELS.getSCENESLen() - 1 : scene);
 		Menu c = Open<Menu>("MENU-C");
 		Tap(c, button);
@@ -197,8 +154,8 @@ public class MenuTests
 	public void FailAndAchievementMenusShowWhatTheyAreGiven()
 	{
 		Stage();
-		Prefab("MENU-RESULT-FAIL", typeof(MenuResultFail), false, "txt-word", "txt-title");
-		Prefab("MENU-ACHIVEMENT", typeof(MenuAchivement), false, "pic", "txt-name", "txt-task", "txt-next-name", "txt-next-task", "button-close");
+		Host.MenuPrefab("MENU-RESULT-FAIL", typeof(MenuResultFail), false, "txt-word", "txt-title");
+		Host.MenuPrefab("MENU-ACHIVEMENT", typeof(MenuAchivement), false, "pic", "txt-name", "txt-task", "txt-next-name", "txt-next-task", "button-close");
 		MenuResultFail f = Open<MenuResultFail>("MENU-RESULT-FAIL", r => r.Init("You lose!", "GHOST"));
 		Assert.Equal("GHOST", Text(f, "txt-word"));
 		Assert.Equal("You lose!", Text(f, "txt-title"));
@@ -233,7 +190,7 @@ public class MenuTests
 	public void MessageMenuShowsItsValueAndRunsOkOrCancel()
 	{
 		Stage();
-		Prefab("MENU-MESSAGE", typeof(MenuMessage), false, "txt-stars", "button-ok", "button-close");
+		Host.MenuPrefab("MENU-MESSAGE", typeof(MenuMessage), false, "txt-stars", "button-ok", "button-close");
 		bool ok = false, cancel = false;
 		MenuMessage m = Open<MenuMessage>("MENU-MESSAGE", x => x.Init("txt-stars", "3", () => ok = true, () => cancel = true));
 		Assert.Equal("3", Text(m, "txt-stars"));
@@ -249,7 +206,7 @@ public class MenuTests
 	public void ExitMenuQuitsTheApplication()
 	{
 		Stage();
-		Prefab("MENU-EXIT", typeof(MenuExit), false, "button-exit", "button-close");
+		Host.MenuPrefab("MENU-EXIT", typeof(MenuExit), false, "button-exit", "button-close");
 		MenuExit m = Open<MenuExit>("MENU-EXIT");
 		Tap(m, "button-close");
 		Assert.False(Application.quitRequested);

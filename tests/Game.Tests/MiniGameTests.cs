@@ -2,17 +2,10 @@ using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
-// Records every message ROOT broadcasts to its children.
-public class MiniLog : ObjBase
-{
-	public readonly List<string> got = new List<string>();
-	protected override void CatchMessage(string message) { got.Add(message); }
-}
-
 // The mini-games, each on a scene built in code under ROOT, driven by taps, drags and ROOT messages.
 public class MiniGameTests
 {
-	MiniLog log;
+	MessageProbe log;
 
 	// A fresh engine with a camera, ROOT and a message log under it; returns the game object, also under ROOT.
 	GameObject Stage()
@@ -21,7 +14,7 @@ public class MiniGameTests
 		Host.Camera();
 		Host.RootPrefabs();
 		ObjBase.initROOT();
-		log = Host.Obj("LOG", ObjBase.ROOT, typeof(MiniLog)).GetComponent<MiniLog>();
+		log = Host.Obj("LOG", ObjBase.ROOT, typeof(MessageProbe)).GetComponent<MessageProbe>();
 		return Host.Obj("GAME", ObjBase.ROOT);
 	}
 

@@ -34,17 +34,17 @@ public class MotionTests
 		Props.Say("SWING");
 		Assert.True(anim.isPlaying);
 		Host.Frames(20);
-		Assert.DoesNotContain("SWUNG", Heard.all);
-		Host.Until(() => Heard.all.Contains("SWUNG"), 25);
+		Assert.DoesNotContain("SWUNG", Props.Heard);
+		Host.Until(() => Props.Heard.Contains("SWUNG"), 25);
 
 		Assert.Equal(0f, lamp.getAlpha());
 		Host.Tap(lamp.gameObject);
-		Host.Until(() => Heard.all.Contains("LIT"), 20);
+		Host.Until(() => Props.Heard.Contains("LIT"), 20);
 		Assert.Equal(1f, lamp.getAlpha());
 
 		Props.Say("FADE");
 		Assert.True(ghost.collider.enabled);
-		Host.Until(() => Heard.all.Contains("GONE"), 20);
+		Host.Until(() => Props.Heard.Contains("GONE"), 20);
 		Assert.Equal(0f, veil.renderer.material.color.a);
 		Assert.False(ghost.collider.enabled);
 		Assert.False(veil.collider.enabled);
@@ -122,7 +122,7 @@ public class MotionTests
 		ObjectDoor door = Host.Button("door", scene, new Vector3(0, -200, 0), typeof(ObjectDoor)).GetComponent<ObjectDoor>();
 		door.onSlideMessage = "OPENED"; door.scaleTo = new Vector3(0, 1, 1); door.openTime = 0.2f;
 		Host.Drag(new Vector3(512, 184), new Vector3(712, 184));
-		Assert.Equal(new[] { "OPENED" }, Heard.all);
+		Assert.Equal(new[] { "OPENED" }, Props.Heard);
 		Assert.False(door.collider.enabled);
 		Host.Frames(10);
 		Assert.Equal(0f, door.transform.localScale.x);
@@ -193,7 +193,7 @@ public class MotionTests
 		Assert.NotEqual(0f, bell.transform.localPosition.y);
 		Host.Frames(15);
 		Assert.Equal(new Vector3(200, 0, 0), bell.transform.localPosition);
-		Assert.Equal(new[] { "RUNG" }, Heard.all);
+		Assert.Equal(new[] { "RUNG" }, Props.Heard);
 	}
 
 	[Fact]
@@ -216,7 +216,7 @@ public class MotionTests
 		Props.Say("BOOM");
 		Host.Frames();
 		Assert.True(pot == null);
-		Assert.Contains("BOOMED", Heard.all);
+		Assert.Contains("BOOMED", Props.Heard);
 		GameObject piece = GameObject.Find("pot piece0");
 		Assert.Same(ObjBase.ROOT.transform, piece.transform.parent);
 		Assert.StartsWith("num-", piece.GetComponent<SpriteTextureMap2D>().getPictureName());
@@ -238,12 +238,12 @@ public class MotionTests
 		bonus.attachTo(target);
 		bonus.release();
 		Host.Frames();
-		Assert.Equal(new[] { "TIME_PAUSE" }, Heard.all);
+		Assert.Equal(new[] { "TIME_PAUSE" }, Props.Heard);
 		Assert.Same(ObjBase.ROOT.transform, bonus.transform.parent);
 		Host.Frames(78, 0.05f);
 		Assert.InRange(Vector3.Distance(target.transform.position, bonus.transform.position), 1f, 40f);
 		Host.Frames(3, 0.05f);
-		Assert.Equal(new[] { "TIME_PAUSE", "TIME_GO" }, Heard.all);
+		Assert.Equal(new[] { "TIME_PAUSE", "TIME_GO" }, Props.Heard);
 		Assert.True(bonus == null);
 	}
 

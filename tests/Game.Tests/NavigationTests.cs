@@ -13,7 +13,7 @@ static class Nav
 	{
 		Host.Fresh();
 		Host.RootPrefabs();
-		Host.MenuPrefab("MENU-SEX", typeof(Menu), "button-male", "button-female");
+		Host.MenuPrefab("MENU-SEX", typeof(Menu), false, "button-male", "button-female");
 		foreach (string doll in new[] { "DOLL-0", "DOLL-0-MAN", "DOLL-1", "DOLL-1-MAN" })
 			EngineHost.RegisterPrefab(doll, () => new GameObject("doll-skin"));
 		if (sexChosen) ACCOUNT.SetSex(RecordAccount.SEX.FEMALE);

@@ -5,12 +5,6 @@ using UnityEngine;
 // and the child names the code looks up.
 public static class RoundScene
 {
-	static readonly string[] MenuTaskChildren = { "button-start", "button-more", "txt-title", "txt-task", "txt-task-title" };
-	static readonly string[] MenuResultChildren = { "star-1", "star-2", "star-3", "best-star-1", "best-star-2", "best-star-3",
-		"txt-res", "txt-best", "txt-award", "txt-score", "txt-title", "button-next", "button-replay" };
-	static readonly string[] MenuBuyComboChildren = { "COST", "VALUE", "VALUE-ENERGY", "VALUE-LEVEL", "WAIT", "txt-nomoney",
-		"button-buy", "button-iap", "button-close", "txt-value", "txt-name", "txt-title", "txt-info", "txt-time", "txt-wait" };
-
 	// Registers the prefabs and the scene, then starts the level as the level menu does: STARTLEVEL:id to ROOT.
 	// crash: the FontContainer kind of the CRASH objects, two more than the word length; setup sets their fields.
 	public static GAME Load(string sceneId, Type crash = null, Action<GameObject> setup = null)
@@ -55,7 +49,7 @@ public static class RoundScene
 		return go;
 	}
 
-	// A Sprite2D quad with the interface material, as the prefabs' backgrounds and bars are.
+	// A Sprite2D quad with the interface material, as the time bars are.
 	static GameObject Quad(string name, GameObject parent)
 	{
 		GameObject go = Host.Obj(name, parent, typeof(Sprite2D));
@@ -67,7 +61,7 @@ public static class RoundScene
 
 	public static void Prefabs()
 	{
-		Prefab("DARKNESS", () => { GameObject d = Quad("DARKNESS", null); d.AddComponent<Darkness>(); return d; });
+		Host.RootPrefabs();
 		Prefab("FONT-CELL", () => { GameObject c = new GameObject("FONT-CELL"); Sprite("add", c); return c; });
 		Prefab("BUTTON-ACTIVATE", () => Host.Button("BUTTON-ACTIVATE", null, Vector3.zero));
 		Prefab("BUTTON-CLOSE", () => Host.Button("BUTTON-CLOSE", null, Vector3.zero));
@@ -94,36 +88,8 @@ public static class RoundScene
 			Host.Obj("txt-count", b, typeof(ObjectText));
 			return b;
 		});
-		Menu("MENU-TASK", typeof(MenuTask), MenuTaskChildren);
-		Menu("MENU-RESULT", typeof(MenuResult), MenuResultChildren);
-		Menu("MENU-RESULT-FAIL", typeof(MenuResultFail), "txt-word", "txt-title", "button-replay", "button-exit");
-		Menu("MENU-BUY-COMBO", typeof(MenuBuyCombo), MenuBuyComboChildren);
-		Menu("MENU-NO-STARS", typeof(MenuMessage), "txt-value", "button-ok", "button-close");
-		Menu("MENU-BUY-WEAPON", typeof(MenuBuyWeapon));
-		Menu("MENU-RATING-UP", typeof(MenuRatingUp));
-	}
-
-	// Host.MenuPrefab's shape with a textured bg; children named star-* or best-star-* are atlas sprites (MenuResult sets their pictures).
-	static void Menu(string name, Type menu, params string[] children)
-	{
-		Prefab(name, () => {
-			GameObject root = new GameObject(name);
-			GameObject content = Host.Obj("CONTENT", root);
-			Quad("bg", root);
-			int i = 0;
-			foreach (string child in children) {
-				if (child.StartsWith("button-"))
-					Host.Button(child, content, new Vector3(-300 + 60 * i++, 200, 0));
-				else if (child.StartsWith("txt"))
-					Host.Obj(child, content, typeof(ObjectText));
-				else if (child.Contains("star-"))
-					Sprite(child, content);
-				else
-					Host.Obj(child, content);
-			}
-			root.AddComponent(menu);
-			return root;
-		});
+		Host.MenuPrefab("MENU-RESULT-FAIL", typeof(MenuResultFail), false, "txt-word", "txt-title", "button-replay", "button-exit");
+		Host.MenuPrefab("MENU-NO-STARS", typeof(MenuMessage), false, "txt-value", "button-ok", "button-close");
 	}
 
 	// The open menu of that prefab name, or null.

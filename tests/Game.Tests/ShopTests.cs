@@ -121,7 +121,7 @@ public class ShopTests
 		Stage();
 		Solve(5);
 		ACCOUNT.AddMoney(Coins(100));
-		Prefab("MENU-RECOMMEND", typeof(MenuRecommend), true, "weapons", "button-close");
+		Host.MenuPrefab("MENU-RECOMMEND", typeof(MenuRecommend), true, "weapons", "button-close");
 		EngineHost.RegisterPrefab("BUTTON-WEAPON", () => {
 			GameObject b = Host.Obj("BUTTON-WEAPON", null, typeof(BoxCollider), typeof(ControlWeapon));
 			((BoxCollider)b.collider).size = new Vector3(40, 40, 10);
@@ -167,7 +167,7 @@ public class ShopTests
 		Stage();
 		GoogleBilling.products[IAP.ID3] = "2.99 USD";
 		GoogleBilling.approvePurchases = true;
-		Prefab("MENU-Q", typeof(Menu), true);
+		Host.MenuPrefab("MENU-Q", typeof(Menu), true);
 		GameObject queued = PUBLIC.OpenMenu("MENU-Q", true);
 		MenuIAP shop = Open<MenuIAP>("MENU-IAP", s => s.Init("Coins", queued));
 		Tap(shop, "IAP-3");

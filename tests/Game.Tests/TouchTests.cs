@@ -5,14 +5,18 @@ using Xunit;
 // A level's props as its scene holds them: under ROOT (which routes messages up and broadcasts them down), with a camera.
 public static class Props
 {
+	// What ROOT broadcast down to the scene.
+	public static List<string> Heard;
+
 	public static GameObject Scene()
 	{
 		Host.Fresh();
 		Host.RootPrefabs();
 		Host.Camera();
 		ObjBase.initROOT();
-		Heard.all.Clear();
-		return Host.Obj("SCENE", ObjBase.ROOT, typeof(Heard));
+		GameObject scene = Host.Obj("SCENE", ObjBase.ROOT, typeof(MessageProbe));
+		Heard = scene.GetComponent<MessageProbe>().got;
+		return scene;
 	}
 
 	// Sends a message up to ROOT, as a prop's SendMessage does; ROOT broadcasts it down to CatchMessage.
@@ -39,13 +43,6 @@ public static class Props
 	}
 }
 
-// Records what ROOT broadcasts down to the scene.
-public class Heard : ObjBase
-{
-	public static readonly List<string> all = new List<string>();
-	protected override void CatchMessage(string message) { all.Add(message); }
-}
-
 public class TouchTests
 {
 	[Fact]
@@ -59,7 +56,7 @@ public class TouchTests
 		t.audioAction = click;
 		t.onTapActionExtern = () => calls++;
 		Host.Tap(t.gameObject);
-		Assert.Contains("HELLO", Heard.all);
+		Assert.Contains("HELLO", Props.Heard);
 		Assert.Equal(1, calls);
 		Assert.Same(click, t.audio.clip);
 		Assert.True(t.audio.isPlaying);
@@ -72,7 +69,7 @@ public class TouchTests
 		bell.tag = "BELL";
 		Animation anim = Props.Anim(bell, 1);
 		Host.Tap(bell);
-		Assert.Contains("BELL", Heard.all);
+		Assert.Contains("BELL", Props.Heard);
 		Assert.False(anim.isPlaying);
 		Props.Say("BELL-RUN");
 		Assert.True(anim.isPlaying);
@@ -92,7 +89,7 @@ public class TouchTests
 		((BoxCollider)pad.collider).size = new Vector3(800, 600, 10);
 
 		Host.Drag(new Vector3(312, 384), new Vector3(712, 384));
-		Assert.Equal(new[] { "ARROW-LEFT" }, Heard.all);
+		Assert.Equal(new[] { "ARROW-LEFT" }, Props.Heard);
 
 		Vector2 from = new Vector2(512, 600), to = new Vector2(512, 300);
 		Input.SetTouches(new Touch(0, from, TouchPhase.Began, Vector2.zero));
@@ -103,6 +100,6 @@ public class TouchTests
 		Host.Frames(2);
 		Input.SetTouches();
 		Host.Frames();
-		Assert.Equal(new[] { "ARROW-LEFT", "BOOKMARK" }, Heard.all);
+		Assert.Equal(new[] { "ARROW-LEFT", "BOOKMARK" }, Props.Heard);
 	}
 }
