@@ -46,17 +46,11 @@ public class iTween : MonoBehaviour {
 	}
 
 	public static void ScaleTo(GameObject target, Vector3 scale, float time) {
-		ScaleTo(target, Hash("scale", scale, "time", time));
-	}
-	public static void ScaleTo(GameObject target, Hashtable args) {
-		Launch(target, Kind.Scale, (Vector3) args["scale"], args);
+		Launch(target, Kind.Scale, scale, Hash("time", time));
 	}
 
 	public static void RotateTo(GameObject target, Vector3 rotation, float time) {
-		RotateTo(target, Hash("rotation", rotation, "time", time));
-	}
-	public static void RotateTo(GameObject target, Hashtable args) {
-		Launch(target, Kind.Rotate, (Vector3) args["rotation"], args);
+		Launch(target, Kind.Rotate, rotation, Hash("time", time));
 	}
 
 	public static void FadeTo(GameObject target, float alpha, float time) {
