@@ -7,8 +7,6 @@ public class Camera : Behaviour {
 	public bool orthographic;
 	public float orthographicSize = 5f;
 	public float nearClipPlane = 0.3f;
-	public float farClipPlane = 1000f;
-	public float aspect { get { return (float)Screen.width / Screen.height; } }
 
 	// The first enabled camera of an active object tagged MainCamera.
 	public static Camera main {

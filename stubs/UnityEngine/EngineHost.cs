@@ -321,7 +321,7 @@ internal static class Engine {
 		foreach (var op in pending) {
 			if (!op.additive)
 				foreach (var go in scene.ToArray())
-					if ((object)go.tr.parentT == null && !go.dontDestroy) DestroyNow(go);
+					if ((object)go.tr.parentT == null) DestroyNow(go);
 			Application.loadedLevelName = op.level;
 			Action build;
 			if (scenes.TryGetValue(op.level, out build)) BuildScene(build);

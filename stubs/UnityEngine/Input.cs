@@ -32,8 +32,8 @@ public struct Touch {
 
 public sealed class Input {
 	static Touch[] touchList = new Touch[0];
-	static bool mouseHeld, mouseDown, mouseUp;
-	static readonly HashSet<KeyCode> keys = new HashSet<KeyCode>(), keysDown = new HashSet<KeyCode>(), keysUp = new HashSet<KeyCode>();
+	static bool mouseHeld, mouseDown;
+	static readonly HashSet<KeyCode> keys = new HashSet<KeyCode>(), keysDown = new HashSet<KeyCode>();
 
 	public static Touch[] touches { get { return (Touch[])touchList.Clone(); } }
 	public static int touchCount { get { return touchList.Length; } }
@@ -41,10 +41,7 @@ public sealed class Input {
 	public static Vector3 mousePosition { get; private set; }
 	public static bool GetMouseButton(int button) { return button == 0 && mouseHeld; }
 	public static bool GetMouseButtonDown(int button) { return button == 0 && mouseDown; }
-	public static bool GetMouseButtonUp(int button) { return button == 0 && mouseUp; }
-	public static bool GetKey(KeyCode key) { return keys.Contains(key); }
 	public static bool GetKeyDown(KeyCode key) { return keysDown.Contains(key); }
-	public static bool GetKeyUp(KeyCode key) { return keysUp.Contains(key); }
 	public static Vector3 acceleration { get; set; }
 	public static DeviceOrientation deviceOrientation { get; set; }
 
@@ -53,14 +50,13 @@ public sealed class Input {
 	public static void SetMouse(Vector3 position, bool buttonDown) {
 		mousePosition = position;
 		if (buttonDown && !mouseHeld) mouseDown = true;
-		if (!buttonDown && mouseHeld) mouseUp = true;
 		mouseHeld = buttonDown;
 	}
 	public static void SetKey(KeyCode key, bool down) {
 		if (down && keys.Add(key)) keysDown.Add(key);
-		if (!down && keys.Remove(key)) keysUp.Add(key);
+		if (!down) keys.Remove(key);
 	}
-	internal static void EndFrame() { mouseDown = mouseUp = false; keysDown.Clear(); keysUp.Clear(); }
+	internal static void EndFrame() { mouseDown = false; keysDown.Clear(); }
 	internal static void Reset() {
 		touchList = new Touch[0];
 		mouseHeld = false;
@@ -99,7 +95,6 @@ public sealed class Application {
 		set { dataPath = value; Directory.CreateDirectory(value); }
 	}
 	public static string loadedLevelName { get; internal set; } = "";
-	public static bool isLoadingLevel { get { return Engine.loads.Count > 0; } }
 	public static readonly List<string> openedURLs = new List<string>();
 	public static bool quitRequested { get; internal set; }
 

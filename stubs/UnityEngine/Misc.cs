@@ -65,10 +65,6 @@ namespace UnityEngine.SocialPlatforms
 	/// <summary>The local player; with no sign-in service it never authenticates.</summary>
 	public sealed class LocalUser
 	{
-		public bool authenticated { get { return false; } }
-		public string userName { get { return "Uninitialized"; } }
-		public string id { get { return "0"; } }
-
 		public void Authenticate(Action<bool> callback) { if (callback != null) callback(false); }
 	}
 }

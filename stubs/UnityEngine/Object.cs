@@ -51,11 +51,6 @@ public class Object {
 	public static void Destroy(Object obj) { Destroy(obj, 0f); }
 	public static void Destroy(Object obj, float t) { if (obj != null) Engine.destroys.Add(new KeyValuePair<Object, float>(obj, Time.time + t)); }
 	public static void DestroyImmediate(Object obj) { Engine.DestroyNow(obj); }
-	public static void DontDestroyOnLoad(Object target) {
-		var go = target as GameObject ?? (target is Component ? ((Component)target).go : null);
-		if ((object)go != null) go.dontDestroy = true;
-	}
-	public static Object FindObjectOfType(Type type) { var all = FindObjectsOfType(type); return all.Length > 0 ? all[0] : null; }
 	public static Object[] FindObjectsOfType(Type type) {
 		var list = new List<Object>();
 		foreach (var go in Engine.scene) {
@@ -71,7 +66,7 @@ public class Object {
 
 public sealed class GameObject : Object {
 	internal readonly List<Component> components = new List<Component>(4);
-	internal bool activeSelfF = true, isAsset, dontDestroy, deferredWake;
+	internal bool activeSelfF = true, isAsset, deferredWake;
 	internal readonly Transform tr;
 
 	public GameObject() : this("New Game Object") { }
@@ -102,7 +97,6 @@ public sealed class GameObject : Object {
 		activeSelfF = value;
 		Engine.ActiveChanged(this, was);
 	}
-	public bool CompareTag(string tag) { return this.tag == tag; }
 
 	public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
 	public Component AddComponent(string className) {
@@ -189,7 +183,6 @@ public sealed class GameObject : Object {
 		}
 		return !rooted || (object)t == null;
 	}
-	public static GameObject FindWithTag(string tag) { return FindGameObjectWithTag(tag); }
 	public static GameObject FindGameObjectWithTag(string tag) {
 		foreach (var go in Engine.scene)
 			if (go.tag == tag && Engine.Live(go)) return go;
@@ -218,7 +211,6 @@ public class Component : Object {
 	public GameObject gameObject { get { return go; } }
 	public Transform transform { get { return go.tr; } }
 	public string tag { get { return go.tag; } set { go.tag = value; } }
-	public bool CompareTag(string tag) { return go.tag == tag; }
 
 	public Renderer renderer { get { return go.renderer; } }
 	public Collider collider { get { return go.collider; } }
@@ -277,7 +269,6 @@ public class Transform : Component, IEnumerable {
 	internal Transform() { }
 
 	public Transform parent { get { return parentT; } set { SetParent(value, true); } }
-	public void SetParent(Transform parent) { SetParent(parent, true); }
 	public void SetParent(Transform parent, bool worldPositionStays) {
 		if (ReferenceEquals(parent, parentT)) return;
 		Vector3 pos = position, scale = lossyScale;
@@ -331,7 +322,6 @@ public class Transform : Component, IEnumerable {
 		}
 	}
 	public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
-	public Vector3 localEulerAngles { get { return lr.eulerAngles; } set { lr = Quaternion.Euler(value); } }
 	public Vector3 forward { get { return rotation * new Vector3(0, 0, 1); } }
 	public Vector3 up { get { return rotation * new Vector3(0, 1, 0); } }
 	public Vector3 right { get { return rotation * new Vector3(1, 0, 0); } }
@@ -346,13 +336,10 @@ public class Transform : Component, IEnumerable {
 		var r = QMath.Inv(lr) * new Vector3(p.x - lp.x, p.y - lp.y, p.z - lp.z);
 		return new Vector3(Div(r.x, ls.x), Div(r.y, ls.y), Div(r.z, ls.z));
 	}
-	public Vector3 TransformDirection(Vector3 d) { return rotation * d; }
 
 	public void Rotate(Vector3 axis, float angle) { lr = lr * QMath.AngleAxis(angle, axis); }
 	public void Rotate(Vector3 eulerAngles) { lr = lr * Quaternion.Euler(eulerAngles); }
 	public void Rotate(float xAngle, float yAngle, float zAngle) { Rotate(new Vector3(xAngle, yAngle, zAngle)); }
-	public void Translate(Vector3 translation) { var d = TransformDirection(translation); var p = position; position = new Vector3(p.x + d.x, p.y + d.y, p.z + d.z); }
-	public void Translate(float x, float y, float z) { Translate(new Vector3(x, y, z)); }
 }
 
 // Quaternion inverse and axis rotation, which the scene graph needs (Unity's formulas).
