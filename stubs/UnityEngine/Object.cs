@@ -268,22 +268,23 @@ public class Transform : Component, IEnumerable {
 
 	internal Transform() { }
 
-	public Transform parent { get { return parentT; } set { SetParent(value, true); } }
-	public void SetParent(Transform parent, bool worldPositionStays) {
-		if (ReferenceEquals(parent, parentT)) return;
-		Vector3 pos = position, scale = lossyScale;
-		Quaternion rot = rotation;
-		bool was = go.activeInHierarchy;
-		if ((object)parentT != null) parentT.children.Remove(this);
-		parentT = parent;
-		if ((object)parent != null) parent.children.Add(this);
-		if (worldPositionStays) {
+	// Setting the parent keeps the world position, rotation and scale, as in Unity 4.
+	public Transform parent {
+		get { return parentT; }
+		set {
+			if (ReferenceEquals(value, parentT)) return;
+			Vector3 pos = position, scale = lossyScale;
+			Quaternion rot = rotation;
+			bool was = go.activeInHierarchy;
+			if ((object)parentT != null) parentT.children.Remove(this);
+			parentT = value;
+			if ((object)value != null) value.children.Add(this);
 			position = pos;
 			rotation = rot;
-			Vector3 ps = (object)parent != null ? parent.lossyScale : new Vector3(1, 1, 1);
+			Vector3 ps = (object)value != null ? value.lossyScale : new Vector3(1, 1, 1);
 			ls = new Vector3(Div(scale.x, ps.x), Div(scale.y, ps.y), Div(scale.z, ps.z));
+			Engine.ActiveChanged(go, was);
 		}
-		Engine.ActiveChanged(go, was);
 	}
 	static float Div(float a, float b) { return b == 0 ? a : a / b; }
 
