@@ -205,12 +205,15 @@ public class Menu : MenuClass
 	}
 	
 	void openBuyMenu(){
+		PUBLIC.OpenMenu("MENU-RECOMMEND");
 	}
 	
 	void openBankMenu(){
+		PUBLIC.OpenMenu("MENU-IAP").GetComponent<MenuIAP>().Init(RecordLocalization.getStringLoc("buymoney").getString(), null);
 	}
 	
 	void openSettings(){
+		PUBLIC.OpenMenu("MENU-SETTINGS");
 	}
 	
 	void onBuyAmmo(){

@@ -71,7 +71,7 @@ public class SceneMain : Scene {
 		int n = n2;
 		
 		if (GAME.currentScene != null) {
-			n = Mathf.CeilToInt((float)((LEVELS.GetSceneIndex(GAME.currentScene.id) + 1) / this.itemsOnPage));
+			n = Mathf.CeilToInt((float)(LEVELS.GetSceneIndex(GAME.currentScene.id) / this.itemsOnPage));
 		}
 		return n;
 	}

@@ -117,6 +117,23 @@ public class MenuTests
 		Assert.Contains(message, probe.got);
 	}
 
+	[Theory]
+	[InlineData("button-ammo", "MENU-RECOMMEND")]
+	[InlineData("button-bank", "MENU-IAP")]
+	[InlineData("button-settings", "MENU-SETTINGS")]
+	public void AmmoBankAndSettingsButtonsCloseTheMenuAndOpenTheirMenu(string button, string opened)
+	{
+		Stage();
+		Host.MenuPrefab("MENU-D", typeof(Menu), false, "button-ammo", "button-bank", "button-settings");
+		Host.MenuPrefab("MENU-RECOMMEND", typeof(MenuRecommend), true, "weapons", "button-close");
+		Host.MenuPrefab("MENU-SETTINGS", typeof(Menu), true, "button-close");
+		Menu d = Open<Menu>("MENU-D");
+		Tap(d, button);
+		Assert.True(d == null);
+		Assert.True(Shown(opened));
+		if (opened == "MENU-IAP") Assert.Equal("BUY COINS", Text(GameObject.Find(opened).transform, "txt-title"));
+	}
+
 	[Fact]
 	public void RiseAndDownDarknessRunTheirActionAfterTheFade()
 	{

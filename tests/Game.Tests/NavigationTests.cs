@@ -216,6 +216,10 @@ public class NavigationTests
 		Assert.Equal(0.5f, ObjBase.findWithNameDeep(t4, "star-1").GetComponent<SpriteTextureMap2D>().getAlpha());
 		Assert.False(ObjBase.findWithNameDeep(t3, "stars-required").activeSelf);
 		Assert.Equal("35", Nav.Text(Nav.Find("item-16"), "txt-stars"));
+		GAME.currentScene = LEVELS.getSCENE(14);
+		Nav.Load("main");
+		Host.Frames(40);
+		Assert.Equal(0f, Nav.Find("PAGES").transform.position.x, 1);
 	}
 
 	[Fact]
