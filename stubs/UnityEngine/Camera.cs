@@ -76,6 +76,19 @@ public class Collider : Component {
 public class BoxCollider : Collider {
 	public Vector3 center = new Vector3(0, 0, 0);
 	public Vector3 size = new Vector3(1, 1, 1);
+	// As Unity: a box added to an object fits the bounds of the mesh it holds then; with no mesh it stays 1x1x1.
+	internal void FitToMesh() {
+		var filter = GetComponent<MeshFilter>();
+		var verts = filter != null && filter.sharedMesh != null ? filter.sharedMesh.vertices : new Vector3[0];
+		if (verts.Length == 0) return;
+		Vector3 min = verts[0], max = verts[0];
+		foreach (var v in verts) {
+			min = new Vector3(Math.Min(min.x, v.x), Math.Min(min.y, v.y), Math.Min(min.z, v.z));
+			max = new Vector3(Math.Max(max.x, v.x), Math.Max(max.y, v.y), Math.Max(max.z, v.z));
+		}
+		center = (min + max) * 0.5f;
+		size = max - min;
+	}
 	internal override bool Hit(Ray ray, out float distance) {
 		Vector3 s;
 		var c = WorldCenter(center, out s);

@@ -111,6 +111,7 @@ public sealed class GameObject : Object {
 		var c = (Component)Activator.CreateInstance(componentType, true);
 		c.go = this;
 		components.Add(c);
+		if (c is BoxCollider) ((BoxCollider)c).FitToMesh();
 		Engine.WakeAdded(c);
 		return c;
 	}

@@ -267,10 +267,12 @@ public class MiniGameTests
 		Host.Frames(2);
 		Assert.Equal(0f, Alpha(pic));
 		Assert.Equal(100f, p0.transform.localPosition.x);
-		// The piece takes hold on the frame after the press, so the press is held first.
-		Input.SetMouse(Host.ScreenPoint(p0), true);
+		// The piece takes hold on the frame after the press, so the press is held first; it is taken off its
+		// centre, inside the box the game added to the piece's picture.
+		Vector3 off = Host.ScreenPoint(p0) + new Vector3(10, 15, 0);
+		Input.SetMouse(off, true);
 		Host.Frames(2);
-		Host.Drag(Host.ScreenPoint(p0), Host.ScreenPoint(p1));
+		Host.Drag(off, Host.ScreenPoint(p1));
 		Host.Until(() => Alpha(p0) == 0f && Alpha(pic) == 1f);
 		Assert.Equal(-100f, p0.transform.localPosition.x);
 		Assert.Equal(1, Count("PUZZLE-DONE"));
