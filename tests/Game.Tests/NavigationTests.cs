@@ -189,6 +189,19 @@ public class NavigationTests
 	}
 
 	[Fact]
+	public void TheBackKeyEndsTheAnalyticsSessionGivesTheScreenTimeoutBackAndQuits()
+	{
+		Nav.Setup();
+		Nav.Load("main");
+		FlurryAndroid.log.Clear();
+		Input.SetKey(KeyCode.Escape, true);
+		Host.Frames();
+		Assert.Equal("Flurry: session end", FlurryAndroid.log.Last());
+		Assert.Equal(SleepTimeout.SystemSetting, Screen.sleepTimeout);
+		Assert.True(Application.quitRequested);
+	}
+
+	[Fact]
 	public void MusicOffMutesTheSceneAndNoSexOpensTheChooser()
 	{
 		Nav.Setup(sexChosen: false);
