@@ -13,7 +13,7 @@ public class BootTests
 		Host.Until(() => Application.loadedLevelName != "");
 		Assert.Equal("scene-01-prologue", Application.loadedLevelName);
 		Assert.EndsWith("%", percent.text.en);
-		Assert.NotEmpty(Directory.GetFiles(dir));
+		Assert.True(File.Exists(Path.Combine(dir, "account.save")));
 	}
 
 	[Fact]

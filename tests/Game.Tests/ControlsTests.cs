@@ -70,24 +70,6 @@ public class ControlsTests
 	}
 
 	[Fact]
-	public void EnergyFillsItsIconsAndShowsWhenTheNextPointComes()
-	{
-		Setup();
-		for (int i = 0; i < 10; i++) ACCOUNT.AddResults(LEVELS.getSCENE(i).id, 1, 30f, 10);
-		ACCOUNT.SetEnergy(3);
-		GameObject energy = Control(typeof(ControlEnergy), 0, "txt-time");
-		for (int i = 1; i <= 5; i++) Sprite("icon-" + i, energy);
-		Host.Frames(2);
-		Assert.Equal(new[] { "icon-energy.png", "icon-energy.png", "icon-energy.png", "icon-energy-empty.png", "icon-energy-empty.png" },
-			Enumerable.Range(1, 5).Select(i => energy.transform.FindChild("icon-" + i).GetComponent<SpriteTextureMap2D>().getPictureName()));
-		Assert.Matches(@"^\+1 \S+ \d+:\d\d$", Text(energy, "txt-time"));
-		ACCOUNT.SetEnergy(5);
-		Host.Frames();
-		Assert.Equal("icon-energy.png", energy.transform.FindChild("icon-5").GetComponent<SpriteTextureMap2D>().getPictureName());
-		Assert.False(energy.transform.FindChild("txt-time").gameObject.activeSelf);
-	}
-
-	[Fact]
 	public void TimeScaleShowsTheSegmentsLeftAndDimsTheStarsLost()
 	{
 		Setup();

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -306,6 +307,11 @@ public class MenuTests
 		Host.Frames(2);
 		Assert.True(time.activeSelf);
 		Assert.StartsWith("+1 at 1:00", time.GetComponent<ObjectText>().text.en);
-		Assert.Equal("icon-energy-empty.png", panel.transform.FindChild("icon-4").GetComponent<SpriteTextureMap2D>().getPictureName());
+		Assert.Equal(new[] { "icon-energy.png", "icon-energy.png", "icon-energy.png", "icon-energy-empty.png", "icon-energy-empty.png" },
+			Enumerable.Range(1, 5).Select(i => panel.transform.FindChild("icon-" + i).GetComponent<SpriteTextureMap2D>().getPictureName()));
+		ACCOUNT.SetEnergy(5);
+		Host.Frames();
+		Assert.Equal("icon-energy.png", panel.transform.FindChild("icon-5").GetComponent<SpriteTextureMap2D>().getPictureName());
+		Assert.False(time.activeSelf);
 	}
 }

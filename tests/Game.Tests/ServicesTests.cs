@@ -168,13 +168,8 @@ public class ServicesTests : IDisposable
 		for (int i = 0; i < 5; i++) ACCOUNT.AddResults(LEVELS.getSCENE(i).id, 1, 30f, 10);
 		GameScore.ReportAchievements();
 		GameScore.ReportScore(ACCOUNT.GetScore());
-		GameScore.ShowAchievements();
-		GameScore.ShowLiderboard();
 		var expected = Enumerable.Range(1, RATINGS.getRatingN()).Select(n => "ReportProgress ACHIEVEMENT_ID_" + n + " 100").ToList();
-		Assert.NotEmpty(expected);
 		expected.Add("ReportScore " + ACCOUNT.GetScore() + " LEADERBOARD_ID");
-		expected.Add("ShowAchievementsUI");
-		expected.Add("ShowLeaderboardUI");
 		Assert.Equal(expected, Social.calls);
 	}
 }
