@@ -18,7 +18,6 @@ namespace UnityEngine
 
 		public string name { get; internal set; }
 		public AnimationClip clip { get; internal set; }
-		public bool enabled { get; set; }
 		public float length { get { return clip != null ? clip.length : 0f; } }
 
 		public float speed
@@ -39,7 +38,6 @@ namespace UnityEngine
 		internal void Start()
 		{
 			playing = true;
-			enabled = true;
 			startTime = Time.time;
 			startFrame = Time.frameCount;
 		}
@@ -47,7 +45,6 @@ namespace UnityEngine
 		internal void Stop()
 		{
 			playing = false;
-			enabled = false;
 			baseTime = 0f;
 		}
 

@@ -48,17 +48,11 @@ public struct Ray {
 	}
 	public Vector3 origin { get { return o; } }
 	public Vector3 direction { get { return d; } }
-	public Vector3 GetPoint(float distance) { return new Vector3(o.x + d.x * distance, o.y + d.y * distance, o.z + d.z * distance); }
 }
 
 public struct RaycastHit {
 	internal Collider col;
-	internal Vector3 pt;
-	internal float dist;
 	public Collider collider { get { return col; } }
-	public Vector3 point { get { return pt; } }
-	public float distance { get { return dist; } }
-	public Transform transform { get { return (object)col != null ? col.transform : null; } }
 }
 
 public class Collider : Component {
@@ -149,7 +143,7 @@ public sealed class Physics {
 				if ((object)col == null || !col.enabled || !col.Hit(ray, out t) || t > best || (found && t == best)) continue;
 				best = t;
 				found = true;
-				hitInfo = new RaycastHit { col = col, pt = ray.GetPoint(t), dist = t };
+				hitInfo = new RaycastHit { col = col };
 			}
 		}
 		return found;

@@ -27,7 +27,7 @@ public static class EngineHost {
 		Engine.scenes.Clear();
 		Engine.prefabs.Clear();
 		Resources.cache.Clear();
-		Time.time = 0; Time.deltaTime = 0; Time.timeScale = 1; Time.frameCount = 0; Time.realtimeSinceStartup = 0;
+		Time.time = 0; Time.deltaTime = 0; Time.timeScale = 1; Time.frameCount = 0;
 		Input.Reset();
 		Screen.width = 1024; Screen.height = 768; Screen.dpi = 160; Screen.orientation = ScreenOrientation.LandscapeLeft;
 		Application.platform = RuntimePlatform.WindowsPlayer;
@@ -190,7 +190,6 @@ internal static class Engine {
 		var dst = new GameObject(src.name);
 		dst.activeSelfF = src.activeSelfF;
 		dst.tag = src.tag;
-		dst.layer = src.layer;
 		map[src] = dst;
 		map[src.tr] = dst.tr;
 		dst.tr.lp = src.tr.lp; dst.tr.lr = src.tr.lr; dst.tr.ls = src.tr.ls;
@@ -304,7 +303,6 @@ internal static class Engine {
 		Time.frameCount++;
 		Time.deltaTime = dt * Time.timeScale;
 		Time.time += Time.deltaTime;
-		Time.realtimeSinceStartup += dt;
 		var objs = scene.ToArray();
 		foreach (var go in objs) {
 			if (!Live(go)) continue;

@@ -16,7 +16,6 @@ public sealed class Time {
 	public static float deltaTime { get; internal set; }
 	public static float timeScale { get; set; } = 1;
 	public static int frameCount { get; internal set; }
-	public static float realtimeSinceStartup { get; internal set; }
 }
 
 public struct Touch {
@@ -24,7 +23,6 @@ public struct Touch {
 	Vector2 pos, delta;
 	TouchPhase ph;
 	public Touch(int fingerId, Vector2 position, TouchPhase phase, Vector2 deltaPosition) { finger = fingerId; pos = position; ph = phase; delta = deltaPosition; }
-	public int fingerId { get { return finger; } }
 	public Vector2 position { get { return pos; } }
 	public Vector2 deltaPosition { get { return delta; } }
 	public TouchPhase phase { get { return ph; } }

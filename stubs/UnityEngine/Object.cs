@@ -11,9 +11,8 @@ public enum PrimitiveType { Sphere = 0, Capsule = 1, Cylinder = 2, Cube = 3, Pla
 
 [AttributeUsage(AttributeTargets.Class, AllowMultiple = true, Inherited = true)]
 public sealed class RequireComponent : Attribute {
-	public Type m_Type0, m_Type1, m_Type2;
+	public Type m_Type0;
 	public RequireComponent(Type requiredComponent) { m_Type0 = requiredComponent; }
-	public RequireComponent(Type requiredComponent, Type requiredComponent2) { m_Type0 = requiredComponent; m_Type1 = requiredComponent2; }
 }
 
 public class Object {
@@ -79,7 +78,6 @@ public sealed class GameObject : Object {
 	}
 
 	public string tag = "Untagged";
-	public int layer;
 	public Transform transform { get { return tr; } }
 	public GameObject gameObject { get { return this; } }
 	public bool activeSelf { get { return activeSelfF; } }
@@ -90,7 +88,6 @@ public sealed class GameObject : Object {
 			return true;
 		}
 	}
-	public bool active { get { return activeInHierarchy; } set { SetActive(value); } }
 	public void SetActive(bool value) {
 		if (activeSelfF == value) return;
 		bool was = activeInHierarchy;
@@ -106,8 +103,7 @@ public sealed class GameObject : Object {
 	}
 	public Component AddComponent(Type componentType) {
 		foreach (RequireComponent rc in componentType.GetCustomAttributes(typeof(RequireComponent), true))
-			foreach (var req in new[] { rc.m_Type0, rc.m_Type1, rc.m_Type2 })
-				if (req != null && GetComponent(req) == null) AddComponent(req);
+			if (GetComponent(rc.m_Type0) == null) AddComponent(rc.m_Type0);
 		var c = (Component)Activator.CreateInstance(componentType, true);
 		c.go = this;
 		components.Add(c);
@@ -230,15 +226,9 @@ public class Component : Object {
 	public T[] GetComponentsInChildren<T>() where T : Component { return go.GetComponentsInChildren<T>(); }
 	public T[] GetComponentsInChildren<T>(bool includeInactive) where T : Component { return go.GetComponentsInChildren<T>(includeInactive); }
 
-	public void SendMessage(string methodName) { go.SendMessage(methodName); }
-	public void SendMessage(string methodName, object value) { go.SendMessage(methodName, value); }
-	public void SendMessage(string methodName, object value, SendMessageOptions options) { go.SendMessage(methodName, value, options); }
-	public void SendMessage(string methodName, SendMessageOptions options) { go.SendMessage(methodName, options); }
-	public void SendMessageUpwards(string methodName) { go.SendMessageUpwards(methodName); }
 	public void SendMessageUpwards(string methodName, object value) { go.SendMessageUpwards(methodName, value); }
 	public void SendMessageUpwards(string methodName, object value, SendMessageOptions options) { go.SendMessageUpwards(methodName, value, options); }
 	public void SendMessageUpwards(string methodName, SendMessageOptions options) { go.SendMessageUpwards(methodName, options); }
-	public void BroadcastMessage(string methodName) { go.BroadcastMessage(methodName); }
 	public void BroadcastMessage(string methodName, object parameter) { go.BroadcastMessage(methodName, parameter); }
 	public void BroadcastMessage(string methodName, object parameter, SendMessageOptions options) { go.BroadcastMessage(methodName, parameter, options); }
 	public void BroadcastMessage(string methodName, SendMessageOptions options) { go.BroadcastMessage(methodName, options); }
@@ -260,7 +250,7 @@ public class MonoBehaviour : Behaviour {
 	public static void print(object message) { Debug.Log(message); }
 }
 
-public class Transform : Component, IEnumerable {
+public class Transform : Component {
 	internal Transform parentT;
 	internal readonly List<Transform> children = new List<Transform>();
 	internal Vector3 lp;
@@ -303,7 +293,6 @@ public class Transform : Component, IEnumerable {
 	}
 	public Transform FindChild(string name) { return Find(name); }
 	public Transform root { get { var t = this; while ((object)t.parentT != null) t = t.parentT; return t; } }
-	public IEnumerator GetEnumerator() { return children.ToArray().GetEnumerator(); }
 
 	public Vector3 localPosition { get { return lp; } set { lp = value; } }
 	public Quaternion localRotation { get { return lr; } set { lr = value; } }
@@ -323,10 +312,7 @@ public class Transform : Component, IEnumerable {
 			return new Vector3(p.x * ls.x, p.y * ls.y, p.z * ls.z);
 		}
 	}
-	public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
 	public Vector3 forward { get { return rotation * new Vector3(0, 0, 1); } }
-	public Vector3 up { get { return rotation * new Vector3(0, 1, 0); } }
-	public Vector3 right { get { return rotation * new Vector3(1, 0, 0); } }
 
 	public Vector3 TransformPoint(Vector3 p) {
 		var r = lr * new Vector3(p.x * ls.x, p.y * ls.y, p.z * ls.z);
@@ -340,8 +326,7 @@ public class Transform : Component, IEnumerable {
 	}
 
 	public void Rotate(Vector3 axis, float angle) { lr = lr * QMath.AngleAxis(angle, axis); }
-	public void Rotate(Vector3 eulerAngles) { lr = lr * Quaternion.Euler(eulerAngles); }
-	public void Rotate(float xAngle, float yAngle, float zAngle) { Rotate(new Vector3(xAngle, yAngle, zAngle)); }
+	public void Rotate(float xAngle, float yAngle, float zAngle) { lr = lr * Quaternion.Euler(new Vector3(xAngle, yAngle, zAngle)); }
 }
 
 // Quaternion inverse and axis rotation, which the scene graph needs (Unity's formulas).

@@ -2,16 +2,13 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using System.Text;
 
 namespace UnityEngine {
 
 public class TextAsset : Object {
 	string content;
-	public TextAsset() : this("") { }
 	public TextAsset(string text) { content = text; }
 	public string text { get { return content; } }
-	public byte[] bytes { get { return Encoding.UTF8.GetBytes(content); } }
 }
 
 public sealed class Resources {
