@@ -117,18 +117,9 @@ public sealed class GameObject : Object {
 		return null;
 	}
 	public T GetComponent<T>() where T : Component { return (T)GetComponent(typeof(T)); }
-	public Component GetComponent(string type) {
-		foreach (var c in components) if (c.GetType().Name == type) return c;
-		return null;
-	}
 	public T[] GetComponents<T>() where T : Component {
 		var list = new List<T>();
 		foreach (var c in components) if (c is T) list.Add((T)c);
-		return list.ToArray();
-	}
-	public Component[] GetComponents(Type type) {
-		var list = new List<Component>();
-		foreach (var c in components) if (type.IsInstanceOfType(c)) list.Add(c);
 		return list.ToArray();
 	}
 	public T GetComponentInChildren<T>() where T : Component { var all = GetComponentsInChildren<T>(); return all.Length > 0 ? all[0] : null; }
@@ -152,15 +143,10 @@ public sealed class GameObject : Object {
 	public Animation animation { get { return GetComponent<Animation>(); } }
 	public HingeJoint hingeJoint { get { return GetComponent<HingeJoint>(); } }
 
-	public void SendMessage(string methodName) { Engine.Message(this, methodName, null, false, SendMessageOptions.RequireReceiver, 0); }
 	public void SendMessage(string methodName, object value) { Engine.Message(this, methodName, value, true, SendMessageOptions.RequireReceiver, 0); }
 	public void SendMessage(string methodName, object value, SendMessageOptions options) { Engine.Message(this, methodName, value, true, options, 0); }
 	public void SendMessage(string methodName, SendMessageOptions options) { Engine.Message(this, methodName, null, false, options, 0); }
-	public void SendMessageUpwards(string methodName) { Engine.Message(this, methodName, null, false, SendMessageOptions.RequireReceiver, 1); }
-	public void SendMessageUpwards(string methodName, object value) { Engine.Message(this, methodName, value, true, SendMessageOptions.RequireReceiver, 1); }
 	public void SendMessageUpwards(string methodName, object value, SendMessageOptions options) { Engine.Message(this, methodName, value, true, options, 1); }
-	public void SendMessageUpwards(string methodName, SendMessageOptions options) { Engine.Message(this, methodName, null, false, options, 1); }
-	public void BroadcastMessage(string methodName) { Engine.Message(this, methodName, null, false, SendMessageOptions.RequireReceiver, 2); }
 	public void BroadcastMessage(string methodName, object parameter) { Engine.Message(this, methodName, parameter, true, SendMessageOptions.RequireReceiver, 2); }
 	public void BroadcastMessage(string methodName, object parameter, SendMessageOptions options) { Engine.Message(this, methodName, parameter, true, options, 2); }
 	public void BroadcastMessage(string methodName, SendMessageOptions options) { Engine.Message(this, methodName, null, false, options, 2); }
@@ -217,18 +203,13 @@ public class Component : Object {
 	public Animation animation { get { return go.animation; } }
 	public HingeJoint hingeJoint { get { return go.hingeJoint; } }
 
-	public Component GetComponent(Type type) { return go.GetComponent(type); }
 	public T GetComponent<T>() where T : Component { return go.GetComponent<T>(); }
-	public Component GetComponent(string type) { return go.GetComponent(type); }
 	public T[] GetComponents<T>() where T : Component { return go.GetComponents<T>(); }
-	public Component[] GetComponents(Type type) { return go.GetComponents(type); }
 	public T GetComponentInChildren<T>() where T : Component { return go.GetComponentInChildren<T>(); }
 	public T[] GetComponentsInChildren<T>() where T : Component { return go.GetComponentsInChildren<T>(); }
 	public T[] GetComponentsInChildren<T>(bool includeInactive) where T : Component { return go.GetComponentsInChildren<T>(includeInactive); }
 
-	public void SendMessageUpwards(string methodName, object value) { go.SendMessageUpwards(methodName, value); }
 	public void SendMessageUpwards(string methodName, object value, SendMessageOptions options) { go.SendMessageUpwards(methodName, value, options); }
-	public void SendMessageUpwards(string methodName, SendMessageOptions options) { go.SendMessageUpwards(methodName, options); }
 	public void BroadcastMessage(string methodName, object parameter) { go.BroadcastMessage(methodName, parameter); }
 	public void BroadcastMessage(string methodName, object parameter, SendMessageOptions options) { go.BroadcastMessage(methodName, parameter, options); }
 	public void BroadcastMessage(string methodName, SendMessageOptions options) { go.BroadcastMessage(methodName, options); }
