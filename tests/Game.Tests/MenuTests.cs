@@ -308,10 +308,10 @@ public class MenuTests
 		Assert.True(time.activeSelf);
 		Assert.StartsWith("+1 at 1:00", time.GetComponent<ObjectText>().text.en);
 		Assert.Equal(new[] { "icon-energy.png", "icon-energy.png", "icon-energy.png", "icon-energy-empty.png", "icon-energy-empty.png" },
-			Enumerable.Range(1, 5).Select(i => panel.transform.FindChild("icon-" + i).GetComponent<SpriteTextureMap2D>().getPictureName()));
+			Enumerable.Range(1, 5).Select(i => Pic(panel.transform, "icon-" + i)));
 		ACCOUNT.SetEnergy(5);
 		Host.Frames();
-		Assert.Equal("icon-energy.png", panel.transform.FindChild("icon-5").GetComponent<SpriteTextureMap2D>().getPictureName());
+		Assert.Equal("icon-energy.png", Pic(panel.transform, "icon-5"));
 		Assert.False(time.activeSelf);
 	}
 }
