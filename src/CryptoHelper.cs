@@ -36,7 +36,12 @@ public  class CryptoHelper
 		using (var cipher = GetCipherAlgorithm())
 		{ 
 			var stream = new MemoryStream();
-			using(var cryptoStream = new CryptoStream(stream, cipher.CreateEncryptor(key, IV), CryptoStreamMode.Write))
+			// A fresh IV for each message goes before the data, after a 1 that marks this form: the
+			// length is then one past whole blocks, where data under the fixed IV is whole blocks.
+			var iv = GetRandomBytes(IV.Length);
+			stream.WriteByte(1);
+			stream.Write(iv, 0, iv.Length);
+			using(var cryptoStream = new CryptoStream(stream, cipher.CreateEncryptor(key, iv), CryptoStreamMode.Write))
 			{
 				cryptoStream.Write(plainData, 0, plainData.Length);
 			}
@@ -94,9 +99,12 @@ public  class CryptoHelper
 	{
 		using (var cipher = GetCipherAlgorithm())
 		{  
-			var input = new MemoryStream(encryptedData);
-			var plainData = new byte[encryptedData.Length];
-			using(var cryptoStream = new CryptoStream(input, cipher.CreateDecryptor(key, IV), CryptoStreamMode.Read))
+			// Data written before the IV was stored (whole blocks) was encrypted under the fixed IV.
+			var iv = encryptedData.Length % IV.Length == 1 ? encryptedData.Skip(1).Take(IV.Length).ToArray() : IV;
+			var offset = iv == IV ? 0 : 1 + IV.Length;
+			var input = new MemoryStream(encryptedData, offset, encryptedData.Length - offset);
+			var plainData = new byte[encryptedData.Length - offset];
+			using(var cryptoStream = new CryptoStream(input, cipher.CreateDecryptor(key, iv), CryptoStreamMode.Read))
 			{
 				cryptoStream.Read(plainData, 0, plainData.Length);
 			}

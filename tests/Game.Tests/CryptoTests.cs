@@ -12,6 +12,10 @@ public class CryptoTests
 		byte[] data = CryptoHelper.EncryptUTF8("<account>Привет, fox</account>", Key);
 		Assert.Equal("<account>Привет, fox</account>", CryptoHelper.DecryptUTF8(data, Key));
 		Assert.NotEqual("<account>Привет, fox</account>", CryptoHelper.DecryptUTF8(data, Key.Replace('0', '1')));
+		// The same text encrypts differently each time, and data written under the old fixed IV still reads.
+		Assert.NotEqual(data, CryptoHelper.EncryptUTF8("<account>Привет, fox</account>", Key));
+		byte[] old = HexHelper.HexStringToByteArray("15194E396BD87C1225B5DE2BD1774928827CF9F011C4EB19CE85EA767F133403");
+		Assert.Equal("<account>old save</account>", CryptoHelper.DecryptUTF8(old, Key));
 	}
 
 	[Fact]
