@@ -653,7 +653,7 @@ public class ACCOUNT : XMLStoreClass {
 		RecordAward award = LEVELS.getSCENE(scene_id).award;
 		if (award != null) {
 			if (award.money != null || award.item_count > 0) {
-				Money money = award.money;
+				Money money = award.money ?? new Money();
 				int starsLast = GetStars(scene_id);
 				int mM = GetMoney(money.ingame, stars, starsLast);
 				int mR = 0;

@@ -16,14 +16,14 @@ public class Money {
 	}
 	//------------------
 	public bool More(Money money) {
-		float a = real * 100000000000f + special * 1000000f + ingame;
-		float b = money.real * 100000000000f + money.special * 1000000f + money.ingame;
+		decimal a = real * 100000000000m + special * 1000000m + ingame;
+		decimal b = money.real * 100000000000m + money.special * 1000000m + money.ingame;
 		if(a > b)
 			return true;
 		return false;
 	}
 	//------------------
-	public string ToString() {
+	public override string ToString() {
 		return "Money["
 			+ " ingame=" + ingame
 			+ " real=" + real

@@ -99,6 +99,14 @@ public class AccountTests
 		Assert.Equal(2u, ACCOUNT.GetAward("scene-03", 2).item_count);
 		ACCOUNT.AddResults("scene-03", 3, 40f, 9);
 		Assert.Equal(0u, ACCOUNT.GetAward("scene-03", 3).item_count);
+
+		// An award of items alone (scene-05's 3 ID_SOLVER, its money unset) pays the items and no coins.
+		RecordAward award = LEVELS.getSCENE("scene-05").award;
+		Money coins = award.money;
+		award.money = null;
+		try { award = ACCOUNT.GetAward("scene-05", 3); }
+		finally { LEVELS.getSCENE("scene-05").award.money = coins; }
+		Assert.Equal(new[] { 0, 3 }, new[] { award.money.ingame, (int)award.item_count });
 	}
 
 	[Fact]
@@ -129,6 +137,13 @@ public class AccountTests
 		Assert.Equal(new[] { ACCOUNT.MESSAGE_CHANGED, ACCOUNT.MESSAGE_CHANGED }, probe.got);
 		ACCOUNT.Reset();
 		Assert.Equal(18, ACCOUNT.GetMoney().ingame);
+	}
+
+	[Fact]
+	public void MoneyIsMoreByRealThenSpecialThenIngame()
+	{
+		Assert.True(new Money { real = 1, ingame = 1 }.More(new Money { real = 1 }));
+		Assert.False(new Money { special = 1 }.More(new Money { real = 1 }));
 	}
 
 	[Fact]
