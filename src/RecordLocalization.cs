@@ -109,8 +109,8 @@ public class RecordLocalization : XMLStoreClass {
 			en = "second";
 		}
 		
-		// 11 to 14 end in 1 to 4 but keep the genitive plural in Russian.
-		if (secs < 11 || secs > 14) {
+		// Counts ending in 11 to 14 end in 1 to 4 but keep the genitive plural in Russian.
+		if (secs % 100 < 11 || secs % 100 > 14) {
 			int n = cutN(secs);
 			switch(n) {
 				case 1: ru = "секунда"; break;
@@ -133,7 +133,7 @@ public class RecordLocalization : XMLStoreClass {
 			en = "step";
 		}
 		
-		if (steps < 11 || steps > 14) {
+		if (steps % 100 < 11 || steps % 100 > 14) {
 			int n = cutN(steps);
 			switch(n) {
 				case 1: ru = "ход"; break;
