@@ -21,6 +21,9 @@ public class Menu : MenuClass
 	protected string onKillMessage = null;
 	protected Action onKillAction=null;
 	
+	// Null until Start; then whether this menu holds one of GAME.pauseCount's pauses.
+	bool? pausing = null;
+	
 	GameObject content;
 	GameObject bg;
 	float bgAlfa=1.0f;
@@ -35,9 +38,10 @@ public class Menu : MenuClass
 	
 	// Use this for initialization
 	void Start () {
-		// Every menu that starts adds one pause; Kill and OnDestroy each take one away, clamped at
-		// zero.
+		// Every menu that starts adds one pause, and a hideble menu adds it again when Activate
+		// reshows it after its Kill; Kill or OnDestroy gives it back once, clamped at zero.
 		++GAME.pauseCount;
+		pausing = true;
 		
 		attachTapAction("button-replay", onReplay);
 		attachTapAction("button-exit", onExit);
@@ -110,6 +114,7 @@ public class Menu : MenuClass
 		PUBLIC.OutDebug("Activate: " + this.name);
 		
 		this.gameObject.SetActive(true);
+		if (pausing == false) { ++GAME.pauseCount; pausing = true; }
 
 		// Content starts 1000 units below and slides up to its local origin over 0.7 s while the
 		// background fades back to the alpha captured in Awake.
@@ -149,7 +154,7 @@ public class Menu : MenuClass
 	}
 	
 	private void Kill() {
-		GAME.pauseCount = Mathf.Max(0, GAME.pauseCount-1);
+		if (pausing == true) { GAME.pauseCount = Mathf.Max(0, GAME.pauseCount-1); pausing = false; }
 		toKill = false;
 		
 		// The message goes out before the action runs, and both are cleared afterwards so a
@@ -261,9 +266,9 @@ public class Menu : MenuClass
 	
 	
 	void OnDestroy(){
-		// Balances the increment in Start when the menu is destroyed without going through Kill.
-		// Kill also decrements, and the clamp keeps the count from going negative.
-		GAME.pauseCount = Mathf.Max(0, GAME.pauseCount-1);
+		// Balances the increment in Start when the menu is destroyed without going through Kill;
+		// after Kill the menu holds no pause and nothing is taken away.
+		if (pausing == true) GAME.pauseCount = Mathf.Max(0, GAME.pauseCount-1);
 	}
 	
 	protected virtual void CatchMessage_This(string message){}

@@ -87,6 +87,7 @@ public class MenuTests
 		Tap(a, "button-close");
 		Assert.True(a == null);
 		Assert.True(first.gameObject.activeSelf);
+		Assert.Equal(1, GAME.pauseCount);
 	}
 
 	[Fact]
@@ -98,8 +99,10 @@ public class MenuTests
 		Tap(b, "button-back");
 		Assert.False(b.gameObject.activeSelf);
 		Assert.False(Shown("MENU-B"));
+		Assert.Equal(0, GAME.pauseCount);
 		Assert.Same(b, Open<Menu>("MENU-B"));
 		Assert.True(Shown("MENU-B"));
+		Assert.Equal(1, GAME.pauseCount);
 	}
 
 	[Theory]
