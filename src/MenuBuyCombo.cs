@@ -185,6 +185,8 @@ public class MenuBuyCombo : Menu
 	}
 	
 	void UseBoughtItem(){
+		// Bought energy is granted in or out of a level; only the analytics need the scene.
+		if (mode == Mode.ENERGY) ACCOUNT.SetEnergy(5, true);
 		if (GAME.currentScene!=null){ 
 			switch (mode){
 				case Mode.STEPS:
@@ -196,7 +198,6 @@ public class MenuBuyCombo : Menu
 				break;
 				
 				case Mode.ENERGY:
-				ACCOUNT.SetEnergy(5, true);
 				FLURRY.sendEvent("buy energy", GAME.currentScene.id);
 				break;
 			}

@@ -65,9 +65,12 @@ public class ShopTests
 	[InlineData(MenuBuyCombo.Mode.TIME, 5, "5")]
 	[InlineData(MenuBuyCombo.Mode.STEPS, 5, "3")]
 	[InlineData(MenuBuyCombo.Mode.LEVEL, 30, "30")]
+	[InlineData(MenuBuyCombo.Mode.ENERGY, 20, "5")]
 	public void ComboBuyTakesThePriceAndRunsTheOkAction(MenuBuyCombo.Mode mode, int price, string count)
 	{
 		Stage();
+		Solve(10);
+		ACCOUNT.SetEnergy(0);
 		ACCOUNT.AddMoney(Coins(50));
 		bool ok = false, cancel = false;
 		MenuBuyCombo buy = Open<MenuBuyCombo>("MENU-BUY-COMBO", b => {
@@ -80,6 +83,7 @@ public class ShopTests
 		Assert.True(ok);
 		Assert.False(cancel);
 		Assert.Equal(50 - price, ACCOUNT.GetMoney().ingame);
+		Assert.Equal(mode == MenuBuyCombo.Mode.ENERGY ? 5 : 0, ACCOUNT.GetEnergy());
 	}
 
 	[Fact]
