@@ -39,14 +39,15 @@ public class SceneJournal : SceneMain {
 		}
 		
 		//===== sort by level
+		int k = 0;
 		for (int i=0; byLevel != null && i < byLevel.Length; i++) {
-			for (int j=0; j < result.Length; j++) {
-				// Swaps the match into slot i; with a duplicate id in byLevel, slot i can exceed
-				// the person count and index out of range.
+			for (int j=k; j < result.Length; j++) {
+				// Swaps the match into the next free slot k; a person already placed (an id that
+				// several levels share) lies before k and is not moved again.
 				if (result[j] == byLevel[i]) {
 					string s = result[j];
-					result[j] = result[i];
-					result[i] = s;
+					result[j] = result[k];
+					result[k++] = s;
 				}
 			}
 		}

@@ -34,7 +34,7 @@ public class SceneJournalItem : TouchObject {
 			this.bg = this.findWithNameDeep("bg").GetComponent<SpriteTextureMap2D>();
 		}
 		RecordPerson person = PERSONS.getPerson(this.person_id);
-		MenuClass.SetText(this.gameObject, "txt-name", person.name.getString());
+		if (person != null) MenuClass.SetText(this.gameObject, "txt-name", person.name.getString());
 		if (ACCOUNT.HasPerson(person_id) && person != null) {
 			this.pic.setPictureName (person.visual + ".png");
 			MenuClass.SetText(this.gameObject, "txt-state", new StringLocalized() { en = "COMPLETE", ru = "ГОТОВО"}.getString());
@@ -52,7 +52,7 @@ public class SceneJournalItem : TouchObject {
 			this.bg.setAlpha (0.3f);
 			this.pic.setAlpha (0);
 			MenuClass.SetText(this.gameObject, "txt-state", "- - -");
-			MenuClass.SetText(this.gameObject, "txt-task", person.action.getString(), FONT.FontType.WHITE);
+			if (person != null) MenuClass.SetText(this.gameObject, "txt-task", person.action.getString(), FONT.FontType.WHITE);
 		}
 	}
 }

@@ -281,7 +281,9 @@ public class NavigationTests
 	{
 		Nav.Setup();
 		ACCOUNT.AddPerson("PERSON_ID_GHOST");
-		Nav.Load("journal");
+		// A second level with the ghost: its id is in the level list twice.
+		LEVELS.getSCENE("scene-45").person_id = "PERSON_ID_GHOST";
+		try { Nav.Load("journal"); } finally { LEVELS.getSCENE("scene-45").person_id = null; }
 		GameObject owned = Nav.Find("item-1"), other = Nav.Find("item-2");
 		Assert.Equal("Ghost", Nav.Text(owned, "txt-name"));
 		Assert.Equal("person-ghost.png", Nav.Picture(owned, "pic"));
@@ -291,6 +293,8 @@ public class NavigationTests
 		Assert.Equal(0.3f, ObjBase.findWithNameDeep(other, "bg").GetComponent<SpriteTextureMap2D>().getAlpha(), 3);
 		Assert.Equal(0f, ObjBase.findWithNameDeep(other, "pic").GetComponent<SpriteTextureMap2D>().getAlpha());
 		Assert.False(Nav.Find("item-11").activeSelf);
+		owned.GetComponent<SceneJournalItem>().Init("PERSON_ID_NONE");
+		Assert.Equal("- - -", Nav.Text(owned, "txt-state"));
 	}
 
 	[Fact]
