@@ -47,8 +47,8 @@ public class ControlAchivements : ControlText
 
 	private string getStr(int nTop, int nBott)
 	{
-		// The first nonzero count turns on caching in getStringValue.
-		if (nTop != 0) isNull = false;
+		// A full count turns on caching in getStringValue: no later unlock can change it.
+		if (nTop == nBott) isNull = false;
 	
 		if (percent)
 		{
@@ -82,7 +82,7 @@ public class ControlAchivements : ControlText
 	
 	protected override string getStringValue ()
 	{
-		// While every count is zero, the rate is recomputed on each call so the first unlock
+		// Until every person is counted, the rate is recomputed on each call so each unlock
 		// shows. After that the text is cached.
 		if (isNull || str == null)
 		{

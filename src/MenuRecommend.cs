@@ -34,7 +34,7 @@ public class MenuRecommend : Menu {
 		if(weapons.Length != neWeapons.Length)
 			return true;
 		for(int i = 0; i < neWeapons.Length; i++)
-			if(weapons[i].count != neWeapons[i].count)
+			if(weapons[i].id != neWeapons[i].id || weapons[i].count != neWeapons[i].count)
 				return true;
 		return false;
 	}
