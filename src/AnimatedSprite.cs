@@ -69,9 +69,10 @@ public class AnimatedSprite : TouchObject {
 	}
 
 	void switchCader() {
-		isLoopDelay = false;
+		// A loop without frontAndBack goes on from the shown lastCader to firstCader, which waits loopDelay.
+		isLoopDelay = dir > 0 && currCader == lastCader;
 		lastCaderTime = Time.time;
-		currCader = Mathf.Min(lastCader, Mathf.Max(firstCader, currCader + dir));
+		currCader = isLoopDelay ? firstCader : Mathf.Min(lastCader, Mathf.Max(firstCader, currCader + dir));
 
 		// At the last frame the animation reverses when frontAndBack is set. Otherwise it loops
 		// from firstCader after loopDelay, or stops.
@@ -81,9 +82,6 @@ public class AnimatedSprite : TouchObject {
 			} else {
 				if (!loop) {
 					dir = 0;
-				} else {
-					currCader = firstCader;
-					isLoopDelay = true;
 				}
 			}
 		}		

@@ -22,7 +22,8 @@ public class ObjectAnimator : TouchObject {
 	//--------------	
 	private void Awake() {
 		if(animation != null && animation.clip != null) {
-			baseSpeed = getSpeed();
+			// The base speed is read once; a Reset would read it already scaled by speedRate.
+			if (clipName == null) baseSpeed = getSpeed();
 			clipName = animation.clip.name;
 			setSpeed(baseSpeed * speedRate);
 		}
@@ -103,8 +104,8 @@ public class ObjectAnimator : TouchObject {
 				firstPlay = false;
 				startPlay();
 			}
-		}
-		if(onClickPause > 0) {
+		} else if(onClickPause > 0) {
+			// A tap within the delay pauses; the tap that starts the clip does not stop it again.
 			pausePlay(onClickPause);
 		}
 	}

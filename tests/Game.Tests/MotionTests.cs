@@ -36,6 +36,13 @@ public class MotionTests
 		Host.Frames(20);
 		Assert.DoesNotContain("SWUNG", Props.Heard);
 		Host.Until(() => Props.Heard.Contains("SWUNG"), 25);
+		animator.onClickPause = 1; animator.onFinishMessage = "SWUNG-AGAIN";
+		Props.Say("SWING");
+		Assert.True(anim.isPlaying);
+		Host.Until(() => Props.Heard.Contains("SWUNG-AGAIN"), 40);
+		animator.speedRate = 2;
+		animator.Reset(); animator.Reset();
+		Assert.Equal(2f, anim["clip"].speed);
 
 		Assert.Equal(0f, lamp.getAlpha());
 		Host.Tap(lamp.gameObject);

@@ -106,6 +106,6 @@ public class TextAndSpriteTests
 		f.cadersName = "num-"; f.lastCader = 3; f.switchOnTap = true; f.frontAndBack = false; f.loop = true;
 		seen.Clear();
 		for (int i = 0; i < 3; i++) { Host.Tap(flip); seen.Add(Pic(flip.transform)); }
-		Assert.Equal(new[] { "num-2.png", "num-1.png", "num-2.png" }, seen);
+		Assert.Equal(new[] { "num-2.png", "num-3.png", "num-1.png" }, seen);
 	}
 }
