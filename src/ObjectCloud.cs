@@ -41,9 +41,8 @@ public class ObjectCloud : TouchObject
 
             prefab.transform.parent = transform;
             prefab.transform.localPosition = generatePosition();
-            // The degrees are turned into radians before Rotate, which works in degrees, so the
-            // spin is far smaller than the field values suggest.
-            prefab.transform.Rotate(new Vector3(0, 0, 1), UnityEngine.Random.Range(particleMinRotation * Mathf.PI / 180, particleMaxRotation * Mathf.PI / 180));
+            // The rotation fields are in degrees, as Rotate takes them.
+            prefab.transform.Rotate(new Vector3(0, 0, 1), UnityEngine.Random.Range(particleMinRotation, particleMaxRotation));
 
             particles.Add(prefab);
             // The base position must be added before generateTarget(i), which reads

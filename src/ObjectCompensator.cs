@@ -17,16 +17,16 @@ public class ObjectCompensator : ObjBase
     void Update()
     {
         Vector3 rate = rateXYZ * Time.deltaTime;
-        // transform.parent is read before the null check, so a root object fails here.
-        GameObject parent = transform.parent.gameObject;
+        // A root object has no parent to compensate and is left as it is.
+        Transform parent = transform.parent;
         if (parent != null)
         {
             Quaternion pRot = transform.rotation;
             Quaternion rot = transform.localRotation;
 
-            // Quaternion parts are changed directly and w is copied from the world rotation, so
-            // the result is not normalised.
-            transform.localRotation = new Quaternion( rot.x - pRot.x * rate.x , rot.y - pRot.y * rate.y, rot.z - pRot.z * rate.z, pRot.w);
+            // Each world angle, taken between -180 and 180, is turned back by its rate.
+            Vector3 e = pRot.eulerAngles;
+            transform.localRotation = rot * Quaternion.Euler(-Mathf.DeltaAngle(0, e.x) * rate.x, -Mathf.DeltaAngle(0, e.y) * rate.y, -Mathf.DeltaAngle(0, e.z) * rate.z);
         }
     }
 }

@@ -149,10 +149,12 @@ public class MotionTests
 		EngineHost.RegisterPrefab("dot", () => new GameObject("dot"));
 		ObjectCloud cloud = Host.Obj("cloud", scene, typeof(ObjectCloud)).GetComponent<ObjectCloud>();
 		cloud.particleName = "dot"; cloud.particlesNumber = 3; cloud.size = new Vector2(200, 200); cloud.particleOscillationWidth = 40;
+		cloud.particleMinRotation = cloud.particleMaxRotation = 90;
 
 		GameObject arm = Host.Obj("arm", scene);
 		arm.transform.Rotate(Vector3.forward, 60);
 		GameObject hand = Host.Obj("hand", arm, typeof(ObjectCompensator));
+		hand.transform.localRotation = Quaternion.identity;	// turned with the arm, 60 in the world
 
 		foreach (string link in new[] { "chain1", "chain2" })
 			EngineHost.RegisterPrefab(link, () => Host.Obj("link", null, typeof(Rigidbody)));
@@ -167,7 +169,8 @@ public class MotionTests
 		Assert.Equal(50f, ring.transform.GetChild(0).position.y, 2);
 		Assert.Equal(3, cloud.transform.childCount);
 		Assert.NotEqual(dot, cloud.transform.GetChild(0).localPosition);
-		Assert.InRange(hand.transform.rotation.eulerAngles.z, 1f, 59f);
+		Assert.Equal(90f, cloud.transform.GetChild(0).localRotation.eulerAngles.z, 1);
+		Assert.Equal(60 * Mathf.Pow(0.975f, 6), hand.transform.rotation.eulerAngles.z, 1);	// 0.5 of the angle per second, over 6 frames of 0.05
 
 		Transform l1 = lamp.transform.GetChild(1), l2 = l1.GetChild(0), l3 = l2.GetChild(0);
 		Assert.Equal(new[] { "chain1(Clone)", "chain2(Clone)", "chain1(Clone)" }, new[] { l1.name, l2.name, l3.name });
