@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections;
+using System.Globalization;
 
 /// <summary>
 /// One frame entry from the plist "frames" dictionary. The trailing field comments show the raw
@@ -56,8 +57,8 @@ public class TextureMapItem {
 			sval = sval.Replace('{', ' ');
 			sval = sval.Replace('}', ' ');
 			string[] asval = sval.Split(',');
-			res = new Rect(float.Parse(asval[0]), float.Parse(asval[1]),
-							float.Parse(asval[2]), float.Parse(asval[3]));
+			res = new Rect(float.Parse(asval[0], CultureInfo.InvariantCulture), float.Parse(asval[1], CultureInfo.InvariantCulture),
+							float.Parse(asval[2], CultureInfo.InvariantCulture), float.Parse(asval[3], CultureInfo.InvariantCulture));
 		}
 		return res;
 	}
@@ -71,7 +72,7 @@ public class TextureMapItem {
 			sval = sval.Replace('{', ' ');
 			sval = sval.Replace('}', ' ');
 			string[] asval = sval.Split(',');
-			res = new Vector2(float.Parse(asval[0]), float.Parse(asval[1]));
+			res = new Vector2(float.Parse(asval[0], CultureInfo.InvariantCulture), float.Parse(asval[1], CultureInfo.InvariantCulture));
 		}
 		return res;
 	}

@@ -217,10 +217,10 @@ public class TouchObjectController : MonoBehaviour
 
             default:
             {
-                // No input: the next mouse press starts with no slide. touchedPosList keeps its
-                // last value here.
+                // No input: the next mouse press starts with no slide, and there are no touch points.
                 lastMouseTouch = TouchObject.NULL_VECTOR2;
                 globalTouch    = false;
+                touchedPosList = null;
             }
             break;
         }
@@ -286,7 +286,7 @@ public class TouchObjectController : MonoBehaviour
     }
 
     /// <summary>
-    /// Null when no finger is down in touch mode; otherwise the array from the last touch frame.
+    /// Null when nothing is pressed; otherwise the points of this frame's touches or mouse.
     /// </summary>
     public Vector2[]  getTouchPointList()
     {

@@ -73,6 +73,21 @@ public class TextAndSpriteTests
 	}
 
 	[Fact]
+	public void AtlasValuesReadTheSameUnderACommaDecimalLocale()
+	{
+		System.Globalization.CultureInfo was = System.Threading.Thread.CurrentThread.CurrentCulture;
+		System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("ru-RU");
+		try {
+			TextureMapItem item = new TextureMapItem();
+			item.init("pic.png", new System.Collections.Hashtable { { "textureRect", "{{918.5, 437}, {52, 80}}" }, { "spriteSize", "{52.5, 80}" } });
+			Assert.Equal(new Rect(918.5f, 437, 52, 80), item.textureRect);
+			Assert.Equal(new Vector2(52.5f, 80), item.spriteSize);
+		} finally {
+			System.Threading.Thread.CurrentThread.CurrentCulture = was;
+		}
+	}
+
+	[Fact]
 	public void SpritesStretchStepAndAnimate()
 	{
 		GameObject scene = Props.Scene();

@@ -56,6 +56,7 @@ public class TouchTests
 		t.audioAction = click;
 		t.onTapActionExtern = () => calls++;
 		Host.Tap(t.gameObject);
+		Assert.Null(TouchObject.getTouchPointList());
 		Assert.Contains("HELLO", Props.Heard);
 		Assert.Equal(1, calls);
 		Assert.Same(click, t.audio.clip);
