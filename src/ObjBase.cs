@@ -90,7 +90,7 @@ public class ObjBase : MonoBehaviour {
 	}
 	//------------------------------
 	protected void flip(GameObject obj) {
-		transform.Rotate (Vector3.up, 180);
+		obj.transform.Rotate (Vector3.up, 180);
 		Vector3 scale = obj.transform.localScale;
 		obj.transform.localScale = new Vector3(scale.x, scale.y, -scale.z);
 	}
@@ -349,7 +349,8 @@ public class ObjBase : MonoBehaviour {
 	}
 	//----------------------------
 	private static void deleteObj(GameObject gameObj) {
-		for(int i = 0; i < gameObj.transform.childCount; i++) {
+		// From the last child down: each deleted child leaves its parent at once.
+		for(int i = gameObj.transform.childCount - 1; i >= 0; i--) {
 			GameObject child = gameObj.transform.GetChild(i).gameObject;
 			deleteObj(child);
 		}

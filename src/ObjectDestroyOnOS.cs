@@ -7,8 +7,8 @@ public class ObjectDestroyOnOS : ObjBase {
 	// Use this for initialization
 	void Start ()
     {
-        // Only onAndroid is checked; oniOS has no effect here.
-        if (onAndroid)
+        // Only onAndroid is checked, on Android; oniOS has no effect here.
+        if (onAndroid && Application.platform == RuntimePlatform.Android)
             Delete();
 	}
 }

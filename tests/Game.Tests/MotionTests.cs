@@ -269,12 +269,14 @@ public class MotionTests
 		a.cadersName = "num-"; a.startOnAwake = true; a.frontAndBack = false;
 		ObjectDestroyOnMessage note = Host.Obj("note", scene, typeof(ObjectDestroyOnMessage)).GetComponent<ObjectDestroyOnMessage>();
 		note.messageToDestroy = "BYE";
+		Mesh[] lines = new Mesh[2];
+		for (int i = 0; i < 2; i++) lines[i] = Host.Obj("line", note.gameObject, typeof(MeshFilter)).GetComponent<MeshFilter>().mesh;
 		ObjectDestroyOnOS android = Host.Obj("android", scene, typeof(ObjectDestroyOnOS)).GetComponent<ObjectDestroyOnOS>();
 		android.onAndroid = true;
 		GameObject ios = Host.Obj("ios", scene, typeof(ObjectDestroyOnOS));
 		GameObject bubble = Host.Button("bubble", scene, new Vector3(200, 0, 0), typeof(ObjectDestroyOnTap));
 		Host.Frames();
-		Assert.True(android == null);
+		Assert.True(android != null);	// the game runs here as on a desktop
 		Assert.True(ios != null);
 		Assert.True(puff != null);
 
@@ -283,9 +285,34 @@ public class MotionTests
 		Props.Say("BYE");
 		Host.Frames();
 		Assert.True(note == null);
+		Assert.True(lines[0] == null && lines[1] == null);
 		Host.Tap(bubble);
 		Assert.True(bubble == null);
 		Host.Until(() => puff == null, 20);
+
+		Application.platform = RuntimePlatform.Android;
+		android = Host.Obj("android", scene, typeof(ObjectDestroyOnOS)).GetComponent<ObjectDestroyOnOS>();
+		android.onAndroid = true;
+		Host.Frames();
+		Assert.True(android == null);
+	}
+
+	// A prop whose own code calls ObjBase's protected flip.
+	class Flipper : ObjBase
+	{
+		public void Flip(GameObject obj) { flip(obj); }
+	}
+
+	[Fact]
+	public void FlipTurnsAndMirrorsTheGivenObjectOnly()
+	{
+		GameObject scene = Props.Scene();
+		Flipper self = Host.Obj("self", scene, typeof(Flipper)).GetComponent<Flipper>();
+		GameObject other = Host.Obj("other", scene);
+		self.Flip(other);
+		Assert.True(self.transform.rotation == Quaternion.identity);
+		Assert.True(other.transform.rotation == Quaternion.Euler(0, 180, 0));
+		Assert.Equal(new Vector3(1, 1, -1), other.transform.localScale);
 	}
 
 	[Fact]
