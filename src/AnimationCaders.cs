@@ -27,9 +27,9 @@ public class AnimationCaders : MonoBehaviour {
         if (spr != null) {
             int _int = (int)currFloat;
 
-            int columnsCount = (int)(texSize.x / spr.Size.x);
-            // Frames run left to right, then row by row; with texSize.x 512 and a 128-wide sprite
-            // there are 4 columns, so frame 5 is row 1, column 1.
+            int columnsCount = (int)((texSize.x + cadersPadding) / (spr.Size.x + cadersPadding));
+            // Frames run left to right, then row by row; with texSize.x 512, a 128-wide sprite and
+            // no padding there are 4 columns, so frame 5 is row 1, column 1.
             int currRow = (int)Mathf.Floor(_int / columnsCount);
             int currCol = _int - columnsCount * currRow;
 

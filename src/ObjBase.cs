@@ -271,7 +271,7 @@ public class ObjBase : MonoBehaviour {
 		string n3 = n.ToString();
 		n3 = invertString(n3);
 		for(int i = 0; i < n3.Length; i ++) {
-			if(i - Mathf.FloorToInt(i / 3) * 3 == 0)
+			if(i > 0 && i - Mathf.FloorToInt(i / 3) * 3 == 0)
 				s += " ";
 			s += n3[i];
 		}

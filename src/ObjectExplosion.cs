@@ -97,7 +97,7 @@ public class ObjectExplosion : TouchObject
     {
         // Random magnitude of 0.5 to 1 times 0.02 times pieceSpeed, with a random sign; at 200
         // that is 2 to 4 either way.
-        return 0.02f * pieceSpeed * (Random.Range(-1.0f, -0.5f) + 2 * Mathf.Round(Random.Range(0, 1.0f)));
+        return 0.02f * pieceSpeed * Random.Range(0.5f, 1.0f) * (2 * Mathf.Round(Random.Range(0, 1.0f)) - 1);
     }
 
     protected virtual void explode(Vector3 pos)

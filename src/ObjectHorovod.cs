@@ -58,9 +58,9 @@ public class ObjectHorovod : TouchObject
 			angle[i] = Mathf.Atan2(pos.y - y0, pos.x - x0);
 			float d1 = Mathf.Sqrt(Mathf.Pow(a * Mathf.Cos(angle[i]), 2) + Mathf.Pow(b * Mathf.Sin(angle[i]), 2)); 
 			float d2 = Mathf.Sqrt(Mathf.Pow(pos.x - x0, 2) + Mathf.Pow(pos.y - y0, 2));
-			// rate is the square root of the child's distance over the ellipse radius at its
-			// angle, so a child on the ellipse keeps rate 1.
-			rate[i] = Mathf.Sqrt(d2/d1);
+			// rate is the child's distance over the ellipse radius at its angle, so the child keeps
+			// its start distance; with no radius (a lone child) it stays at the centre.
+			rate[i] = d1 > 0 ? d2/d1 : 0;
 		}
 	}
 

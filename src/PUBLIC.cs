@@ -631,7 +631,7 @@ public class PUBLIC : MonoBehaviour
 				}
 			}
 		}
-		return res;
+		return -1;
 	}
 	
 	public static GameObject[] SortByIndex(GameObject[] objs)

@@ -51,6 +51,12 @@ public class SpriteTextureMap2D : ObjBase
 	{
 		rebuild();
 	}
+
+	// The sample mesh is this sprite's own and goes with it.
+	void OnDestroy()
+	{
+		if (meshSample != null) DestroyImmediate(meshSample);
+	}
 	
 	void Update()
 	{

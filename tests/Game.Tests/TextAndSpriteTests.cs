@@ -105,7 +105,7 @@ public class TextAndSpriteTests
 		Host.Frames(2, 0.1f);
 		Assert.Equal(130, film.TextureCoords.x);
 		Host.Frames(3, 0.1f);
-		Assert.Equal(new[] { 0f, 130f }, new[] { film.TextureCoords.x, film.TextureCoords.y });
+		Assert.Equal(new[] { 130f, 130f }, new[] { film.TextureCoords.x, film.TextureCoords.y });	// 3 columns of 128 + 2 fit in 512
 
 		AnimatedSprite walk = Props.Sprite("walk", scene, "interface", "num-1.png", typeof(AnimatedSprite)).GetComponent<AnimatedSprite>();
 		walk.cadersName = "num-"; walk.lastCader = 3; walk.startOnAwake = true;
