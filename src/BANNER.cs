@@ -40,14 +40,20 @@ public class BANNER : ObjBase
 	public static void Init()
 	{
 		// Both providers are created together, and only when neither exists, so repeat calls do
-		// nothing. Banners go through AdMob and interstitials through ChartBoost.
+		// nothing. On Android banners go through AdMob and interstitials through ChartBoost; other
+		// builds get the no-op providers.
 		if (provider == null && providerInterstitial == null)
 		{
+#if UNITY_ANDROID
 			provider = ROOT.AddComponent<BannerAdmobAndroid>();
 
 			provider.init(id_Android, id_Android_banner, id_Android_interstitial, AlignType.BOTTOM);
 			providerInterstitial = ROOT.AddComponent<BannerChartBoostAndroid>();
 			providerInterstitial.init(id_Android_ChartBoost, id_Android_ChartBoostKey);
+#else
+			provider = ROOT.AddComponent<BannerAdmobIOS>();
+			providerInterstitial = ROOT.AddComponent<BannerChartBoostiOS>();
+#endif
 		}
 	}	
 	public static Vector2 getSize()
