@@ -72,6 +72,7 @@ public class SoundManager : ObjBase
 					muteSounds = true;
 				}
 				newClip = null;
+				endSound = false;
 				
 				// The start message is sent once at the switch, then cleared so it cannot fire for
 				// a later switch.
