@@ -118,7 +118,7 @@ public class SoundManager : ObjBase
 	public void startSound (AudioClip clip)
 	{
 		// A null clip requests a fade-out. A clip with the same name as the playing or pending one
-		// is not queued again. While muted, the fade queue is bypassed.
+		// is not queued again. While muted, the fade queue is bypassed and the clip is kept for Unmute.
 		if (!muteManager)
 		{
 			string newClipName = null;
@@ -143,6 +143,7 @@ public class SoundManager : ObjBase
 		else
 		{
 			audio.clip = clip;
+			stopedClip = clip;
 		}
 	}
 	
