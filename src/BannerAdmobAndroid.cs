@@ -40,18 +40,16 @@ public class BannerAdmobAndroid : BANNER
 		float density = densityAndroid();
 		this.bannerW = Screen.width;
 		this.bannerH = getBannerH(Screen.width);
-		this.bannerW *= density;
 		this.bannerH *= density;
 	}
 				
 	public override void showBanner()
 	{
 		lastRequestTime = Time.time;
+		calcBannerSize();
 	
 		if (!visible)
 		{
-			calcBannerSize();
-			
 			AdMobAdPlacement placement = AdMobAdPlacement.BottomCenter;
 			if (align == AlignType.TOP) placement = AdMobAdPlacement.TopCenter;
 			

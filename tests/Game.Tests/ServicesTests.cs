@@ -36,7 +36,7 @@ public class ServicesTests : IDisposable
 		Assert.Equal(new[] { "createBanner", "refreshAd" }, AdMobAndroid.calls);
 		Assert.Equal(new[] { "init" }, ChartboostAndroid.calls);
 		float density = 160 / 164.83f;
-		Assert.Equal(new Vector2(1024 * density, 32 * density), BANNER.getSize());
+		Assert.Equal(new Vector2(1024, 32 * density), BANNER.getSize());
 		Assert.True(BANNER.IsVisible());
 
 		PUBLIC.switchToFull();
