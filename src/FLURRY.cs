@@ -132,8 +132,10 @@ public class FLURRY : MonoBehaviour {
 			}
 			bufferEventList.Clear();
 		}
-		// Nulling the list makes Update stop until bufferEvent makes a new one.
+		// Nulling the list makes Update stop until bufferEvent makes a new one, which waits a full 5
+		// seconds again.
 		bufferEventList = null;
+		if(bufferListener!=null)	bufferListener.lastSendTime = -1.0f;
 	}
 	
 	public static void sendEvent(string eventName, Dictionary<string, string> eventValue) {
