@@ -184,8 +184,8 @@ public class TapJoy
 		switch (GetAdBannerSize())
 		{
 			case TapjoyAd.BANNER_320X50: return new Vector2(320, 50);
-			case TapjoyAd.BANNER_468X60: return new Vector2(640, 100);
-			case TapjoyAd.BANNER_728X90: return new Vector2(768, 90);
+			case TapjoyAd.BANNER_468X60: return new Vector2(468, 60);
+			case TapjoyAd.BANNER_728X90: return new Vector2(728, 90);
 			default:
 				return vect;
 		}
