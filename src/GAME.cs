@@ -968,8 +968,9 @@ public class GAME:Scene
 
         if(!pause && pauseTime>0)
         {
-            // Shifts startTime by the paused span so pause time is not counted.
-            startTime+=Time.time-pauseTime;
+            // Shifts startTime by the paused span so pause time is not counted; before the word
+            // phase startTime stays unset.
+            if(startTime>0) startTime+=Time.time-pauseTime;
             pauseTime =-1;            
             FLURRY.open();
         }
@@ -1053,7 +1054,7 @@ public class GAME:Scene
             {
                 float now=Time.time;
                     float d=now-pauseTime;
-                    startTime+=d;
+                    if(startTime>0) startTime+=d;
                     pauseTime=-1;
             }
         }

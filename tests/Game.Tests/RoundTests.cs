@@ -205,4 +205,25 @@ public class RoundTests
 		Host.Frames(2);
 		Assert.Equal(GAME.GameState.WORD, GAME.gameState);
 	}
+
+	// A pause ended in the letters phase moved the unset startTime past zero, so the time limit ran before the word.
+	[Fact]
+	public void APauseInTheLettersPhaseStartsNoTimeLimit()
+	{
+		Host.Fresh();
+		GAME game = RoundScene.Load("scene-02");
+		RoundScene.TapMenu("MENU-TASK", "button-start");
+		Host.Until(() => GAME.gameState == GAME.GameState.LETTERS);
+		Host.Frames(1, 70f);
+		game.gameObject.SendMessage("OnApplicationPause", true, SendMessageOptions.DontRequireReceiver);
+		Host.Frames(1, 5f);
+		game.gameObject.SendMessage("OnApplicationPause", false, SendMessageOptions.DontRequireReceiver);
+		Host.Frames(2);
+		Assert.Equal(GAME.GameState.LETTERS, GAME.gameState);
+		ObjBase.SendMessageUp("TIME_PAUSE");
+		Host.Frames(1, 5f);
+		ObjBase.SendMessageUp("TIME_GO");
+		Host.Frames(2);
+		Assert.Equal(GAME.GameState.LETTERS, GAME.gameState);
+	}
 }
