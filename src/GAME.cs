@@ -224,11 +224,11 @@ public class GAME:Scene
         {
             timeSilver=Mathf.RoundToInt(timeCopper*3/4.0f);
         }
-        // Halves the gold value itself, not silver; a gold of 0 stays 0 and is replaced by the
-        // default 30 later.
+        // Gold defaults to half of silver, e.g. 45 gives 22; without any time data it comes to 0 and
+        // is replaced by the default 30 later.
         if(timeGold<=0 || timeGold>=timeSilver)
         {
-            timeGold=Mathf.RoundToInt(timeGold*1/2.0f);
+            timeGold=Mathf.RoundToInt(timeSilver*1/2.0f);
         }
     }
 
@@ -471,8 +471,8 @@ public class GAME:Scene
             interfaceGame.Init(stepsCooper,stepsSilver,stepsGolden,ControlTimeScale.Type.STEPS);
         }else
         {
-            // Uses raw scene times, not the corrected or doubled values used for scoring.
-            interfaceGame.Init(currentScene.timeCooper,currentScene.timeSilver,currentScene.timeGolden,ControlTimeScale.Type.TIME);
+            // Uses the corrected times, with their defaults, that the limit and scoring use.
+            interfaceGame.Init(timeCopper,timeSilver,timeGold,ControlTimeScale.Type.TIME);
         }
     }
 
@@ -746,7 +746,7 @@ public class GAME:Scene
         {
             // Fail offers a continue of the matching kind; declining leads to OutFail.
             MenuBuyCombo.Mode mode=MenuBuyCombo.Mode.STEPS;
-            if(currentScene.timeCooper>0)
+            if(currentScene.stepCooper<=0)
             {
                 mode=MenuBuyCombo.Mode.TIME;
             }
@@ -821,7 +821,7 @@ public class GAME:Scene
                     stars=3;  
                 }
             }else
-            if(currentScene.timeCooper>0 && tmp>0)
+            if(timeCopper>0 && tmp>0)
             {
                 if(tmp<=timeCopper)
                 {

@@ -16,10 +16,12 @@ public class RoundTests
 		return ObjBase.findWithNameDeep(parent, name).GetComponent<ObjectText>().text.en;
 	}
 
-	// Frees the letters, solves the word and taps BUTTON-ACTIVATE; the scene's fade answers with MESSAGE_ENDSAVE.
-	internal static int Win(GAME game)
+	// Frees the letters, waits wait seconds, solves the word and taps BUTTON-ACTIVATE; the scene's fade answers with
+	// MESSAGE_ENDSAVE.
+	internal static int Win(GAME game, float wait = 0)
 	{
 		RoundScene.FreeLetters(game);
+		if (wait > 0) Host.Frames(1, wait);
 		int drops = RoundScene.Solve(game);
 		Assert.Equal(GAME.GameState.STOP, GAME.gameState);
 		Host.Frames(20);
@@ -57,6 +59,43 @@ public class RoundTests
 		Assert.True(ACCOUNT.GetScore() > 0);
 		// The first completion is reported (finishGame tested it after saving the stars).
 		Assert.Contains(FlurryAndroid.log, l => l.StartsWith("Flurry: event Scene Complete"));
+	}
+
+	// Runs the round on scene-02 with the given copper time and no silver or gold time.
+	static void WithCopperOnly(int copper, Action run)
+	{
+		SceneData scene = LEVELS.getSCENE("scene-02");
+		int[] was = { scene.timeCooper, scene.timeSilver, scene.timeGolden };
+		scene.timeCooper = copper; scene.timeSilver = scene.timeGolden = -1;
+		try { run(); } finally { scene.timeCooper = was[0]; scene.timeSilver = was[1]; scene.timeGolden = was[2]; }
+	}
+
+	// A scene without time data was held to the default limits but scored no stars; a copper time alone left gold
+	// at the default 30, as loose as silver.
+	[Theory]
+	[InlineData(-1, 3)]
+	[InlineData(40, 2)]
+	public void ATimeSceneWithoutSomeLimitsScoresOnTheDerivedOnes(int copper, int stars)
+	{
+		Host.Fresh();
+		WithCopperOnly(copper, () => {
+			Win(RoundScene.Load("scene-02"), 16f);
+			Assert.Equal(stars, ACCOUNT.GetStars("scene-02"));
+		});
+	}
+
+	// Lost on the default time limit, a scene without time data offered a continue of steps.
+	[Fact]
+	public void ASceneWithoutTimeDataLostOnTimeOffersTime()
+	{
+		Host.Fresh();
+		WithCopperOnly(-1, () => {
+			RoundScene.FreeLetters(RoundScene.Load("scene-02"));
+			Host.Frames(1, 61f);
+			Host.Until(() => RoundScene.OpenMenu("MENU-BUY-COMBO") != null);
+			Host.Frames(2);
+			Assert.Equal("TIME\nIS OVER!", Text(RoundScene.OpenMenu("MENU-BUY-COMBO"), "txt-title"));
+		});
 	}
 
 	[Fact]
