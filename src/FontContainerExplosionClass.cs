@@ -63,9 +63,9 @@ public class FontContainerExplosionClass : FontContainer {
 		result.renderer.sharedMaterial = renderer.sharedMaterial;
 		result.AddComponent <SpriteTextureMap2D>();
 		int t = id;
-		// Negative or out-of-range ids pick a random piece frame between pieceNFrom and pieceNTo;
-		// a negative pieceNFrom or pieceNTo drops the number from the name entirely.
-		if (t < 0 || t > pieceNTo) {
+		// Ids outside pieceNFrom..pieceNTo pick a random piece frame between them; a negative
+		// pieceNFrom or pieceNTo drops the number from the name entirely.
+		if (t < pieceNFrom || t > pieceNTo) {
 			t = (int)Mathf.Round(Random.Range(pieceNFrom,pieceNTo+1));
 		}
 		string pieceNameTmp = string.Empty;

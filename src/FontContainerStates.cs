@@ -57,7 +57,7 @@ public class FontContainerStates : FontContainer {
 		result.renderer.sharedMaterial = renderer.sharedMaterial;
 		result.AddComponent <SpriteTextureMap2D>();
 		int t = id;
-		if (t < 0 || t > pieceNTo) {
+		if (t < pieceNFrom || t > pieceNTo) {
 			t = (int)Mathf.Round(Random.Range(pieceNFrom,pieceNTo+1));
 		}
 		string pieceNameTmp = string.Empty;

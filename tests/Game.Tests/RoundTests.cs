@@ -208,12 +208,16 @@ public class RoundTests
 		Assert.Empty(GameObject.FindGameObjectsWithTag("CRASH"));
 	}
 
-	// The int Random.Range excluded pieceNTo, so its frame was never picked.
+	// The int Random.Range excluded pieceNTo, so its frame was never picked; from the centre the first piece took
+	// frame 0, below pieceNFrom.
 	[Theory]
-	[InlineData(typeof(FontContainerExplosion))]
-	[InlineData(typeof(FontContainerStates))]
-	[InlineData(typeof(ObjectExplosionSprite))]
-	public void ExplosionPiecesUseEveryFrameFromPieceNFromToPieceNTo(Type kind)
+	[InlineData(typeof(FontContainerExplosion), false)]
+	[InlineData(typeof(FontContainerStates), false)]
+	[InlineData(typeof(ObjectExplosionSprite), false)]
+	[InlineData(typeof(FontContainerExplosion), true)]
+	[InlineData(typeof(FontContainerStates), true)]
+	[InlineData(typeof(ObjectExplosionSprite), true)]
+	public void ExplosionPiecesUseEveryFrameFromPieceNFromToPieceNTo(Type kind, bool fromCentre)
 	{
 		Host.Fresh();
 		RoundScene.Prefabs();
@@ -223,12 +227,14 @@ public class RoundTests
 		go.renderer.sharedMaterial = Resources.Load("materials/interface") as Material;
 		kind.GetField("pieceName").SetValue(go.GetComponent(kind), "num-");
 		kind.GetField("startMessage").SetValue(go.GetComponent(kind), "BREAK");
+		kind.GetField("startFromCenter").SetValue(go.GetComponent(kind), fromCentre);
 		Host.Frames(2);
 		ObjBase.SendMessageUp("BREAK");
 		string[] frames = UnityEngine.Object.FindObjectsOfType(typeof(SpriteTextureMap2D)).Cast<SpriteTextureMap2D>()
 			.Where(s => s.name.Contains(" piece")).Select(s => s.getPictureName()).Distinct().ToArray();
 		Assert.Contains("num-1.png", frames);
 		Assert.Contains("num-2.png", frames);
+		Assert.Equal(2, frames.Length);
 	}
 
 	// The engine sends OnApplicationPause; GAME.OnPause received nothing, so paused time counted against the player.
