@@ -22,8 +22,8 @@ public class BonusItem : ObjBase {
 	// Update is called once per frame
 	void Update () 
 	{
-		// p2 stays zero until release() sets it, so the item sits idle before then.
-		if (p2.magnitude > 0.0f)
+		// startTime stays negative until release() sets it, so the item sits idle before then.
+		if (startTime >= 0.0f)
 		{
 			float t = Time.time - startTime;
 			if (t < maxT)

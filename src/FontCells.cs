@@ -170,10 +170,8 @@ public class FontCells : ObjBase {
 		{
 			Vector3 pBase = cells[i].getBasePosition();
 			
-			// A zero base position is taken as unset and skipped, so a tile whose slot is at the
-			// centre is skipped too.
-			if(pBase.magnitude>0)
-				cells[i].transform.localPosition = pBase;
+			// Every tile has its slot from init, the centre one at zero too.
+			cells[i].transform.localPosition = pBase;
 		}
 	}
 
@@ -183,7 +181,7 @@ public class FontCells : ObjBase {
 		{
 			Vector3 pBase = cells[i].getBasePosition();
 			
-			if(pBase.magnitude>0)	cells[i].transform.localPosition = pBase;
+			cells[i].transform.localPosition = pBase;
 			cells[i].setOK();
 		}
 	}

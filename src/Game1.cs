@@ -83,12 +83,16 @@ public class Game1 : ObjBase
         {
             objCloudText.renderer.material = mat;
         }
+        else
+        {
+            // No texture of that name: the cloud stays blank.
+            return objCloudText;
+        }
 
 
         string mName = tagList[n];
         string[] strN = mName.Split(new Char[] { '-' });
-        // Tags need a '-' with text after it, e.g. "ITEM-APPLE" gives "<texture>-text-apple.png";
-        // a null material fails here.
+        // Tags need a '-' with text after it, e.g. "ITEM-APPLE" gives "<texture>-text-apple.png".
         mName = mat.mainTexture.name + "-text-" + strN[1].ToLower() + ".png";
 
         SpriteTextureMap2D stm2d = objCloudText.GetComponent<SpriteTextureMap2D>();
