@@ -87,7 +87,7 @@ public class STARTBanner : ObjBase
 	
 	protected override void CatchMessage(string message)
 	{
-		if (message == "MESSAGE_INTERSTITIAL_FINISHED")
+		if (message == BANNER.MESSAGE_INTERSTITIAL_FINISHED)
 		{
 			onReady();
 			Debug.Log("-------- STARTBanner: ready catched");
