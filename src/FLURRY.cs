@@ -45,7 +45,7 @@ public class FLURRY : MonoBehaviour {
 		PUBLIC.OutDebug("FLURRY.levelComplete: result="+result.ToString());
 		
 		// Time is bucketed to multiples of 5 per 50 units: 137 -> round(2.74)=3 -> 15.
-		int t = (int)(5.0f * Mathf.Round(((float)result.time/50.0f)));
+		int t = (int)(5.0f * Mathf.Round(result.time/50.0f));
 		// score/10 is integer division before the cast, so this truncates: 157 -> 150, 1234 ->
 		// 1230.
 		int s = Mathf.RoundToInt((float)(score/10))*10;
@@ -67,7 +67,7 @@ public class FLURRY : MonoBehaviour {
 	public static void levelTime(string scene_id, float time, int steps, int stars) {
 		
 		// Same bucketing as levelComplete: 137 -> 15.
-		int t = (int)(5.0f * Mathf.Round(((float)time/50.0f)));
+		int t = (int)(5.0f * Mathf.Round(time/50.0f));
 		
 		Dictionary<string, string> articleParams = new Dictionary<string, string>();
 		articleParams.Add("time", t.ToString());
