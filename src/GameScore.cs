@@ -23,7 +23,7 @@ public class GameScore
 
 	public static void ReportScore(int score)
 	{
-		Social.ReportScore((long)score, LEADERBOARD_ID, success => {
+		Social.ReportScore(score, LEADERBOARD_ID, success => {
 			PUBLIC.OutDebug("GameScore.ReportScore: " + score + " success=" + success);
 		});
 	}
