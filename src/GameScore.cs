@@ -54,7 +54,7 @@ public class GameScore
 		Social.ShowAchievementsUI();
 	}
 
-	public static void ShowLiderboard()
+	public static void ShowLeaderboard()
 	{
 		Social.ShowLeaderboardUI();
 	}

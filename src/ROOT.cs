@@ -138,7 +138,7 @@ public class ROOT : MonoBehaviour
 				GameScore.ShowAchievements();
 				break;
 			case "GAMESCORE-BOARD":
-				GameScore.ShowLiderboard();
+				GameScore.ShowLeaderboard();
 				break;
 			case PUBLIC.MESSAGE_WELVIVO :
 				Application.OpenURL("http://welvivo.example");
