@@ -11,7 +11,7 @@ public class SoundManager : ObjBase
 	public static bool muteSounds = false;
 	
 	private AudioClip newClip = null;
-	private AudioClip stopedClip = null;
+	private AudioClip stoppedClip = null;
 	private float fadeSpeed = 1f;
 	private float maxVolume = 2f;
 	
@@ -105,8 +105,8 @@ public class SoundManager : ObjBase
 	
 	public void startSound()
 	{
-		startSound(stopedClip);
-		stopedClip = null;
+		startSound(stoppedClip);
+		stoppedClip = null;
 	}
 	
 	public void startSound (AudioClip clip, string onStartMessage)
@@ -138,12 +138,12 @@ public class SoundManager : ObjBase
 				endSound = true;
 			}
 			
-			stopedClip = null;
+			stoppedClip = null;
 		}
 		else
 		{
 			audio.clip = clip;
-			stopedClip = clip;
+			stoppedClip = clip;
 		}
 	}
 	
@@ -159,11 +159,11 @@ public class SoundManager : ObjBase
 		// Remembers the pending clip, or else the current one, so Unmute can start it again.
 		if (newClip)
 		{
-			stopedClip = newClip;
+			stoppedClip = newClip;
 		}
 		else if (audio != null)
 		{
-			stopedClip = audio.clip;
+			stoppedClip = audio.clip;
 		}
 		muteManager = true;
 		stopSound();
