@@ -28,9 +28,9 @@ public class SoundManager : ObjBase
 		if (MANAGER == null)
 		{
 			initROOT();
-			GameObject dlg = new GameObject ("SOUND MANAGER");
-			dlg.transform.parent = ROOT.transform;
-			MANAGER = dlg.AddComponent< SoundManager > ();
+			GameObject obj = new GameObject ("SOUND MANAGER");
+			obj.transform.parent = ROOT.transform;
+			MANAGER = obj.AddComponent< SoundManager > ();
 		}
 	}
 	
