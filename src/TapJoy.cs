@@ -77,7 +77,7 @@ public class TapJoy
 		RequestTapPoints();
 	}
 
-	private static TapjoyEngagement[] engagmentList = {
+	private static TapjoyEngagement[] engagementList = {
 		new TapjoyEngagement{name="Complete 3 levels", id="YOUR_TAPJOY_ACTION_ID_1", levels=3},
 		new TapjoyEngagement{name="Complete 5 levels", id="YOUR_TAPJOY_ACTION_ID_2", levels=5}
 		,new TapjoyEngagement{name="Complete 3 levels RU", id="YOUR_TAPJOY_ACTION_ID_3", levels=3}
@@ -96,27 +96,27 @@ public class TapJoy
 		PUBLIC.OutDebug("xxxxxxxxxxx-----> Tapjoy Engagement check: "
 	        + "ingame=" + money + ", level=" + level);
 	    
-	    if (engagmentList != null && engagmentList.Length > 0) {
-		    for (int i = 0; i < engagmentList.Length; i++) {
-		        TapjoyEngagement tjEngagement = engagmentList[i];
+	    if (engagementList != null && engagementList.Length > 0) {
+		    for (int i = 0; i < engagementList.Length; i++) {
+		        TapjoyEngagement tjEngagement = engagementList[i];
 		        if ((tjEngagement.ingame > 0 && money >= tjEngagement.ingame) ||
 		        	(tjEngagement.levels > 0 && level >= tjEngagement.levels)) {
-		            TapjoyAndroid.actionComplete(engagmentList[i].id);
-		            PUBLIC.OutDebug("xxxxxxxxxxx-----> Tapjoy Engagement complete: " + engagmentList[i].ToString());
+		            TapjoyAndroid.actionComplete(engagementList[i].id);
+		            PUBLIC.OutDebug("xxxxxxxxxxx-----> Tapjoy Engagement complete: " + engagementList[i].ToString());
     			    // delete engagements from Array
-    			    engagmentList[i] = null;
+    			    engagementList[i] = null;
 		        }
 		    }
 		    // Compacts the array so only pending engagements stay, with their order kept.
 		    ArrayList restOfEngagements = new ArrayList();
-            foreach (TapjoyEngagement obj in engagmentList) {
+            foreach (TapjoyEngagement obj in engagementList) {
                 if (obj != null) restOfEngagements.Add(obj);
             }
             if (restOfEngagements != null && restOfEngagements.Count > 0) {
-                engagmentList = new TapjoyEngagement[restOfEngagements.Count];
-                for (int i = 0; i < restOfEngagements.Count; i++) engagmentList[i] = ((TapjoyEngagement) restOfEngagements[i]);
+                engagementList = new TapjoyEngagement[restOfEngagements.Count];
+                for (int i = 0; i < restOfEngagements.Count; i++) engagementList[i] = ((TapjoyEngagement) restOfEngagements[i]);
             }
-            else engagmentList = null;
+            else engagementList = null;
 	    }
 	}
 
