@@ -180,7 +180,7 @@ public class TapJoy
 	// 
 	public static Vector2 GetBannerSize() {
 		// The default branch returns 640x100 for any banner constant not listed.
-		Vector2 vect = new Vector3(640,100);
+		Vector2 vect = new Vector2(640,100);
 		switch (GetAdBannerSize())
 		{
 			case TapjoyAd.BANNER_320X50: return new Vector2(320, 50);
