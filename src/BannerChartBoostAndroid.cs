@@ -11,7 +11,7 @@ public class BannerChartBoostAndroid : BANNER
 	{
 	}
 
-	private static string layerMain = "zhopa";
+	private static string mainLocation = "zhopa";
 
 	public  override void init (string app_id, string app_key)
 	{
@@ -27,19 +27,19 @@ public class BannerChartBoostAndroid : BANNER
 	//	INTERSTITIAL 	CHARTBOOST
 	public override bool hasInterstitial ()
 	{
-		return ChartboostAndroid.hasCachedInterstitial(layerMain);
+		return ChartboostAndroid.hasCachedInterstitial(mainLocation);
 	}
 
 	public override void showInterstitial ()
 	{
 		OutDebug("cha-cha-cha-cha-cha-cha   BannerChartBoostAndroid.ShowInterstitial");
-		ChartboostAndroid.showInterstitial(layerMain);
+		ChartboostAndroid.showInterstitial(mainLocation);
 	}
 
 	public override void requestInterstitial ()
 	{
 		OutDebug("cha-cha-cha-cha-cha-cha   BANNERChartBoost CacheInterstitial");
-		ChartboostAndroid.cacheInterstitial(layerMain);
+		ChartboostAndroid.cacheInterstitial(mainLocation);
 	}
 
 	#region LISTENER
