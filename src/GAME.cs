@@ -234,8 +234,7 @@ public class GAME:Scene
 
     private int getWordLength()
     {
-        int rc=wordLength;
-        return rc;
+        return wordLength;
     }
 
     void Start()
@@ -480,7 +479,7 @@ public class GAME:Scene
     {
         // Screen sizes 50, 384 and 512 are converted to world units; walls sit just outside a 768
         // by 1024 area.
-        int width=(int)(int)TouchObject.screenToWorldX(50);
+        int width=(int)TouchObject.screenToWorldX(50);
         int border=(int)TouchObject.screenToWorldX(384);
         
         int height=(int)TouchObject.screenToWorldY(512);
@@ -1052,8 +1051,7 @@ public class GAME:Scene
         {
             if(pauseTime>0)
             {
-                float now=Time.time;
-                    float d=now-pauseTime;
+                    float d=Time.time-pauseTime;
                     if(startTime>0) startTime+=d;
                     pauseTime=-1;
             }
