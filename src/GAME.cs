@@ -801,7 +801,7 @@ public class GAME:Scene
     {
         int stars=0;
         // Time rounded up to a tenth and at least 1 second.
-        float tmp=Mathf.Max(1.0f,Mathf.Ceil((finishTime-startTime)*10.0f)/10.0f);
+        float time=Mathf.Max(1.0f,Mathf.Ceil((finishTime-startTime)*10.0f)/10.0f);
         if(fontCells.getCurrWord()==hiddenWord)
         {
             // Checks run from loosest to strictest, so the last met threshold sets the star count.
@@ -820,17 +820,17 @@ public class GAME:Scene
                     stars=3;  
                 }
             }else
-            if(timeCopper>0 && tmp>0)
+            if(timeCopper>0 && time>0)
             {
-                if(tmp<=timeCopper)
+                if(time<=timeCopper)
                 {
                     stars=1;  
                 }
-                if(tmp<=timeSilver)
+                if(time<=timeSilver)
                 {
                     stars=2;  
                 }
-                if(tmp<=timeGold)
+                if(time<=timeGold)
                 {
                     stars=3;  
                 }
@@ -841,7 +841,7 @@ public class GAME:Scene
             scene_id=currentScene.id,
             stars=stars,
             steps=gameSteps,
-            time=tmp
+            time=time
         };
     }
 
