@@ -436,14 +436,14 @@ public class GAME:Scene
             {
                 // Always takes the first free cell, so cells are filled in order regardless of
                 // which object was chosen.
-                int cellsRnd=0;
-                FontCellItem cell = fontCells.getFontCell((int)cellsArr[cellsRnd]);
+                int cellIndex=0;
+                FontCellItem cell = fontCells.getFontCell((int)cellsArr[cellIndex]);
                 fc.attachChar(w[a],cell);
                                         
                 // Both lists shrink together only on success; an object without FontContainer
                 // stays and may be picked again.
                 baseArr.RemoveAt(baseRnd);
-                cellsArr.RemoveAt(cellsRnd);
+                cellsArr.RemoveAt(cellIndex);
             }
             else
             {
