@@ -329,13 +329,13 @@ public class GAME:Scene
     private bool outAboutWeapon()
     {
         bool outed=false;
-        int scn=LEVELS.GetSceneIndex(currentScene.id);
+        int sceneIndex=LEVELS.GetSceneIndex(currentScene.id);
         RecordWeapon[] list=WEAPON.GetAvailableList();
         if(list!=null)
         {
             foreach(RecordWeapon weapon in list)
             {
-                if(scn==weapon.require_arena_n && ACCOUNT.GetWeaponCount(weapon.id)>0)
+                if(sceneIndex==weapon.require_arena_n && ACCOUNT.GetWeaponCount(weapon.id)>0)
                 {
                     MenuBuyWeapon menu=PUBLIC.OpenMenu("MENU-ABOUT-WEAPON").GetComponent<MenuBuyWeapon>();
                     menu.Init(weapon.id);
@@ -980,7 +980,7 @@ public class GAME:Scene
         if(Input.GetKeyDown(KeyCode.Escape))
         {
             // Escape aborts the game only when no menu was closed.
-            bool outed=true;
+            bool toAbort=true;
             if(currentMenu!=null && currentMenu.gameObject.activeSelf)
             {
                 currentMenu.Close();
@@ -998,13 +998,13 @@ public class GAME:Scene
                             if(mnu!=null)
                             {
                                 mnu.Close();
-                                outed=false;
+                                toAbort=false;
                             }
                         }
                     }
                 }
             }
-            if(outed)
+            if(toAbort)
             {
                 Abort();
             }
