@@ -110,12 +110,12 @@ public class Game1 : ObjBase
         // case-insensitively.
         foreach (GameObject tmp in FindObjectsOfType(typeof(GameObject)))
         {
-            if (tmp.renderer != null && (bool)tmp.renderer.material)
+            if (tmp.renderer != null && tmp.renderer.material)
             {
                 Material mat = tmp.renderer.material;
                 if (mat.mainTexture != null && mat.mainTexture.name.ToLower() == matName.ToLower())
                 {
-                    retMat = mat; ;
+                    retMat = mat;
                 }
             }
         }
