@@ -108,11 +108,11 @@ public class Game1 : ObjBase
         Material retMat = null;
         // Scans every object and keeps the last material whose texture name matches,
         // case-insensitively.
-        foreach (GameObject tmp in FindObjectsOfType(typeof(GameObject)))
+        foreach (GameObject obj in FindObjectsOfType(typeof(GameObject)))
         {
-            if (tmp.renderer != null && tmp.renderer.material)
+            if (obj.renderer != null && obj.renderer.material)
             {
-                Material mat = tmp.renderer.material;
+                Material mat = obj.renderer.material;
                 if (mat.mainTexture != null && mat.mainTexture.name.ToLower() == matName.ToLower())
                 {
                     retMat = mat;
