@@ -169,7 +169,7 @@ public class Game2 : ObjBase {
 		}
 	}
 	
-	string gettPictureName(GameObject obj) {
+	string getPictureName(GameObject obj) {
 		string name = null;
 		SpriteTextureMap2D stm2d = obj.GetComponent<SpriteTextureMap2D>();
 		if(stm2d != null) {
