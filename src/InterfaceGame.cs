@@ -41,9 +41,9 @@ public class InterfaceGame:ObjBase {
 		for(int i=0;i<arr.Count;i++) {
 			GameObject go=Instantiate(Resources.Load("BUTTON-WEAPON"),transform.position,transform.rotation) as GameObject;
 			go.name="BUTTON-WEAPON-"+(string)arr[i];
-			ControlWeapon choi=go.GetComponent<ControlWeapon>();
-			if(choi==null) choi=go.AddComponent<ControlWeapon>();
-			choi.weapon_id=(string)arr[i];
+			ControlWeapon control=go.GetComponent<ControlWeapon>();
+			if(control==null) control=go.AddComponent<ControlWeapon>();
+			control.weapon_id=(string)arr[i];
 			
 			// Buttons are centred on x=0, 80 apart: three weapons give -80, 0 and 80, all at
 			// y=290.
