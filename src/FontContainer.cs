@@ -51,8 +51,8 @@ public class FontContainer : TouchObject
 		
 		charObj.transform.position += Vector3.forward * charPlaceZ;
 		
-		Vector2	sizeParent = (Vector2)PUBLIC.getObjectSize(gameObject);
-		Vector2	sizeObj = (Vector2)PUBLIC.getObjectSize(charObj);
+		Vector2	sizeParent = PUBLIC.getObjectSize(gameObject);
+		Vector2	sizeObj = PUBLIC.getObjectSize(charObj);
 		
 		// Largest uniform factor that fits the glyph inside the slot.
 		float r = Mathf.Min(sizeParent.x/sizeObj.x, sizeParent.y/sizeObj.y);
