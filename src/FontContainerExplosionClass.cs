@@ -98,7 +98,7 @@ public class FontContainerExplosionClass : FontContainer {
 			// the rest fall back to a random direction.
 			if (startFromCenter == true && typeId <= pieceNTo) {
 				Vector2 nrm;
-				nrm = (Vector2) getSprVector (newPart).normalized;
+				nrm = getSprVector (newPart).normalized;
 				moveDirection = new Vector3 (nrm.x * 10, nrm.y * 10, -1);
 			}
 			else {
@@ -131,7 +131,7 @@ public class FontContainerExplosionClass : FontContainer {
 		Vector3 result = Vector3.zero;
 		SpriteTextureMap2D spr = obj.GetComponent<SpriteTextureMap2D>();
 		if (spr != null) {
-			result = (Vector3)spr.getOffset();
+			result = spr.getOffset();
 		}
 		return (result);
 	}	
