@@ -90,7 +90,7 @@ public class FontContainerStates : FontContainer {
 			// Pieces fly in the z=0 plane here, unlike the explosion holder which uses z=-1.
 			if (startFromCenter == true && typeId <= pieceNTo) {
 				Vector2 nrm;
-				nrm = (Vector2) getSprVector (newPart).normalized;
+				nrm = getSprVector (newPart).normalized;
 				moveDirection = new Vector3 (nrm.x * 10, nrm.y * 10, 0);
 			}
 			else {
@@ -118,7 +118,7 @@ public class FontContainerStates : FontContainer {
 		Vector3 result = Vector3.zero;
 		SpriteTextureMap2D spr = obj.GetComponent<SpriteTextureMap2D>();
 		if (spr != null) {
-			result = (Vector3)spr.getOffset();
+			result = spr.getOffset();
 		}
 		return (result);
 	}	
