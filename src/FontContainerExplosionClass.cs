@@ -144,10 +144,10 @@ public class FontContainerExplosionClass : FontContainer {
 	}
 	protected void	explode(Vector3 pos){
 
-		bool bt;
+		bool broken;
 		// outBroken runs before the renderer is hidden; when it places a broken sprite the object
 		// keeps its parent, otherwise it moves under ROOT.
-		bt = outBroken ();
+		broken = outBroken ();
 		releaseChar ();
 		releaseBonus ();
 
@@ -164,7 +164,7 @@ public class FontContainerExplosionClass : FontContainer {
 		if (audio != null && ! audio.isPlaying) {
 			audio.Play();
 		}
-		if (bt == false) {
+		if (broken == false) {
 			transform.parent = ObjBase.ROOT.transform;
 		}
 	}
