@@ -25,13 +25,13 @@ public class FontItem : ObjBase {
 				//кривая падения - квадратичная функция с минимальным весом в центре траектории
 				float vx = 0;
 				float vy = 200;
-				float ay = 0;
+				float vz = 0;
 				float t2 = maxT*maxT;
 				float x = (p2.x - p1.x - vx*maxT)*t*t/t2 + vx*t + p1.x;
 				// Quadratic path hitting p1 at t=0 and p2 at maxT with starting vertical speed
 				// 200, so the letter rises first before coming down.
 				float y = (p2.y - p1.y - vy*maxT)*t*t/t2 + vy*t + p1.y;
-				float z = (p2.z - p1.z - ay*maxT)*t*t/t2 + ay*t + p1.z;
+				float z = (p2.z - p1.z - vz*maxT)*t*t/t2 + vz*t + p1.z;
 				
 				transform.position = new Vector3(x, y, z);
 				float sx = s0.x + (1.0f - s0.x) * t /(maxT);
