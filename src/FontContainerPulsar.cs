@@ -30,7 +30,7 @@ public class FontContainerPulsar : FontContainerExplosionClass {
 
 		return result;
 	}
-	private float getOnAlfa(float time){
+	private float getOnAlpha(float time){
 		float result = 0;
 		float t = time - startTime;
 		float d = timeOffDelay + timeOnDelay + timeRise * 2.0f;
@@ -73,7 +73,7 @@ public class FontContainerPulsar : FontContainerExplosionClass {
 		if (sprOn == null) {
 			sprOn = getSprOn ();
 		}
-		float a = getOnAlfa (Time.time);
+		float a = getOnAlpha (Time.time);
 		// After explode hides the renderer the overlay goes dark and the collider stays off.
 		if (renderer.enabled == false) {
 			a = 0;
