@@ -90,7 +90,7 @@ public class FONT : MonoBehaviour {
 		// The width of 'I' is used as the space size.
 		Vector2 result = baseMapList.getItem(getPicName('I')).spriteSize;
 		
-		float scale = (float)size/(float)sizeBase;
+		float scale = (float)size/sizeBase;
 		
 		return	result*scale;
 	}
@@ -197,7 +197,7 @@ public class FONT : MonoBehaviour {
 		}
 
 		// Scaling the root scales all glyph positions too; size 36 gives half size.
-		result.transform.localScale = Vector3.one * (float)size/(float)sizeBase;
+		result.transform.localScale = Vector3.one * (float)size/sizeBase;
 		
 		return	result;
 	}
