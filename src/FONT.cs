@@ -67,13 +67,13 @@ public class FONT : MonoBehaviour {
 	/// </summary>
 	public static string getPicName(char fontChar){
 		
-		int nc = (int)fontChar;
-		string nNC = nc.ToString();
+		int code = fontChar;
+		string digits = code.ToString();
 		
-		if(nc < 1000)	nNC = "0"+nc.ToString();
-		if(nc < 100)	nNC = "00"+nc.ToString();			
+		if(code < 1000)	digits = "0"+code.ToString();
+		if(code < 100)	digits = "00"+code.ToString();			
 		
-		string result = "font-"+nNC+".png";
+		string result = "font-"+digits+".png";
 		
 		return	result;
 	}
