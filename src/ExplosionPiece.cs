@@ -2,8 +2,6 @@ using UnityEngine;
 
 [RequireComponent(typeof(Rigidbody))]
 public class ExplosionPiece : ObjBase
-#region Class member's
-
 {
 	public float lifeTime = 10000000;
 	
@@ -40,4 +38,3 @@ public class ExplosionPiece : ObjBase
 		lifeTime = time;
 	}
 }
-#endregion
