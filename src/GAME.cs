@@ -948,7 +948,7 @@ public class GAME:Scene
                     }
                     ACCOUNT.AddWeaponCount(weapon_id,-1);
                 }
-                PUBLIC.SendMessageDown("CONTROL-WEAPON-CHANGES");
+                PUBLIC.SendMessageDown(ControlWeapon.WEAPON_CHANGES);
             }
         }
     }
