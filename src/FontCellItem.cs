@@ -72,7 +72,7 @@ public class FontCellItem : TouchObject {
 					toShake = true;
 					currentId = 0;
 					goBack();
-					SendMessage("GAME_MESSAGE_STEP");
+					SendMessage(GAME.MESSAGE_STEP);
 				}
 			}
 		}
