@@ -19,7 +19,7 @@ public class GameIntro : ObjBase {
 		// The intro stays frozen until DARKNESS-OFF arrives through Go.
 		PUBLIC.DARKNESS.fadeDown();
 		// сохраняем ссылку объекта 
-		PUBLIC.gameIntro = base.gameObject;
+		PUBLIC.gameIntro = gameObject;
 		// создаем рамку
 		initBorder();
 		// фиксируем до клика
