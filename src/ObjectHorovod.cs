@@ -80,8 +80,8 @@ public class ObjectHorovod : TouchObject
 			// Children are matched by index; the angle and rate arrays must stay the same length
 			// as childCount.
 			float a1 = angle[i] + dir * Mathf.PI*2*time/rotationTime;
-			pos.x = x0 + rate[i] * a  * (float)Mathf.Cos(a1);
-			pos.y = y0 + rate[i] * b * (float)Mathf.Sin(a1);
+			pos.x = x0 + rate[i] * a  * Mathf.Cos(a1);
+			pos.y = y0 + rate[i] * b * Mathf.Sin(a1);
 			tr.position = pos;
 		}
 	}
