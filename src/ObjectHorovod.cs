@@ -79,9 +79,9 @@ public class ObjectHorovod : TouchObject
 			Vector3 pos = tr.position;
 			// Children are matched by index; the angle and rate arrays must stay the same length
 			// as childCount.
-			float a1 = angle[i] + dir * Mathf.PI*2*time/rotationTime;
-			pos.x = x0 + rate[i] * a  * Mathf.Cos(a1);
-			pos.y = y0 + rate[i] * b * Mathf.Sin(a1);
+			float currAngle = angle[i] + dir * Mathf.PI*2*time/rotationTime;
+			pos.x = x0 + rate[i] * a  * Mathf.Cos(currAngle);
+			pos.y = y0 + rate[i] * b * Mathf.Sin(currAngle);
 			tr.position = pos;
 		}
 	}
