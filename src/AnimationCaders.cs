@@ -25,13 +25,13 @@ public class AnimationCaders : MonoBehaviour {
 	
 	void Update() {
         if (spr != null) {
-            int _int = (int)currFloat;
+            int frame = (int)currFloat;
 
             int columnsCount = (int)((texSize.x + cadersPadding) / (spr.Size.x + cadersPadding));
             // Frames run left to right, then row by row; with texSize.x 512, a 128-wide sprite and
             // no padding there are 4 columns, so frame 5 is row 1, column 1.
-            int currRow = (int)Mathf.Floor(_int / columnsCount);
-            int currCol = _int - columnsCount * currRow;
+            int currRow = (int)Mathf.Floor(frame / columnsCount);
+            int currCol = frame - columnsCount * currRow;
 
             // Each step adds the sprite size plus the padding gap.
             float x = firstTexCoords.x + currCol * (spr.Size.x + cadersPadding);
