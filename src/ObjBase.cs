@@ -268,12 +268,12 @@ public class ObjBase : MonoBehaviour {
 	//--------------------------------------
 	public static string intToString(int n) {
 		string s = null;
-		string n3 = n.ToString();
-		n3 = invertString(n3);
-		for(int i = 0; i < n3.Length; i ++) {
+		string digits = n.ToString();
+		digits = invertString(digits);
+		for(int i = 0; i < digits.Length; i ++) {
 			if(i > 0 && i - Mathf.FloorToInt(i / 3) * 3 == 0)
 				s += " ";
-			s += n3[i];
+			s += digits[i];
 		}
 		s = invertString(s);
 		return s;
