@@ -58,11 +58,11 @@ public class ObjectCloud : TouchObject
 
         // The spawn area is reduced by half the oscillation width on each side, so wandering stays
         // within size; a width bigger than size turns the range around.
-        float max = size.x / 2 - particleOscillationWidth / 2;
-        float may = size.y / 2 - particleOscillationWidth / 2;
+        float maxX = size.x / 2 - particleOscillationWidth / 2;
+        float maxY = size.y / 2 - particleOscillationWidth / 2;
 
-        pos.x = UnityEngine.Random.Range(-max, max);
-        pos.y = UnityEngine.Random.Range(-may, may);
+        pos.x = UnityEngine.Random.Range(-maxX, maxX);
+        pos.y = UnityEngine.Random.Range(-maxY, maxY);
         return pos;
     }
     Vector3 generateTarget(int n)
