@@ -59,7 +59,7 @@ public class ObjectExplosionSprite : ObjectExplosion
 			{
 				// Pieces fly outward along their own sprite offset, so pieces with zero offset get
 				// no direction and no velocity.
-				Vector2 spriteVector = (Vector2)getSprVector(pieceObj).normalized;
+				Vector2 spriteVector = getSprVector(pieceObj).normalized;
 				deltaSpeed = new Vector3(spriteVector.x * 10, spriteVector.y * 10, 0);
 			}
 			else
