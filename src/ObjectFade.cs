@@ -102,21 +102,21 @@ public class ObjectFade : TouchObject
 				if(started)
 				{
 					float passedTime = Time.time - startPhaseTime;
-					float alpha1 = alpha;
+					float newAlpha = alpha;
 					if(passedTime < dT())
 					{
 						// Phase runs from 0 to PI/2 per fadeTime, so a two-way cycle reaches PI
 						// and ends where it began.
-						alpha1 = alphaMin + (alphaMax - alphaMin) * f(passedTime*Mathf.PI/(fadeTime*2));
+						newAlpha = alphaMin + (alphaMax - alphaMin) * f(passedTime*Mathf.PI/(fadeTime*2));
 					}
 					else
 					{
-						alpha1 = alphaMin + (alphaMax - alphaMin) * f(Mathf.PI*dT()/(fadeTime * 2));
-						alpha1 = Mathf.Max(Mathf.Min(alpha1, alphaMax), alphaMin);
+						newAlpha = alphaMin + (alphaMax - alphaMin) * f(Mathf.PI*dT()/(fadeTime * 2));
+						newAlpha = Mathf.Max(Mathf.Min(newAlpha, alphaMax), alphaMin);
 						// The exact comparisons hold only because the value was clamped to the
 						// bounds above.
-						if(alpha1 == alphaMax) SendMessage(messageRiseFinish);
-						if(alpha1 == alphaMin) SendMessage(messageFadeFinish);
+						if(newAlpha == alphaMax) SendMessage(messageRiseFinish);
+						if(newAlpha == alphaMin) SendMessage(messageFadeFinish);
 
 						if(!loop)
 						{
@@ -127,7 +127,7 @@ public class ObjectFade : TouchObject
 							startPhaseTime = Time.time;
 						}
 					}
-					setAlpha(alpha1);
+					setAlpha(newAlpha);
 				}
 			}
 		}
