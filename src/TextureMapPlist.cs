@@ -128,7 +128,7 @@ public class TextureMapPlist {
 		Hashtable res = null;
 		GameObject[] goList = (GameObject[]) GameObject.FindObjectsOfType(typeof(GameObject));
 		foreach (GameObject go in goList) {
-			SpriteTextureMap2D sprite = (SpriteTextureMap2D) go.GetComponent<SpriteTextureMap2D>();
+			SpriteTextureMap2D sprite = go.GetComponent<SpriteTextureMap2D>();
 			if (sprite != null) {
 Debug.Log("~~~" + sprite.name);
 				TextureMapPlist texMap = sprite.getTexMap();
