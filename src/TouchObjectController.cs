@@ -137,7 +137,7 @@ public class TouchObjectController : MonoBehaviour
     /// </summary>
     void updateMouse()
     {
-        Vector2 ds = Input.mousePosition;
+        Vector2 mousePos = Input.mousePosition;
         int     id = 0;
         slide = Vector2.zero;
 
@@ -156,9 +156,9 @@ public class TouchObjectController : MonoBehaviour
 
             if ( lastMouseTouch != TouchObject.NULL_VECTOR2 )
             {
-                slide = ds - lastMouseTouch;
+                slide = mousePos - lastMouseTouch;
             }
-            lastMouseTouch = ds;
+            lastMouseTouch = mousePos;
 
             addIDs(slideIDs,id);
 
