@@ -46,7 +46,6 @@ class Camera2D : MonoBehaviour {
 	
 	public float getViewSize()
 	{
-		float mViewSize = Mathf.Min(getTargetScreenHeight(), getTargetScreenWidth())/2;
-		return mViewSize;
+		return Mathf.Min(getTargetScreenHeight(), getTargetScreenWidth())/2;
 	}
 }
