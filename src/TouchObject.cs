@@ -21,8 +21,7 @@ public class TouchObject : ObjBase {
 	/// 1000-pixel-high screen gives 10 / 1000 = 0.01.
 	/// </summary>
 	private static float getRate() {
-		float rate = Camera.main.orthographicSize * 2 / Screen.height;
-		return rate / 1;
+		return Camera.main.orthographicSize * 2 / Screen.height;
 	}
 
 	//
@@ -50,14 +49,12 @@ public class TouchObject : ObjBase {
 	// convert (screenX,ss ...) -> (worldX,...)
 	public static float screenToWorldX(float screenX) {
 		Vector3 screenVect = new Vector3(screenX, 0.0f, 0);
-		float worldX = screenToWorld3(screenVect).x;
-		return worldX;
+		return screenToWorld3(screenVect).x;
 	}
 	// convert (...,sscreenY) -> (...,worldY)
 	public static float screenToWorldY(float screenY) {
 		Vector3 screenVect = new Vector3(0, screenY, 0);
-		float worldY = screenToWorld3(screenVect).y;
-		return worldY;
+		return screenToWorld3(screenVect).y;
 	}
 
 	/// <summary>
@@ -206,7 +203,6 @@ public class TouchObject : ObjBase {
 			playAudioClip (audioAction);
 		}
 		if (onTapMessageOn == true) {
-			string onTapMessage = this.onTapMessage;
 			// Null or empty names send no message.
 			if (onTapMessage != null  &&  onTapMessage.Length > 0 ) {
 				SendMessage (onTapMessage);
