@@ -240,7 +240,7 @@ public class SpriteTextureMap2D : ObjBase
 			if (mat == null) return Vector2.zero;
 			Texture tex = mat.mainTexture;
 			if (tex == null) return Vector2.zero;
-			return new Vector2((float)tex.width, (float)tex.height);
+			return new Vector2(tex.width, tex.height);
 		}
 	}
 
