@@ -265,8 +265,7 @@ public class SpriteTextureMap2D : ObjBase
 	{
 		get
 		{
-			Vector2 offset = Vector2.Scale(zero, size);
-			return offset;
+			return Vector2.Scale(zero, size);
 		}
 		set
 		{
@@ -283,8 +282,7 @@ public class SpriteTextureMap2D : ObjBase
 	{
 		get
 		{
-			Vector2 offset = Vector2.Scale(zeroOffset, size);
-			return offset;
+			return Vector2.Scale(zeroOffset, size);
 		}
 		set
 		{
