@@ -19,7 +19,7 @@ public class ObjectDrag : TouchObject
 
     public bool randomStartPlace = false;
 
-    Vector3 basePosition = (Vector3)NULL_VECTOR2;
+    Vector3 basePosition = NULL_VECTOR2;
 
     bool isDrag = false;
     bool isBack = false;
