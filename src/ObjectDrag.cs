@@ -50,16 +50,16 @@ public class ObjectDrag : TouchObject
             }
         }
 
-        Vector3 rP = Vector3.zero;
+        Vector3 randomOffset = Vector3.zero;
         if (randomStartPlace)
         {
-            rP = new Vector3(Random.Range(dragRect.xMin, dragRect.xMax), Random.Range(dragRect.yMin, dragRect.yMax), 0);
+            randomOffset = new Vector3(Random.Range(dragRect.xMin, dragRect.xMax), Random.Range(dragRect.yMin, dragRect.yMax), 0);
         }
 
         // basePosition stays the unshifted spot even with a random start, so a release returns to
         // the authored place.
         basePosition = transform.localPosition; 
-        transform.localPosition = basePosition + rP;
+        transform.localPosition = basePosition + randomOffset;
 	}
 
     protected override void Update_This()
