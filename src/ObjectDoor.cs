@@ -10,7 +10,7 @@ public class ObjectDoor : TouchObject
 
     public string onSlideMessage;
 
-    bool isDrug = false;
+    bool isDrag = false;
 
     public float toActionLength = 100;
     public Vector3 scaleTo = Vector3.one;
@@ -31,28 +31,28 @@ public class ObjectDoor : TouchObject
 
     protected override void Update_This()
     {
-        if (isDrug)
+        if (isDrag)
         {
             // A touch point of huge magnitude is taken to mean that no touch is active, so the
             // drag ends.
             if (TouchObject.getTouchPoint().magnitude > 10000)
             {
-                isDrug = false;
+                isDrag = false;
             }
         }
     }
 
     protected override void onTouchAction()
     {
-        if (!isDrug)
+        if (!isDrag)
         {
             firstTouchPos = (Vector2)TouchObject.getTouchPoint();
-            isDrug = true;
+            isDrag = true;
         }
     }
     protected override void onGlobalSlideAction(Vector2 ds)
     {
-        if (collider != null && collider.enabled && isDrug)
+        if (collider != null && collider.enabled && isDrag)
         {
             Vector2 globalPos = (Vector2)TouchObject.getTouchPoint();
             if ((globalPos - firstTouchPos).magnitude >= toActionLength)
