@@ -46,7 +46,7 @@ public class ObjectDoor : TouchObject
     {
         if (!isDrag)
         {
-            firstTouchPos = (Vector2)TouchObject.getTouchPoint();
+            firstTouchPos = TouchObject.getTouchPoint();
             isDrag = true;
         }
     }
@@ -54,7 +54,7 @@ public class ObjectDoor : TouchObject
     {
         if (collider != null && collider.enabled && isDrag)
         {
-            Vector2 globalPos = (Vector2)TouchObject.getTouchPoint();
+            Vector2 globalPos = TouchObject.getTouchPoint();
             if ((globalPos - firstTouchPos).magnitude >= toActionLength)
             {
                 Vector2 globalDS = globalPos - firstTouchPos;
