@@ -61,14 +61,14 @@ public class ObjectDoor : TouchObject
                 
                 // Angle of the swipe in degrees, from -180 to 180, with 0 pointing right and 90
                 // up.
-                float Pdir = Mathf.Atan2(globalDS.y, globalDS.x)* 180 / Mathf.PI;
+                float dir = Mathf.Atan2(globalDS.y, globalDS.x)* 180 / Mathf.PI;
                 // For positive target directions, negative angles are moved to 0 to 360, so a 270
                 // target matches a downward swipe of -90.
-                if (slideDirection > 0 && Pdir < 0)
-                    Pdir += 360;
+                if (slideDirection > 0 && dir < 0)
+                    dir += 360;
                 
-                float d = Mathf.Abs(slideDirection - Pdir);
-                Debug.Log("onSlideAction: dir=" + Pdir.ToString() + ", slideDir=" + slideDirection.ToString() + ", d=" + d.ToString());
+                float d = Mathf.Abs(slideDirection - dir);
+                Debug.Log("onSlideAction: dir=" + dir.ToString() + ", slideDir=" + slideDirection.ToString() + ", d=" + d.ToString());
                 // The swipe counts within 45 degrees each side of the target; near the wrap, such
                 // as a target of 0 and a swipe of 350, it does not match.
                 if (d < 45)
