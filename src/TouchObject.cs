@@ -33,18 +33,16 @@ public class TouchObject : ObjBase {
 		float rate = getRate();
 		// The screen centre maps to the camera position. Screen.width/2 is integer division, so a
 		// width of 801 centres on 400.
-		Vector2 worldXY = new Vector2(cameraPos.x + (screenXY.x - Screen.width/2) * rate,
+		return new Vector2(cameraPos.x + (screenXY.x - Screen.width/2) * rate,
 							cameraPos.y + (screenXY.y - Screen.height/2) * rate);
-		return worldXY;
 	}
 
 	// convert (screenX, screenY) offset -> (worldX, worldY)
 	public static Vector3 screenToWorld3(Vector3 screenXY) {
 		// Scales an offset only: the camera position is not added, and z passes through unchanged.
 		float rate = getRate();
-		Vector3 worldXY = new Vector3(screenXY.x * rate,
+		return new Vector3(screenXY.x * rate,
 							screenXY.y * rate, screenXY.z);
-		return worldXY;
 	}
 	// convert (screenX,ss ...) -> (worldX,...)
 	public static float screenToWorldX(float screenX) {
