@@ -213,10 +213,10 @@ public class ObjBase : MonoBehaviour {
 		frostCount++;
 		if(transform.childCount > 0) {
 			for(int i = 0; i < transform.childCount; i++) {
-				ObjBase[] uns = transform.GetChild(i).gameObject.GetComponents<ObjBase>();
-				if(uns != null && uns.Length > 0)
-					foreach(ObjBase u in uns)
-						u.freeze();
+				ObjBase[] childObjs = transform.GetChild(i).gameObject.GetComponents<ObjBase>();
+				if(childObjs != null && childObjs.Length > 0)
+					foreach(ObjBase childObj in childObjs)
+						childObj.freeze();
 			}
 		}
 	}
@@ -226,10 +226,10 @@ public class ObjBase : MonoBehaviour {
 		frostCount = Mathf.Max(0, frostCount - 1);
 		if(transform.childCount > 0) {
 			for(int i = 0; i < transform.childCount; i++) {
-				ObjBase[] uns = transform.GetChild(i).gameObject.GetComponents<ObjBase>();
-				if(uns != null && uns.Length > 0)
-					foreach(ObjBase u in uns)
-						u.unfreeze();
+				ObjBase[] childObjs = transform.GetChild(i).gameObject.GetComponents<ObjBase>();
+				if(childObjs != null && childObjs.Length > 0)
+					foreach(ObjBase childObj in childObjs)
+						childObj.unfreeze();
 			}
 		}
 	}
