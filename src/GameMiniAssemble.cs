@@ -59,7 +59,7 @@ public class GameMiniAssemble : ObjBase {
 	// Use this for initialization
 	void Start () {
 		// find all objects
-		GameObject itemsContaint = findWithNameDeep(itemsContainerName);
+		GameObject itemsContainer = findWithNameDeep(itemsContainerName);
 		GameObject placesContainer = findWithNameDeep(placesContainerName);
 		
 		// places holds every descendant of the container, not just direct children.
@@ -68,7 +68,7 @@ public class GameMiniAssemble : ObjBase {
 		for(int i=0; i<places.Length; i++) {
 			// An item is linked to a place by equal names; the place stays hidden until that item
 			// is dropped on it.
-			GameObject obj = findWithNameDeep(itemsContaint, places[i].name);
+			GameObject obj = findWithNameDeep(itemsContainer, places[i].name);
 			if(obj != null) { 
 				items[i] = obj;
 				places[i].SetActive(false);
