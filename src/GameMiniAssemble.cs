@@ -255,15 +255,15 @@ public class GameMiniAssemble : ObjBase {
  			
  			float lengthFromBase = Vector2.Distance(currentTarget.position, currentBasePos);
 			float lengthFromObj = Vector2.Distance(currentTarget.position, pos);
-			// rez1 goes from 0 at the start to 1 on the target, blending scale and angles. For
+			// progress goes from 0 at the start to 1 on the target, blending scale and angles. For
 			// example, halfway there gives 0.5. If the start is on the target, the division gives
 			// NaN or infinity.
-			float rez1 = 1 - Mathf.Min(1, lengthFromObj/lengthFromBase);
+			float progress = 1 - Mathf.Min(1, lengthFromObj/lengthFromBase);
 			Vector3 dscale = currentTarget.localScale - currentBaseScale;
-			Vector3 scale = currentBaseScale + dscale * rez1;
+			Vector3 scale = currentBaseScale + dscale * progress;
 			// Angles are blended linearly in Euler space, so crossing 0/360 can turn the long way.
 			Vector3 dangles = currentTarget.rotation.eulerAngles - currentBaseAngles;
-			Vector3 angles = currentBaseAngles + dangles * rez1;
+			Vector3 angles = currentBaseAngles + dangles * progress;
 			Quaternion newQuat = new Quaternion();
 			newQuat.eulerAngles = angles;
 			currentItem.transform.position = pos;
