@@ -220,21 +220,21 @@ public class GameMiniAssemble : ObjBase {
 	 * выбор current элемента 
 	 */
 	void selectCurrentItem () {
-		int objectID = -1;
+		int itemIndex = -1;
 		int[] objTouchIds = TouchObject.getTouchedIds();
 		if(objTouchIds != null) {
 			for(int i=0; i < items.Length; i++) { 
 				for(int j=0; j < objTouchIds.Length; j++) {
 					// If several items are touched, the one with the highest index wins.
 					if(items[i] != null && items[i].GetInstanceID() == objTouchIds[j]) {
-						objectID = i; 
+						itemIndex = i; 
 					} 
 				} 
 			}
-			if(objectID >= 0 && items[objectID] != null) {
-				GameObject obj = items[objectID];
+			if(itemIndex >= 0 && items[itemIndex] != null) {
+				GameObject obj = items[itemIndex];
 				this.currentItem = obj;
-				this.currentTarget = places[objectID].transform;
+				this.currentTarget = places[itemIndex].transform;
 				this.currentBasePos = obj.transform.position;
 				this.currentBaseScale = obj.transform.localScale;
 				this.currentBaseParent = obj.transform.parent;
