@@ -154,7 +154,7 @@ public class GameMiniAssemble : ObjBase {
 					freeze();
 					iTween.MoveTo(currentItem, iTween.Hash("position", currentBasePos, 
 						"time", 0.5f,
-						"oncompletetarget", base.gameObject,
+						"oncompletetarget", gameObject,
 						"oncomplete", "onCurrentItemBackComplete"
 						));
 					iTween.ScaleTo(currentItem, currentBaseScale, 0.5f);
