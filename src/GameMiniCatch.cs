@@ -34,10 +34,10 @@ public class GameMiniCatch : ObjBase {
 		catchObjects = new GameObject[transform.childCount];
 		for(int i=0; i < catchObjects.Length; i++) {
 			catchObjects[i] = transform.GetChild(i).gameObject;
-			ObjectAnimator oBj = catchObjects[i].GetComponent<ObjectAnimator>();
+			ObjectAnimator animator = catchObjects[i].GetComponent<ObjectAnimator>();
 			// The child index goes into the message so CatchMessage can restart that object.
-			oBj.onTapMessage = MESSAGE_CATCH + ":" + i;
-			oBj.onLoopMessage = MESSAGE_LOST + ":" + i;
+			animator.onTapMessage = MESSAGE_CATCH + ":" + i;
+			animator.onLoopMessage = MESSAGE_LOST + ":" + i;
 		}
 		if(fadeNames != null && fadeNames.Length > 0) {
 			fadeObjects = new GameObject[fadeNames.Length];
