@@ -111,7 +111,7 @@ public class GameMiniPuzzle : ObjBase {
 	/**
 	 * Вычисляем индексы закодированной (перемешанной) последовательности 
 	 */
-	private int[] getSordIndexes() {
+	private int[] getSortIndexes() {
 		int[] result = new int[items.Length];
 		for(int i=0; i<items.Length; i++) { // перемешанная последовательность 
 			Vector2 a = items[i].getBasePosition();
