@@ -95,7 +95,7 @@ public class Scene : ObjBase {
 		TapJoy.tapJoyPoints = 0;
 	}
 	
-	protected void attachButonAction(string objName, System.Action action) {
+	protected void attachButtonAction(string objName, System.Action action) {
 		GameObject r = this.findWithNameDeep(objName);		
 		if (r != null) {
 			TouchObject script = r.GetComponent<TouchObject>();

@@ -47,9 +47,9 @@ public class SceneMain : Scene {
 	}
 	
 	private void initButtons() {
-		this.attachButonAction("button-journal", this.onJournal);
-		this.attachButonAction("button-avatar", this.onAvatar);
-		this.attachButonAction("button-main", this.onMain);
+		this.attachButtonAction("button-journal", this.onJournal);
+		this.attachButtonAction("button-avatar", this.onAvatar);
+		this.attachButtonAction("button-main", this.onMain);
 	}
 	
 	private ObjectButtonText getButtonText(string objName, System.Action actionOnTap) {
