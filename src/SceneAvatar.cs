@@ -16,11 +16,11 @@ public class SceneAvatar : SceneMain {
 			skin += "-MAN";
 		}
 		PUBLIC.OutDebug ("new DOLL skin=" + skin);
-		GameObject opole = this.findWithNameDeep("DOLL");
-		GameObject gg = Instantiate (Resources.Load(skin), opole.transform.position, opole.transform.rotation) as GameObject;
-		gg.transform.parent = opole.transform.parent;
-		gg.transform.position = opole.transform.position;
-		ObjBase.Delete(opole);
+		GameObject doll = this.findWithNameDeep("DOLL");
+		GameObject avatar = Instantiate (Resources.Load(skin), doll.transform.position, doll.transform.rotation) as GameObject;
+		avatar.transform.parent = doll.transform.parent;
+		avatar.transform.position = doll.transform.position;
+		ObjBase.Delete(doll);
 		
 		MenuClass.SetText(this.gameObject, "txt-name", rating.name.getString());
 		
