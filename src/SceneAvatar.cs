@@ -25,17 +25,17 @@ public class SceneAvatar : SceneMain {
 		MenuClass.SetText(this.gameObject, "txt-name", rating.name.getString());
 		
 		int i = RATINGS.getRatingN();
-		RecordRating r_next = RATINGS.getRating(i + 1);
-		string v_s = "---";
-		string v_stars = "---";
-		if (r_next != null) {
-			int v = r_next.score - ACCOUNT.GetScore();
-			if(v > 0) {
-				v_s = v.ToString();
+		RecordRating nextRating = RATINGS.getRating(i + 1);
+		string scoreText = "---";
+		string starsText = "---";
+		if (nextRating != null) {
+			int scoreLeft = nextRating.score - ACCOUNT.GetScore();
+			if(scoreLeft > 0) {
+				scoreText = scoreLeft.ToString();
 			}
-			int vs = r_next.stars - ACCOUNT.GetStars();
-			if(vs > 0) {
-				v_stars = vs.ToString();
+			int starsLeft = nextRating.stars - ACCOUNT.GetStars();
+			if(starsLeft > 0) {
+				starsText = starsLeft.ToString();
 			}
 			else {
 				// The stars block is removed once the star requirement is met.
@@ -43,7 +43,7 @@ public class SceneAvatar : SceneMain {
 			}
 		}
 		
-		MenuClass.SetText(this.gameObject, "txt-score", RecordLocalization.getStringLoc("score").getString() + ": " + v_s);
-		MenuClass.SetText(this.gameObject, "txt-stars", v_stars);
+		MenuClass.SetText(this.gameObject, "txt-score", RecordLocalization.getStringLoc("score").getString() + ": " + scoreText);
+		MenuClass.SetText(this.gameObject, "txt-stars", starsText);
 	}
 }
