@@ -67,8 +67,7 @@ public class SceneMain : Scene {
 	protected virtual int getCurrentN() {
 		// Integer division happens before the cast, so Ceil has no effect and the result is a
 		// floor. For example, 16 solved with 15 per page gives page 1.
-		int n2 = Mathf.CeilToInt((float)(ACCOUNT.GetSolvedNumber() / this.itemsOnPage));
-		int n = n2;
+		int n = Mathf.CeilToInt((float)(ACCOUNT.GetSolvedNumber() / this.itemsOnPage));
 		
 		if (GAME.currentScene != null) {
 			n = Mathf.CeilToInt((float)(LEVELS.GetSceneIndex(GAME.currentScene.id) / this.itemsOnPage));
