@@ -76,7 +76,7 @@ public class SceneMainItem : MenuClass {
         }
 
         if (sceneData != null && ACCOUNT.IsSceneUnlocked(sceneData.id) == false) {
-            setStarsRequired((int)sceneData.required_stars - ACCOUNT.GetStars());
+            setStarsRequired(sceneData.required_stars - ACCOUNT.GetStars());
         } else {
             setStarsRequired(0);
         }
