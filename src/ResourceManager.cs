@@ -106,7 +106,7 @@ public class ResourceManager : MonoBehaviour {
 	}
 	
 	public static GameObject createSprite(string matName, string picName) {
-		return ResourceManager.createSprite(matName, picName, (string)null);
+		return ResourceManager.createSprite(matName, picName, null);
 	}
 
 	public static GameObject createNumberSpr(int n)  {
