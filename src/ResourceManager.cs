@@ -138,14 +138,14 @@ public class ResourceManager : MonoBehaviour {
 			for(i=0;n>=Mathf.Pow(10, i); i++) {
 				float div = Mathf.Pow(10, i+1);
 				// Digit i of n, e.g. n=305, i=1 gives floor((305-300)/10)=0.
-				float v = Mathf.Floor((n - Mathf.Floor(n/div)*div)/Mathf.Pow(10, i));
+				float digit = Mathf.Floor((n - Mathf.Floor(n/div)*div)/Mathf.Pow(10, i));
 				{
-					GameObject ss = ResourceManager.createSprite("interface", prefix + v.ToString());
+					GameObject digitSprite = ResourceManager.createSprite("interface", prefix + digit.ToString());
 					if (result != null) {
-						result.transform.position = ss.transform.position + direction * PUBLIC.getSpriteSize(ss).x;
-						result.transform.parent = ss.transform;
+						result.transform.position = digitSprite.transform.position + direction * PUBLIC.getSpriteSize(digitSprite).x;
+						result.transform.parent = digitSprite.transform;
 					}
-					result = ss;
+					result = digitSprite;
 				}
 			}
 		}
