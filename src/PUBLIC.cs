@@ -224,7 +224,7 @@ public class PUBLIC : MonoBehaviour
 	{
 		Vector3 res 						= Vector3.zero;
 		BoxCollider box						= obj.GetComponent<BoxCollider>();
-		SphereCollider sfere 				= obj.GetComponent<SphereCollider>();
+		SphereCollider sphere 				= obj.GetComponent<SphereCollider>();
 		SpriteTextureMap2D sptex			= obj.GetComponent<SpriteTextureMap2D>();
 		
 		// Checks run in order and each one overwrites the last, so a sphere collider beats a box
@@ -239,9 +239,9 @@ public class PUBLIC : MonoBehaviour
 			res 							= box.size;
 		}
 		
-		if(sfere != null)
+		if(sphere != null)
 		{
-			res 							= Vector3.one * sfere.radius * 2f;
+			res 							= Vector3.one * sphere.radius * 2f;
 		}
 		
 		return res;
