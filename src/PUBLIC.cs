@@ -588,8 +588,7 @@ public class PUBLIC : MonoBehaviour
 		if(strs==null || strs.Length < 2)
 			return str;
 		
-		string res			= strs[0] + insertStr + strs[1];
-		return res;
+		return strs[0] + insertStr + strs[1];
 	}
 	
 	//==================================================================================
