@@ -506,10 +506,10 @@ public class PUBLIC : MonoBehaviour
 	public static GameObject OpenMenu(string objName, float dz)
 	{
 		GameObject obj		= OpenMenu(objName, Camera.main.transform);
-		Vector3 estimate 	= obj.transform.position;
+		Vector3 position 	= obj.transform.position;
 		// Keeps the menu's x and y position and places it dz units in front of the camera on z.
-		estimate.z 			= Camera.main.transform.position.z + dz;
-		obj.transform.position = estimate;
+		position.z 			= Camera.main.transform.position.z + dz;
+		obj.transform.position = position;
 		return obj;
 	}
 	//
