@@ -553,28 +553,28 @@ public class PUBLIC : MonoBehaviour
 			
 			string[] strs 	= res.Split(new char[] {' '});
 			res				= null;
-			string str1 	= string.Empty;
+			string line 	= string.Empty;
 			for (int i = 0; i < strs.Length; i++) 
 			{
 				// A one-character word at the very end goes onto a new line, so a single short
 				// word is not left trailing at the end of a line.
-				if ((str1.Length + strs[i].Length) > maxW || 
+				if ((line.Length + strs[i].Length) > maxW || 
 					(strs[i].Length <= 1 && i >= (strs.Length - 1))) 
 				{
-					res 	+= (str1 + "\n");
-					str1 	= strs[i];
+					res 	+= (line + "\n");
+					line 	= strs[i];
 				} 
 				else 
 				{
-					if (str1.Length > 0) 
+					if (line.Length > 0) 
 					{
-						str1 += " ";
+						line += " ";
 					}
-					str1 	+= strs[i];
+					line 	+= strs[i];
 				}
 			}
 			
-			res 			+= str1;
+			res 			+= line;
 		}
 
 		return res;
