@@ -641,14 +641,14 @@ public class PUBLIC : MonoBehaviour
 		{
 			for (int j = i + 1; j < objs.Length; j++) 
 			{
-				GameObject obj1 	= objs[i]; 
-				GameObject obj2 	= objs[j];
-				int num1 			= getIndex(obj1.name);
-				int num2 			= getIndex(obj2.name);
-				if(num1 > num2)
+				GameObject first 	= objs[i]; 
+				GameObject second 	= objs[j];
+				int firstIndex 			= getIndex(first.name);
+				int secondIndex 			= getIndex(second.name);
+				if(firstIndex > secondIndex)
 				{
-					objs[j]			= obj1;
-					objs[i]			= obj2;
+					objs[j]			= first;
+					objs[i]			= second;
 				}
 			}
 		}
