@@ -70,8 +70,8 @@ public class START : ObjBase {
 	}
 	
 	private void setProgress(float progress) {
-		int n = Mathf.RoundToInt (progress * 100);
-		this.txtPercent.setTextAll (n.ToString() + "%");
+		int percent = Mathf.RoundToInt (progress * 100);
+		this.txtPercent.setTextAll (percent.ToString() + "%");
 		this.txtPercent.redraw();
 	}
 	
