@@ -89,18 +89,18 @@ public class Scene : ObjBase {
 	/// Shows the points earned as coins, then zeroes the counter so the menu opens once.
 	/// </summary>
 	protected void onTapjoyPoints() {
-		GameObject r = PUBLIC.OpenMenu("MENU-IAP-SUCCESS", 5);
-		MenuClass.SetPrice(r, "MONEY", new Money() { ingame = TapJoy.tapJoyPoints});
-		MenuClass.SetText(r, "txt-title", RecordLocalization.getStringLoc("congratulation").getString());
+		GameObject menu = PUBLIC.OpenMenu("MENU-IAP-SUCCESS", 5);
+		MenuClass.SetPrice(menu, "MONEY", new Money() { ingame = TapJoy.tapJoyPoints});
+		MenuClass.SetText(menu, "txt-title", RecordLocalization.getStringLoc("congratulation").getString());
 		TapJoy.tapJoyPoints = 0;
 	}
 	
 	protected void attachButtonAction(string objName, System.Action action) {
-		GameObject r = this.findWithNameDeep(objName);		
-		if (r != null) {
-			TouchObject script = r.GetComponent<TouchObject>();
+		GameObject obj = this.findWithNameDeep(objName);		
+		if (obj != null) {
+			TouchObject script = obj.GetComponent<TouchObject>();
 			if (script == null) {
-				script = r.AddComponent<TouchObject>();
+				script = obj.AddComponent<TouchObject>();
 			}
 			script.onTapActionExtern = action;
 		}
