@@ -55,11 +55,11 @@ public class SceneMain : Scene {
 	private ObjectButtonText getButtonText(string objName, System.Action actionOnTap) {
 		GameObject b = this.findWithNameDeep(objName);		
 		if (b != null) {
-			ObjectButtonText sB = b.GetComponent<ObjectButtonText>();
-			if (sB != null) {
-				sB.onTapActionExtern = actionOnTap;
+			ObjectButtonText button = b.GetComponent<ObjectButtonText>();
+			if (button != null) {
+				button.onTapActionExtern = actionOnTap;
 			}
-			return sB;
+			return button;
 		}
 		return null;
 	}
