@@ -29,9 +29,9 @@ public class ControlText : TouchObject {
         // Null or empty text leaves the current text unchanged.
         if (str != null && str.Length > 0) {
             for (int i = 0; i < objs.Length; i++) {
-                var t1 = objs[i].GetComponent<ObjectText>();
-                t1.setTextAll(str);
-                t1.redraw();
+                var text = objs[i].GetComponent<ObjectText>();
+                text.setTextAll(str);
+                text.redraw();
             }
         }
     }
