@@ -24,37 +24,37 @@ public class MenuRecommend : Menu {
 	}
 	//--------------------------------------
 	private bool redrawRequired() {
-		Weapon[] neWeapons = getRequiredWeapons();
-		if(weapons == null && neWeapons == null)
+		Weapon[] newWeapons = getRequiredWeapons();
+		if(weapons == null && newWeapons == null)
 			return false;
-		if(weapons != null && neWeapons == null)
+		if(weapons != null && newWeapons == null)
 			return true;
-		if(weapons == null && neWeapons != null)
+		if(weapons == null && newWeapons != null)
 			return true;
-		if(weapons.Length != neWeapons.Length)
+		if(weapons.Length != newWeapons.Length)
 			return true;
-		for(int i = 0; i < neWeapons.Length; i++)
-			if(weapons[i].id != neWeapons[i].id || weapons[i].count != neWeapons[i].count)
+		for(int i = 0; i < newWeapons.Length; i++)
+			if(weapons[i].id != newWeapons[i].id || weapons[i].count != newWeapons[i].count)
 				return true;
 		return false;
 	}
 	//--------------------------------------
 	private Weapon[] getRequiredWeapons() {
-		RecordWeapon[] avaliable = WEAPON.GetAvailableList();
-		if(avaliable == null)
+		RecordWeapon[] available = WEAPON.GetAvailableList();
+		if(available == null)
 			return null;
 		
-		ArrayList ids = new ArrayList();
-		for(int i = 0; i < avaliable.Length; i++) 
-			if(ACCOUNT.GetWeaponCount (avaliable[i].id) <= 0)
-				ids.Add(avaliable[i]);
+		ArrayList missing = new ArrayList();
+		for(int i = 0; i < available.Length; i++) 
+			if(ACCOUNT.GetWeaponCount (available[i].id) <= 0)
+				missing.Add(available[i]);
 		
-		if(ids.Count < 1)
+		if(missing.Count < 1)
 			return null;
 		
-		Weapon[] array = new Weapon[ids.Count];
+		Weapon[] array = new Weapon[missing.Count];
 		for(int i = 0; i < array.Length; i++) {
-			RecordWeapon item = (RecordWeapon)ids[i];
+			RecordWeapon item = (RecordWeapon)missing[i];
 			array[i] = new Weapon {id = item.id, count = ACCOUNT.GetWeaponCount(item.id) };
 		}
 		
