@@ -75,10 +75,10 @@ public class Menu : MenuClass
 		
 		// The array is rebuilt on every push and pop, which is fine for the few entries a menu
 		// chain holds.
-		GameObject[] src = new GameObject[onKillUnhideList.Length+1];
-		onKillUnhideList.CopyTo(src, 0);
-		src[src.Length-1] = obj;
-		onKillUnhideList = src;
+		GameObject[] list = new GameObject[onKillUnhideList.Length+1];
+		onKillUnhideList.CopyTo(list, 0);
+		list[list.Length-1] = obj;
+		onKillUnhideList = list;
 	}
 
 	/// <summary>
@@ -97,9 +97,9 @@ public class Menu : MenuClass
 		GameObject resultObj = onKillUnhideList[onKillUnhideList.Length-1];
 		
 		if (onKillUnhideList.Length>1){
-			GameObject[] src = new GameObject[onKillUnhideList.Length-1];
-			for (int i=0; i<src.Length;i++) src[i] = onKillUnhideList[i];
-			onKillUnhideList = src;
+			GameObject[] list = new GameObject[onKillUnhideList.Length-1];
+			for (int i=0; i<list.Length;i++) list[i] = onKillUnhideList[i];
+			onKillUnhideList = list;
 		}else
 			onKillUnhideList = null;
 		
