@@ -232,7 +232,7 @@ public class Menu : MenuClass
 	}
 	
 	void onExit(){
-		onKillMessage = "GAME_MESSAGE_EXIT"; 
+		onKillMessage = GAME.MESSAGE_EXIT; 
 		toKill=true;
 	}
 	
@@ -248,7 +248,7 @@ public class Menu : MenuClass
 		if (indexNow<indexMax-1) 
 			onKillMessage = MESSAGE_NEXT; 
 		else 
-			onKillMessage = "GAME_MESSAGE_EXIT"; 
+			onKillMessage = GAME.MESSAGE_EXIT; 
 		toKill=true;
 	}
 	
