@@ -125,7 +125,7 @@ public class ControlWeapon : TouchObject
 	{
 		if(getCount() > 0)
 		{
-			SendMessageDown("GAME_WEAPON_ACTIVATED_MESSAGE:" + weapon_id);
+			SendMessageDown(GAME.MESSAGE_WEAPON_ACTIVATED + ":" + weapon_id);
 		}
 	}
 	
@@ -214,29 +214,29 @@ public class ControlWeapon : TouchObject
 			}
 		}
 
-		if(message == "GAME_MESSAGE_STATE_LETTER" && getCount() > 0)
+		if(message == GAME.MESSAGE_STATE_LETTER && getCount() > 0)
 		{
-			if(weapon_id == "ID_SOLVER")
+			if(weapon_id == WEAPON.SOLVER)
 			{
 				pic.setAlpha(0.5f);
 			}
-			if(weapon_id == "ID_FINDER")
+			if(weapon_id == WEAPON.FINDER)
 			{
 				pic.setAlpha(1f);
 			}
 		}
-		if(message == "GAME_MESSAGE_STATE_WORD" && getCount() > 0)
+		if(message == GAME.MESSAGE_STATE_WORD && getCount() > 0)
 		{
-			if(weapon_id == "ID_SOLVER")
+			if(weapon_id == WEAPON.SOLVER)
 			{
 				pic.setAlpha(1f);
 			}
-			if(weapon_id == "ID_FINDER")
+			if(weapon_id == WEAPON.FINDER)
 			{
 				pic.setAlpha(0.5f);
 			}
 		}
-		if(message == "GAME_MESSAGE_STATE_STOP")
+		if(message == GAME.MESSAGE_STATE_STOP)
 		{
 			pic.setAlpha(0.5f);
 			collider.enabled = false;
