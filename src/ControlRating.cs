@@ -25,7 +25,7 @@ public class ControlRating: TouchObject {
             newCollider.center += Vector3.down * 20;
         }
 
-        onTapMessage = "MESSAGE_RATINGMENU";
+        onTapMessage = PUBLIC.MESSAGE_RATINGMENU;
     }
 
     void setText(int n) {
@@ -40,7 +40,7 @@ public class ControlRating: TouchObject {
             currRating = newRating;
             setText(currRating);
 
-            SendMessage("MESSAGE_RATINGCHANGED");
+            SendMessage(PUBLIC.MESSAGE_RATINGCHANGED);
         }
     }
 }
