@@ -127,7 +127,7 @@ public class MenuTask : Menu {
 			ACCOUNT.SpendEnergy();
 			ACCOUNT.Save();
 			
-			onKillMessage = "GAME_MESSAGE_START";
+			onKillMessage = GAME.MESSAGE_START;
 		} else {
 			// With no energy the buy menu opens and this menu closes without starting the game.
 			openBuyEnergy();
