@@ -218,7 +218,7 @@ public class MenuBuyCombo : Menu
 	}
 	
 	protected override void CatchMessage_This(string message){
-		if (message == "MESSAGE_ACCOUNT_CHANGED"){
+		if (message == ACCOUNT.MESSAGE_CHANGED){
 			Redraw();
 		}
 	}
