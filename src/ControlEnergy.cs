@@ -57,7 +57,7 @@ public class ControlEnergy : TouchObject
 	{
 		// time
 		int energy = ACCOUNT.GetEnergy();
-		if (energy < 5)
+		if (energy < ACCOUNT.MAX_ENERGY)
 		{
 			// The timer texts hidden at full energy are shown again.
 			if (txtTimes != null) foreach (GameObject txt in txtTimes) txt.SetActive(true);
