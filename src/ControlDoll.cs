@@ -31,18 +31,18 @@ public class ControlDoll : TouchObject
 		
 		// Child 0 is the doll slot. A skin prefab takes its position, rotation and scale and
 		// replaces it.
-		GameObject c = transform.GetChild(0).gameObject;
+		GameObject slot = transform.GetChild(0).gameObject;
 		if (skin != null)
 		{
-			GameObject obj = Instantiate(Resources.Load(skin), c.transform.position, c.transform.rotation) as GameObject;
+			GameObject obj = Instantiate(Resources.Load(skin), slot.transform.position, slot.transform.rotation) as GameObject;
 			obj.transform.parent = transform;
-			obj.transform.localScale = c.transform.localScale;
+			obj.transform.localScale = slot.transform.localScale;
 			
-			Delete(c);
+			Delete(slot);
 		}
 		else
 		{
-			c.SetActive(false);
+			slot.SetActive(false);
 		}
 	}
 	void Redraw()
