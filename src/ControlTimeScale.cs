@@ -44,20 +44,20 @@ public class ControlTimeScale : ObjBase
 		if (type == Type.TIME)
 		{
 			GameObject parent = findWithNameDeep("segment-time");
-			GameObject parent2 = findWithNameDeep("segment-steps");
-			SetUpSegments(parent, parent2, count);
+			GameObject otherParent = findWithNameDeep("segment-steps");
+			SetUpSegments(parent, otherParent, count);
 		}
 		else
 		{
 			GameObject parent = findWithNameDeep("segment-steps");
-			GameObject parent2 = findWithNameDeep("segment-time");
-			SetUpSegments(parent, parent2, count);
+			GameObject otherParent = findWithNameDeep("segment-time");
+			SetUpSegments(parent, otherParent, count);
 		}
 	}
 	
-	void SetUpSegments(GameObject parent, GameObject parent2, int count)
+	void SetUpSegments(GameObject parent, GameObject otherParent, int count)
 	{
-		parent2.SetActive(false);
+		otherParent.SetActive(false);
 		int deltaX = Mathf.FloorToInt(385f / count);
 		int gap = 0;
 		if (type == Type.STEPS)
