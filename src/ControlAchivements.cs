@@ -53,7 +53,7 @@ public class ControlAchivements : ControlText
 		if (percent)
 		{
 			// The percentage is floored: 2 of 3 shows 66%.
-			return Mathf.FloorToInt((float)(100 * nTop) / (float)(nBott)) + "%";
+			return Mathf.FloorToInt((float)(100 * nTop) / nBott) + "%";
 		}
 		return nTop.ToString() + "/" + nBott.ToString();	
 	}
