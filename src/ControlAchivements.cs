@@ -72,10 +72,10 @@ public class ControlAchivements : ControlText
 	{
 		int c = 0;
 		RecordPerson[] persons = PERSONS.getPersons();
-		string[] T = getRealList(ACCOUNT.GetPersonIds(RecordPerson.Type.TARGET));
-		string[] M = getRealList(ACCOUNT.GetPersonIds(RecordPerson.Type.MONSTER));
-		if (T != null) c += T.Length;
-		if (M != null) c += M.Length;
+		string[] targets = getRealList(ACCOUNT.GetPersonIds(RecordPerson.Type.TARGET));
+		string[] monsters = getRealList(ACCOUNT.GetPersonIds(RecordPerson.Type.MONSTER));
+		if (targets != null) c += targets.Length;
+		if (monsters != null) c += monsters.Length;
 		
 		return getStr (c, persons.Length);
 	}
