@@ -154,11 +154,11 @@ public class MenuBuyCombo : Menu
 	}
 	
 	void updateWait(){
-		float timeGreen = ACCOUNT.GetEnergyTime();
-		if (timeGreen>0){
+		float timeLeft = ACCOUNT.GetEnergyTime();
+		if (timeLeft>0){
 			// For example, 125 s gives min 2 and sec 5, shown as "2:05".
-			int min = Mathf.FloorToInt(timeGreen/60.0f);
-			int sec = ((int)timeGreen) - min*60;
+			int min = Mathf.FloorToInt(timeLeft/60.0f);
+			int sec = ((int)timeLeft) - min*60;
 			
 			string strSec = sec.ToString();
 			if (sec < 10) strSec = "0" + strSec;
