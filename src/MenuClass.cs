@@ -51,7 +51,7 @@ public class MenuClass : ObjBase
 			}
 	}
 	
-	public static new void SetText(GameObject objParent, string objName, string str, FONT.FontType fontType){
+	public static void SetText(GameObject objParent, string objName, string str, FONT.FontType fontType){
 		GameObject[] obj = findWithNameDeepSet(objParent, objName);
 		if (obj!=null)
 			foreach (GameObject o in obj){
