@@ -20,8 +20,8 @@ public class ControlDoll : TouchObject
 	/// </summary>
 	string getSkin()
 	{
-		RecordRating R = RATINGS.getRating();
-		if (ACCOUNT.GetSex() != RecordAccount.SEX.UNKNOWN) return R.GetSkin(); 
+		RecordRating rating = RATINGS.getRating();
+		if (ACCOUNT.GetSex() != RecordAccount.SEX.UNKNOWN) return rating.GetSkin(); 
 		return null;
 	}
 
