@@ -17,9 +17,9 @@ public class ControlPortraitSet : TouchObject
 
 		for (int i = 0; i < all.Length; i++)
 		{
-			RecordPerson R = PERSONS.getPerson(i);
-			if (R != null && ACCOUNT.HasPerson(R.id))
-				all[i].AddComponent<ControlPortrait>().Init(R.id);
+			RecordPerson person = PERSONS.getPerson(i);
+			if (person != null && ACCOUNT.HasPerson(person.id))
+				all[i].AddComponent<ControlPortrait>().Init(person.id);
 			else
 				all[i].AddComponent<ControlPortrait>();
 		}
