@@ -694,8 +694,7 @@ public class ACCOUNT : XMLStoreClass {
 		if (account == null) {
 			account = new ACCOUNT();
 		}
-		int r = account.getStars();
-		return r;
+		return account.getStars();
 	}
 
 	// SOUND settings
