@@ -242,13 +242,13 @@ public class ACCOUNT : XMLStoreClass {
 		return result != null ? result.time : 0;
 	}
 
-	public int getLastStars(string arena_id) {
-		RecordResult result = getRecordResult(arena_id);
+	public int getLastStars(string scene_id) {
+		RecordResult result = getRecordResult(scene_id);
 		return result != null ? result.last_stars : 0;
 	}
 
-	public int getStars(string arena_id) {
-		RecordResult result = getRecordResult(arena_id);
+	public int getStars(string scene_id) {
+		RecordResult result = getRecordResult(scene_id);
 		return result != null ? result.stars : 0;
 	}
 
@@ -676,18 +676,18 @@ public class ACCOUNT : XMLStoreClass {
 		return null;
 	}
 
-	public static int GetLastStars(string arend_id) {
+	public static int GetLastStars(string scene_id) {
 		if (account == null) {
 			account = new ACCOUNT();
 		}
-		return account.getLastStars(arend_id);
+		return account.getLastStars(scene_id);
 	}
 
-	public static int GetStars(string arend_id) {
+	public static int GetStars(string scene_id) {
 		if (account == null) {
 			account = new ACCOUNT();
 		}
-		return account.getStars(arend_id);
+		return account.getStars(scene_id);
 	}
 
 	public static int GetStars() {
