@@ -663,7 +663,7 @@ public class ACCOUNT : XMLStoreClass {
 				}
 				int mIC = 0;
 				if (award.item_id != null) {
-					mIC = (int)GetItemCount((int)award.item_count, stars, starsLast);
+					mIC = GetItemCount((int)award.item_count, stars, starsLast);
 				}
 				return new RecordAward {
 					money = new Money {ingame = mM, real = mR},
