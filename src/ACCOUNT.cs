@@ -655,21 +655,21 @@ public class ACCOUNT : XMLStoreClass {
 			if (award.money != null || award.item_count > 0) {
 				Money money = award.money ?? new Money();
 				int starsLast = GetStars(scene_id);
-				int mM = GetMoney(money.ingame, stars, starsLast);
-				int mR = 0;
+				int coins = GetMoney(money.ingame, stars, starsLast);
+				int realMoney = 0;
 				// Real money is paid only on the run that first reaches three stars.
 				if (stars == 3 && stars > starsLast) {
-					mR = money.real;
+					realMoney = money.real;
 				}
-				int mIC = 0;
+				int itemCount = 0;
 				if (award.item_id != null) {
-					mIC = GetItemCount((int)award.item_count, stars, starsLast);
+					itemCount = GetItemCount((int)award.item_count, stars, starsLast);
 				}
 				return new RecordAward {
-					money = new Money {ingame = mM, real = mR},
+					money = new Money {ingame = coins, real = realMoney},
 					score = GetScore(award.score, stars, starsLast),
 					item_id = award.item_id,
-					item_count = (uint)mIC
+					item_count = (uint)itemCount
 				};
 			}
 		}
