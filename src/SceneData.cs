@@ -49,9 +49,7 @@ public class SceneData {
 	
 	public string getWord() {
 		
-		string r = this.word.getString();
-		
-		return r;
+		return this.word.getString();
 	}
 	
 	public override string ToString ()
