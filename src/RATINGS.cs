@@ -49,9 +49,7 @@ public class RATINGS
 	
 	public static RecordRating getRating()
 	{
-		int n 		= getRatingN();
-		
-		return getRating(n);
+		return getRating(getRatingN());
 	}
 	
 	public static int getRatingN()
