@@ -710,7 +710,7 @@ public class LEVELS {
 	/// scene 2, the next one to play. With no results at all the first scene is returned. A later
 	/// scene with stars still wins even if an earlier scene has none.
 	/// </summary>
-	public static SceneData GetLastAwailableScene() {
+	public static SceneData GetLastAvailableScene() {
 		// Starts from the first scene, so the result is never null as long as SCENES is not empty.
 		SceneData lastScene = SCENES[0];
 		for (int i = 1; i < SCENES.Length; i++ ) {

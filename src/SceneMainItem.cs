@@ -86,7 +86,7 @@ public class SceneMainItem : MenuClass {
         SetPicture("star-3", star3Pic);
 
         if (sceneData != null) {
-            SceneData availableScene = LEVELS.GetLastAwailableScene();
+            SceneData availableScene = LEVELS.GetLastAvailableScene();
             if (availableScene != null && availableScene.id == sceneData.id) {
                 // Only the newest playable level gets this looping scale to 1.2.
                 ObjectScale os = findWithNameDeep("bg").AddComponent<ObjectScale>();
