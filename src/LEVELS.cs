@@ -8,7 +8,7 @@ using UnityEngine;
 /// </summary>
 public class LEVELS {
 	public static StringLocalized STR_TASK				= new StringLocalized()  { en = "TASK",  ru = "ЗАДАНИЕ"};
-	public static StringLocalized STR_COMPAIGN			= new StringLocalized()  { en = "QUEST", ru = "ПОХОД"};
+	public static StringLocalized STR_CAMPAIGN			= new StringLocalized()  { en = "QUEST", ru = "ПОХОД"};
 	/// <summary>
 	/// Text shown when a quest cannot be entered. The two languages do not carry the same lines.
 	/// </summary>
