@@ -130,14 +130,12 @@ public class GameData  {
 	{  
         // Big-endian order, matching IntToByteArray; b[0] is shifted without a mask, so the sign
         // comes from the top byte.
-        int res=((b[0]<<24)+((b[1] & 0xff)<<16)+((b[2] & 0xff)<<8)+(b[3] & 0xff));  
-        return res; 
+        return ((b[0]<<24)+((b[1] & 0xff)<<16)+((b[2] & 0xff)<<8)+(b[3] & 0xff));  
 	}  	
 	
 	private byte[] IntToByteArray(int v)  
 	{  
-        byte[] bytes={(byte)(v>>24),(byte)(v>>16),(byte)(v>>8),(byte)v};  
-        return bytes; 
+        return new byte[]{(byte)(v>>24),(byte)(v>>16),(byte)(v>>8),(byte)v};  
 	}  
 
 	/**
