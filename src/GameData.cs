@@ -89,17 +89,17 @@ public class GameData  {
 		// Layout: 4 bytes for the princess count, then 5 bytes per round: a star byte and a
 		// big-endian time. For example, 3 rounds take 19 bytes.
 		byte[] bytes = new byte[5*(ixLength) + 4];
-		byte[] pr = IntToByteArray(pryncessCount);
+		byte[] countBytes = IntToByteArray(pryncessCount);
 		for(int i=0; i < 4; i++) {
-			bytes[i] = pr[i];
+			bytes[i] = countBytes[i];
 		}
 		for(int i=0; i < ixLength; i++) {
  			int startIx = i*5 + 4;
 			// Stars are cut to one byte, so values above 255 wrap around.
 			bytes[startIx] = (byte)(stars[i]); 
-			byte[] b1 = IntToByteArray(times[i]);
+			byte[] timeBytes = IntToByteArray(times[i]);
 			for(int j =0; j < 4; j++) {
-				bytes[startIx+1+j] = b1[j];
+				bytes[startIx+1+j] = timeBytes[j];
  			}			
 		} 
 		return bytes;
@@ -118,11 +118,11 @@ public class GameData  {
 			int startIx = i*5 + 4;
 			// A star byte is read unsigned, so 0..255.
 			stars[i] = array[startIx];
-			byte[] b1 = new byte[4];
+			byte[] timeBytes = new byte[4];
 			for(int j =0; j < 4; j++) {
-				b1[j] = array[startIx+1+j];
+				timeBytes[j] = array[startIx+1+j];
 			}  
-			times[i] = ByteArrayToInt(b1);
+			times[i] = ByteArrayToInt(timeBytes);
 		} 
 	}
 	
