@@ -22,7 +22,7 @@ public class HexHelper
 	}
 
 	static int GetHexValue(char hex) {
-		int val = (int)hex;
+		int val = hex;
 		// Digits subtract 48, uppercase letters 55 and lowercase letters 87, so 'F' and 'f' both
 		// give 15; other characters are not rejected.
 		return val - (val < 58 ? 48 : (val < 97 ? 55 : 87));
