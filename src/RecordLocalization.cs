@@ -43,10 +43,10 @@ public class RecordLocalization : XMLStoreClass {
 	public RecordLocalization() : base() {
 		// The returned table comes from the XML file; when present it wins, and the built-in table
 		// is kept as a fallback for keys the file lacks.
-		StringLocalized[] hs = (StringLocalized[])XMLStoreClass.LoadAndSave(this.strs, FileName());
-		if (hs != null) {
+		StringLocalized[] fileStrs = (StringLocalized[])XMLStoreClass.LoadAndSave(this.strs, FileName());
+		if (fileStrs != null) {
 			this.strsHardcoded = strs;
-			this.strs = hs;
+			this.strs = fileStrs;
 		}
 	}
 	
