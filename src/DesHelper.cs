@@ -38,8 +38,7 @@ public class DesHelper
 		{	
 			throw new ArgumentException("terminalId must be 8 digits");
 		}
-		var encrypted = Encrypt(terminalBytes, masterKey);
-		return encrypted;
+		return Encrypt(terminalBytes, masterKey);
 	}
 	
 	/// <summary>
@@ -58,8 +57,7 @@ public class DesHelper
 		{
 			cryptoStream.Write(plainData, 0, plainData.Length);
 		}
-		var encrypted = stream.ToArray();
-        return encrypted;
+		return stream.ToArray();
 	}
 	
 	/// <summary>
