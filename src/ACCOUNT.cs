@@ -481,13 +481,13 @@ public class ACCOUNT : XMLStoreClass {
 
 		// Each part is negated and passed to AddMoney, so a decrease also saves and notifies. The
 		// balance is not checked here.
-		Money dMoney_ = new Money {
+		Money negated = new Money {
 			ingame = -dMoney.ingame,
 			real = -dMoney.real,
 			special = -dMoney.special
 		};
 
-		AddMoney(dMoney_);
+		AddMoney(negated);
 	}
 
 	public static Money GetMoney() {
