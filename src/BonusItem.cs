@@ -51,7 +51,7 @@ public class BonusItem : ObjBase {
 			else
 			{
 				// Pairs with the TIME_PAUSE sent in release().
-				SendMessage("TIME_GO");
+				SendMessage(PUBLIC.MESSAGE_TIME_GO);
 				Delete(transform.gameObject);
 			}
 
@@ -60,7 +60,7 @@ public class BonusItem : ObjBase {
 
 	public void release()
 	{
-		SendMessage("TIME_PAUSE");
+		SendMessage(PUBLIC.MESSAGE_TIME_PAUSE);
 		transform.parent = ROOT.transform;
 		transform.rotation = transform.parent.rotation;
 		// Places the item one unit nearer on z than the target, so it draws in front of it.

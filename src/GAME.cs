@@ -154,7 +154,7 @@ public class GAME:Scene
         buttonActivate=Instantiate(Resources.Load("BUTTON-ACTIVATE")) as GameObject;
         buttonActivate.transform.position=Vector3.down*(height-50.0f);
         buttonActivate.transform.parent=this.transform;
-        buttonActivate.GetComponent<TouchObject>().onTapMessage="MESSAGE_STARTSAVE";
+        buttonActivate.GetComponent<TouchObject>().onTapMessage=PUBLIC.MESSAGE_STARTSAVE;
         buttonActivate.GetComponent<TouchObject>().onTapActionExtern=new Action(onButtonActivate);
         // Hidden and untappable until startSaving shows it after the word is solved.
         buttonActivate.collider.enabled=false;
@@ -363,13 +363,13 @@ public class GAME:Scene
         freezeAll();
         // Reset so the timer logic sees the round as not started while closing.
         startTime=-1;
-        onKillMessage="MESSAGE_MAINMENU";
+        onKillMessage=PUBLIC.MESSAGE_MAINMENU;
         toCLOSE();
     }
 
     private void Exit()
     {
-        onKillMessage="MESSAGE_MAINMENU";
+        onKillMessage=PUBLIC.MESSAGE_MAINMENU;
         toCLOSE();
     }
 
@@ -705,7 +705,7 @@ public class GAME:Scene
         MenuResultFail menu=PUBLIC.OpenMenu("MENU-RESULT-FAIL").GetComponent<MenuResultFail>();
         menu.Init(currentScene.textLost.getString(),hiddenWord);
         currentMenu=menu;
-        SendMessage("MESSAGE_FAILSAVE");
+        SendMessage(PUBLIC.MESSAGE_FAILSAVE);
     }
 
     void onContinue()
@@ -1042,12 +1042,12 @@ public class GAME:Scene
 
     protected override void CatchMessage(string message)
     {
-        if(message=="TIME_PAUSE")
+        if(message==PUBLIC.MESSAGE_TIME_PAUSE)
         {
             // Overwrites any earlier pause time, unlike OnPause.
             pauseTime=Time.time;
         }
-        if(message=="TIME_GO")
+        if(message==PUBLIC.MESSAGE_TIME_GO)
         {
             if(pauseTime>0)
             {
@@ -1073,14 +1073,14 @@ public class GAME:Scene
         {
             Exit();
         }
-        if(message=="MENU_MESSAGE_NEXT")
+        if(message==Menu.MESSAGE_NEXT)
         {
             onKillMessage="NEXT-LEVEL";
             toCLOSE();
         }
-        if(message=="MENU_MESSAGE_REPLAY")
+        if(message==Menu.MESSAGE_REPLAY)
         {
-            onKillMessage="MESSAGE_REPLAY";
+            onKillMessage=PUBLIC.MESSAGE_REPLAY;
             toCLOSE();
         }
         if(message=="MESSAGE_ENDSAVE")

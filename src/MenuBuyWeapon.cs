@@ -98,7 +98,7 @@ public class MenuBuyWeapon : Menu
 		{
 			ACCOUNT.AddWeaponCount(lot.id, count);
 			ACCOUNT.DecMoney(new Money { ingame = cost });
-			PUBLIC.SendMessageDown("CONTROL-WEAPON-CHANGES");
+			PUBLIC.SendMessageDown(ControlWeapon.WEAPON_CHANGES);
 			FLURRY.sendEvent("Buy " + lot.id, count.ToString());
 		}
 		else
