@@ -62,7 +62,7 @@ public class ROOT : MonoBehaviour
 		}
 		
 		// "STARTLEVEL:id" picks that scene. A bare "STARTLEVEL" starts scene 0.
-		if(message.Contains("STARTLEVEL"))
+		if(message.Contains(PUBLIC.MESSAGE_STARTLEVEL))
 		{
 			if(message.Contains(":"))
 			{
@@ -85,7 +85,7 @@ public class ROOT : MonoBehaviour
 		
 		switch (message) 
 		{
-			case "GAME-READY":
+			case PUBLIC.MESSAGE_GAMEREADY:
 				startGame();
 				break;
 			case PUBLIC.MESSAGE_REPLAY :

@@ -12,10 +12,10 @@ public class SceneIntro : Scene {
 	/// </summary>
 	protected override void Init()  {
 		if (this.mode == MODE.INTRO) {
-			this.onKillMessage = "MESSAGE_MAINMENU";
+			this.onKillMessage = PUBLIC.MESSAGE_MAINMENU;
 		}
 		else {
-			this.onKillMessage = "MESSAGE_REPLAY";
+			this.onKillMessage = PUBLIC.MESSAGE_REPLAY;
 		}
 		
 		// Pages are the ITEM-tagged objects in index order.

@@ -128,18 +128,18 @@ public class SceneMain : Scene {
 	}
 	
 	private void onMain() {
-		this.onKillMessage = "MESSAGE_MAINMENU";
+		this.onKillMessage = PUBLIC.MESSAGE_MAINMENU;
 		PUBLIC.riseDarkness(this.Kill);
 		
 	}
 	
 	private void onAvatar() {
-		this.onKillMessage = "MESSAGE_AVATARMENU";
+		this.onKillMessage = PUBLIC.MESSAGE_AVATARMENU;
 		PUBLIC.riseDarkness(this.Kill);
 	}
 	
 	private void onJournal() {
-		this.onKillMessage = "MESSAGE_JOURNAL";
+		this.onKillMessage = PUBLIC.MESSAGE_JOURNAL;
 		PUBLIC.riseDarkness(this.Kill);
 	}
 	

@@ -100,7 +100,7 @@ public class SceneMainItem : MenuClass {
 
     void onTap() {
         if (sceneData != null) {
-            SendMessage("SceneMain_MESSAGE_START_SCENE:" + sceneData.id);
+            SendMessage(SceneMain.MESSAGE_START_SCENE + ":" + sceneData.id);
         }
     }
 }
